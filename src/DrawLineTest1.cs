@@ -179,7 +179,7 @@ public class DrawLineTest1 : MonoBehaviour
                         LetterListGame.Add(XMLParser.XMLInst.lstLetterInfo[i].Name);
                     }
                 }
-            } else if (LetterSelect.letterCase == LetterSelect.LetterCase.Uppercase) {
+            } else if (LetterSelect.letterCase == LetterSelect.LetterCase.UpperCase) {
                 int cnt = XMLParser.XMLInst.lstLetterInfo.Where(t => t.IsUChecked == true).Count();
                 if (Constants.isTeachOnABC && cnt > 0) {
                     for (int i = 0; i < XMLParser.XMLInst.lstLetterInfo.Count; i++) {
@@ -206,7 +206,7 @@ public class DrawLineTest1 : MonoBehaviour
             }
         }
 
-        if (LetterSelect.letterCase == LetterSelect.LetterCase.Uppercase) {
+        if (LetterSelect.letterCase == LetterSelect.LetterCase.UpperCase) {
             SpriteRenderer imageComponent = transform.FindChild("LetterParent/W").GetComponent<SpriteRenderer>();
             Sprite spr = Resources.Load<Sprite>("Letters/Capital/" + LetterChar);
             imageComponent.sprite = spr;
@@ -551,7 +551,7 @@ public class DrawLineTest1 : MonoBehaviour
         }
 
 
-        if (LetterSelect.letterCase == LetterSelect.LetterCase.Uppercase) {
+        if (LetterSelect.letterCase == LetterSelect.LetterCase.UpperCase) {
 
             SpriteRenderer imageComponent = transform.FindChild("LetterParent/W").GetComponent<SpriteRenderer>();
             Sprite spr = Resources.Load<Sprite>("Letters/Capital/" + LetterChar);
@@ -3301,9 +3301,9 @@ public class DrawLineTest1 : MonoBehaviour
             startpoint = new Vector3(startpoint.x, startpoint.y, 0);
             endpoint = Camera.main.WorldToScreenPoint(endpoint);
             endpoint = new Vector3(endpoint.x, endpoint.y, 0);
-            Vector2 pos;
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(GameObject.Find("Maincanvas").transform as RectTransform, startpoint, canvas.worldCamera, out pos);
-            Vector3 pos_v3 = GameObject.Find("Maincanvas").transform.TransformPoint(pos);
+            Vector2 anchoredPos;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(GameObject.Find("Maincanvas").transform as RectTransform, startpoint, canvas.worldCamera, out anchoredPos);
+            Vector3 pos_v3 = GameObject.Find("Maincanvas").transform.TransformPoint(anchoredPos);
             // The small m and w panels sit 1 and 0.7 to the right. On the first build the shapes
             // are moved back by the same amount to stay on the panel's own art.
             if (LetterChar == "M" || LetterChar == "W") {

@@ -22,7 +22,7 @@ public class ShareABCKids : MonoBehaviour
     string GeneralShareText = "ABC Kids is the best fun phonics & alphabet tracing game for toddlers, preschool & kindergarten kids! Download now ";
 
 
-    string gameLink = "https://play.google.com/store/apps/details?id=com.lannolin.abc_kids_toddler_tracing_phonics&referrer=utm_source%3Dshare_ingame%26utm_campaign%3Dabc_kids_self";
+    public static string gameLink = "https://play.google.com/store/apps/details?id=com.lannolin.abc_kids_toddler_tracing_phonics&referrer=utm_source%3Dshare_ingame%26utm_campaign%3Dabc_kids_self";
 
     #endregion
 

@@ -92,3 +92,97 @@ public class UIAspectUpdator : MonoBehaviour
         transform.SetAspectPosition(createAnchorBasedOnSize, basePosition);
     }
 }
+
+/// <summary>
+/// Works out how the screen differs from the 1280x720 design size and tells the listeners when the
+/// screen size changes. Screens narrower than 3:2 are "lower aspect": UIGameCamera then forces the
+/// camera to 3:2 (2:3 in portrait) instead of resizing it.
+/// </summary>
+public class UIAspectManager : MonoBehaviour
+{
+    public static UIAspectManager instance;
+
+    public static event System.Action OnResolutionChange;
+
+    const float DesignWidth = 1280f;
+    const float DesignHeight = 720f;
+
+    /// <summary>
+    /// Screen width over height, read live.
+    /// </summary>
+    public static float CurrentAspectRatio
+    {
+        get { return (float)Screen.width / (float)Screen.height; }
+    }
+
+    /// <summary>
+    /// How much wider (X) or taller (Y) than the design the visible area is, in world units, for a
+    /// camera whose height is scaled by AspectMultiplier_Y. On a wider screen the height stays and
+    /// the width grows; on a narrower one down to 3:2 the width stays and the height grows; below
+    /// 3:2 the height stays and the width shrinks to the forced aspect.
+    /// </summary>
+    public float AspectMultiplier_X = 1f;
+    public float AspectMultiplier_Y = 1f;
+    public bool isLowerAspectDetected = false;
+
+    int lastWidth;
+    int lastHeight;
+
+    public static void CreateInstance()
+    {
+        if (instance == null)
+        {
+            GameObject obj = new GameObject("UIAspectManager");
+            DontDestroyOnLoad(obj);
+            instance = obj.AddComponent<UIAspectManager>();
+            instance.CalculateAspect();
+        }
+    }
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        CalculateAspect();
+    }
+
+    void Update()
+    {
+        if (Screen.width != lastWidth || Screen.height != lastHeight)
+        {
+            CalculateAspect();
+            if (OnResolutionChange != null)
+            {
+                OnResolutionChange();
+            }
+        }
+    }
+
+    void CalculateAspect()
+    {
+        lastWidth = Screen.width;
+        lastHeight = Screen.height;
+
+        float designAspect = DesignWidth / DesignHeight;
+        float aspect = CurrentAspectRatio;
+        isLowerAspectDetected = aspect < 1.5f;
+        if (isLowerAspectDetected)
+        {
+            // The same aspect UIGameCamera forces on the camera.
+            aspect = Screen.width < Screen.height ? 0.667f : 1.5f;
+        }
+
+        if (aspect >= designAspect || isLowerAspectDetected)
+        {
+            AspectMultiplier_X = aspect / designAspect;
+            AspectMultiplier_Y = 1f;
+        }
+        else
+        {
+            AspectMultiplier_X = 1f;
+            AspectMultiplier_Y = designAspect / aspect;
+        }
+    }
+}

@@ -1,0 +1,211 @@
+// The host: does the engine player's part for the game's first scene. It lays out the scene's
+// objects that the scripts find by name, opens the main menu, runs frames, and turns typed
+// commands (standard input) into taps, touches, drags, keys and waits, printing what the device
+// was asked to do.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+	const float Frame = 1f / 30f;
+
+	public static int Main(string[] args)
+	{
+		Device.OnRecord = line => Console.WriteLine("  " + line);
+		Engine.Reset();
+		BuildScene();
+		StackManager.SpawnObjectFromResource("UIPrefeb", "MainScreen", true);
+		Wait(1f);
+		string line;
+		while (!Application.isQuitting && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try
+			{
+				if (!Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries))) break;
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("  error " + e.Message);
+			}
+		}
+		Engine.Broadcast("OnApplicationQuit", null);
+		return 0;
+	}
+
+	/// <summary>The first scene: camera, canvas, music, landscape, the two backgrounds and StackManager.</summary>
+	static void BuildScene()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 0, -10);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<UIGameCamera>();
+
+		GameObject canvas = new GameObject("Maincanvas");
+		canvas.transform.localScale = Vector3.one / 64f;
+		((RectTransform)canvas.transform).sizeDelta = new Vector2(1280, 720);
+		canvas.AddComponent<Canvas>().worldCamera = camera.GetComponent<Camera>();
+		canvas.AddComponent<CanvasScaler>().referencePixelsPerUnit = 1f;
+
+		GameObject sound = new GameObject("SoundObj");
+		AudioSource music = sound.AddComponent<AudioSource>();
+		music.clip = Resources.Load<AudioClip>("Sounds/BGMusic");
+		music.loop = true;
+		sound.AddComponent<DeviceAudioListener>().SoundBG = sound;
+
+		GameObject mainBack = Child(canvas, "MainBack", Vector3.zero, new Vector2(1280, 720));
+		Child(mainBack, "grass1", new Vector3(0, -300, 0), new Vector2(1200, 120));
+		foreach (string[] tiles in new[] { new[] { "GrassP", "grass1", "grass2", "grass3" }, new[] { "Grass3P", "grass1", "grass2" }, new[] { "Grass2P", "grass1", "grass2" }, new[] { "TreeP", "trees1", "trees2" }, new[] { "BaseP", "base1", "base2" } })
+		{
+			GameObject parent = Child(mainBack, tiles[0], Vector3.zero, Vector2.zero);
+			for (int i = 1; i < tiles.Length; i++) Child(parent, tiles[i], new Vector3(-(i - 1) * 1020, 0, 0), new Vector2(1024, 300));
+		}
+		mainBack.AddComponent<BackGround>();
+		GameObject gameBack = Child(canvas, "GameplayBack", Vector3.zero, new Vector2(1280, 720));
+		gameBack.SetActive(false);
+
+		GameObject stack = new GameObject("StackManager");
+		stack.AddComponent<AudioSource>();
+		StackManager manager = stack.AddComponent<StackManager>();
+		manager.MainBackground = mainBack;
+		manager.GameplayBackground = gameBack;
+		manager.clip = Resources.Load<AudioClip>("Sounds/click");
+	}
+
+	static GameObject Child(GameObject parent, string name, Vector3 position, Vector2 size)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(parent.transform, false);
+		g.transform.localPosition = position;
+		((RectTransform)g.transform).sizeDelta = size;
+		return g;
+	}
+
+	static void Wait(float seconds)
+	{
+		for (float t = 0; t < seconds - 1e-4f; t += Frame) Engine.Step(Frame);
+	}
+
+	static GameObject Object(string path)
+	{
+		GameObject g = GameObject.Find(path);
+		if (g == null) throw new ArgumentException("no active object " + path);
+		return g;
+	}
+
+	static Vector2 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
+
+	static Vector3 Point(string text)
+	{
+		float[] n = text.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+		return new Vector3(n[0], n[1], 0);
+	}
+
+	/// <summary>One finger along world points: down at the first, moved through the rest, lifted at the last, a frame each.</summary>
+	static void Touch(Vector3[] points, GameObject from, GameObject to)
+	{
+		for (int i = 0; i < points.Length; i++)
+		{
+			TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
+			if (i == 0) EventSystem.Override = from;
+			else if (i == points.Length - 1 && to != null && EventSystem.Raycast(points[i]) == null) EventSystem.Override = to;
+			Input.SetTouch(phase, Screen(points[i]));
+			Engine.Step(Frame);
+		}
+		if (to != null && EventSystem.Raycast(points[points.Length - 1]) == null) EventSystem.Override = to;
+		Input.SetTouch(TouchPhase.Ended, Screen(points[points.Length - 1]));
+		Engine.Step(Frame);
+	}
+
+	static bool Run(string[] words)
+	{
+		switch (words[0])
+		{
+			case "tap":
+				{
+					GameObject g = Object(words[1]);
+					Touch(new[] { g.transform.position }, g, g);
+					break;
+				}
+			case "touch":
+				Touch(words.Skip(1).Select(Point).ToArray(), null, null);
+				break;
+			case "drag":
+				{
+					GameObject from = Object(words[1]), to = Object(words[2]);
+					Vector3 a = from.transform.position, b = to.transform.position;
+					Touch(Enumerable.Range(0, 11).Select(i => a + (b - a) * (i / 10f)).ToArray(), from, to);
+					break;
+				}
+			case "wait":
+				Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+				break;
+			case "back":
+				Input.PressKey(KeyCode.Escape);
+				Engine.Step(Frame);
+				break;
+			case "pause":
+				Engine.Broadcast("OnApplicationPause", true);
+				Engine.Broadcast("OnApplicationFocus", false);
+				Engine.Step(Frame);
+				break;
+			case "resume":
+				Engine.Broadcast("OnApplicationFocus", true);
+				Engine.Broadcast("OnApplicationPause", false);
+				Engine.Step(Frame);
+				break;
+			case "gui":
+				GUI.Press(string.Join(" ", words.Skip(1)));
+				Engine.Step(Frame);
+				break;
+			case "screen":
+				{
+					string[] size = words[1].Split('x');
+					Device.ScreenWidth = int.Parse(size[0]);
+					Device.ScreenHeight = int.Parse(size[1]);
+					Engine.Step(Frame);
+					break;
+				}
+			case "add":
+				{
+					GameObject g = Object(words[1]);
+					g.AddComponent(Layout.FindType(words[2]));
+					Engine.Step(Frame);
+					break;
+				}
+			case "show":
+				if (words.Length > 1) Show(Object(words[1]).transform, 1);
+				else foreach (GameObject g in Engine.Roots.ToArray()) Show(g.transform, 1);
+				break;
+			case "quit":
+				return false;
+			default:
+				throw new ArgumentException("unknown command " + words[0]);
+		}
+		return true;
+	}
+
+	/// <summary>The active objects under t, with their texts, sprites, toggles and positions.</summary>
+	static void Show(Transform t, int depth)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		string line = new string(' ', depth * 2) + t.name + " " + t.position;
+		Text text = t.GetComponent<Text>();
+		if (text != null && text.enabled) line += " text=\"" + text.text + "\"";
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.sprite != null) line += " sprite=" + image.sprite.name + (image.enabled ? "" : " (hidden)");
+		SpriteRenderer sr = t.GetComponent<SpriteRenderer>();
+		if (sr != null && sr.sprite != null) line += " sprite=" + sr.sprite.name;
+		Toggle toggle = t.GetComponent<Toggle>();
+		if (toggle != null) line += " isOn=" + toggle.isOn;
+		Console.WriteLine(line);
+		foreach (Transform c in t) Show(c, depth + 1);
+	}
+}

@@ -1,0 +1,279 @@
+// Stand-in for Unity's UI (Text, Image, Toggle, Button, Scrollbar, Outline, CanvasScaler), its
+// events (UnityEvent with handlers set in layout files) and its event system, which sends
+// pointer down, up, click, enter, exit and drag to the topmost UI object under the touch.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	/// <summary>A handler set in a layout: a method by name on a script of an object, with an optional fixed argument.</summary>
+	public class PersistentCall
+	{
+		public GameObject target;
+		public string component, method;
+		public object argument;
+		public bool hasArgument;
+
+		public void Invoke(object dynamicArgument)
+		{
+			if (target == null) return;
+			Component c = target.GetComponent(component);
+			if (c == null) { Debug.LogError("no " + component + " on " + target.name + " for " + method); return; }
+			MethodInfo m = Engine_FindMethod(c.GetType(), method, 1) ?? Engine_FindMethod(c.GetType(), method, 0);
+			object arg = hasArgument ? argument : dynamicArgument;
+			object[] args = m.GetParameters().Length == 0 ? null : new[] { Layout.ConvertArgument(arg, m.GetParameters()[0].ParameterType) };
+			Engine_Invoke(c, m, args);
+		}
+		static MethodInfo Engine_FindMethod(Type t, string name, int count)
+		{
+			for (; t != null; t = t.BaseType)
+			{
+				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == count);
+				if (m != null) return m;
+			}
+			return null;
+		}
+		static void Engine_Invoke(object target, MethodInfo m, object[] args)
+		{
+			try { m.Invoke(target, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+		}
+	}
+
+	public class UnityEventBase
+	{
+		public List<PersistentCall> persistentCalls = new List<PersistentCall>();
+		internal void InvokePersistent(object arg) { foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(arg); }
+	}
+
+	public class UnityEvent : UnityEventBase
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+		public void AddListener(UnityAction a) { listeners.Add(a); }
+		public void RemoveListener(UnityAction a) { listeners.Remove(a); }
+		public void RemoveAllListeners() { listeners.Clear(); }
+		public void Invoke() { InvokePersistent(null); foreach (UnityAction a in listeners.ToArray()) a(); }
+	}
+
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> a) { listeners.Add(a); }
+		public void RemoveListener(UnityAction<T0> a) { listeners.Remove(a); }
+		public void RemoveAllListeners() { listeners.Clear(); }
+		public void Invoke(T0 value) { InvokePersistent(value); foreach (UnityAction<T0> a in listeners.ToArray()) a(value); }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.Events;
+
+	public class Graphic : Behaviour
+	{
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+	}
+
+	public class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic
+	{
+		public string text = string.Empty;
+		public int fontSize = 14;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1f;
+		public bool preserveAspect;
+		public void SetNativeSize() { if (sprite != null) ((RectTransform)transform).sizeDelta = new Vector2(sprite.texture.width, sprite.texture.height); }
+	}
+
+	public class RawImage : MaskableGraphic { public Texture texture; }
+
+	public class Selectable : Behaviour
+	{
+		public bool interactable = true;
+		internal virtual void Click() { }
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		internal override void Click() { if (interactable) onClick.Invoke(); }
+	}
+
+	public class Toggle : Selectable
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		bool on;
+		/// <summary>Setting it to a new value fires onValueChanged, as in the engine.</summary>
+		public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+		internal void SetQuiet(bool value) { on = value; }
+		internal override void Click() { if (interactable) isOn = !isOn; }
+	}
+
+	/// <summary>Dragging along it sets value from 0 (left or bottom) to 1.</summary>
+	public class Scrollbar : Selectable
+	{
+		public class ScrollEvent : UnityEvent<float> { }
+		public ScrollEvent onValueChanged = new ScrollEvent();
+		float current;
+		public float value { get { return current; } set { value = Mathf.Clamp01(value); if (current == value) return; current = value; onValueChanged.Invoke(value); } }
+		internal void DragTo(Vector3 world)
+		{
+			RectTransform r = (RectTransform)transform;
+			Vector3 local = r.InverseTransformPoint(world);
+			bool horizontal = r.sizeDelta.x >= r.sizeDelta.y;
+			value = horizontal ? local.x / Math.Max(1f, r.sizeDelta.x) + 0.5f : local.y / Math.Max(1f, r.sizeDelta.y) + 0.5f;
+		}
+	}
+
+	public class Shadow : Behaviour
+	{
+		public Color effectColor = Color.black;
+		public Vector2 effectDistance = new Vector2(1, -1);
+	}
+	public class Outline : Shadow { }
+
+	public class CanvasScaler : Behaviour
+	{
+		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+		public ScaleMode uiScaleMode;
+		public float referencePixelsPerUnit = 100f;
+		public Vector2 referenceResolution = new Vector2(1280, 720);
+		public float matchWidthOrHeight;
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	using UnityEngine.Events;
+	using UnityEngine.UI;
+
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+
+	public class BaseEventData { }
+	public class PointerEventData : BaseEventData { public Vector2 position; }
+
+	public class EventTrigger : MonoBehaviour
+	{
+		public class TriggerEvent : UnityEvent<BaseEventData> { }
+		public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+		public List<Entry> triggers = new List<Entry>();
+		internal bool Handles(EventTriggerType type) { return enabled && triggers.Any(t => t.eventID == type); }
+		internal void Fire(EventTriggerType type, BaseEventData data) { foreach (Entry e in triggers.Where(t => t.eventID == type).ToArray()) e.callback.Invoke(data); }
+	}
+
+	/// <summary>Turns the first touch of each frame into pointer events on the UI objects under it.</summary>
+	public static class EventSystem
+	{
+		/// <summary>When set, the host's pointer is on this object whatever lies under it.</summary>
+		public static GameObject Override;
+		static GameObject hovered, pressed;
+		static bool dragging;
+
+		/// <summary>The topmost active UI object with a raycast-target graphic whose rect holds the world point.</summary>
+		public static GameObject Raycast(Vector3 world)
+		{
+			GameObject best = null;
+			int bestOrder = int.MinValue, index = 0;
+			foreach (GameObject g in Engine.SceneObjects())
+			{
+				index++;
+				if (!g.activeInHierarchy) continue;
+				Graphic gr = g.GetComponent<Graphic>();
+				RectTransform r = (RectTransform)g.transform;
+				if (gr == null || !gr.enabled || !gr.raycastTarget || r.sizeDelta.x <= 0 || r.sizeDelta.y <= 0) continue;
+				Vector3 p = r.InverseTransformPoint(world);
+				if (Math.Abs(p.x) > r.sizeDelta.x / 2 || Math.Abs(p.y) > r.sizeDelta.y / 2) continue;
+				Canvas c = NearestCanvas(g);
+				int order = (c == null ? 0 : c.sortingOrder) * 100000 + index;
+				if (order >= bestOrder) { bestOrder = order; best = g; }
+			}
+			return best;
+		}
+		static Canvas NearestCanvas(GameObject g)
+		{
+			for (Transform t = g.transform; t != null; t = t.parent)
+			{
+				Canvas c = t.GetComponent<Canvas>();
+				if (c != null && c.enabled) return c;
+			}
+			return null;
+		}
+
+		static bool Handles(GameObject g, EventTriggerType type)
+		{
+			EventTrigger et = g.GetComponent<EventTrigger>();
+			if (et != null && et.Handles(type)) return true;
+			if (type == EventTriggerType.PointerClick) return g.GetComponent<Selectable>() != null && g.GetComponent<Selectable>().enabled;
+			if (type == EventTriggerType.Drag || type == EventTriggerType.PointerDown) return g.GetComponent<Scrollbar>() != null;
+			return false;
+		}
+		static GameObject Handler(GameObject g, EventTriggerType type)
+		{
+			for (Transform t = g == null ? null : g.transform; t != null; t = t.parent)
+				if (t.gameObject.activeInHierarchy && Handles(t.gameObject, type)) return t.gameObject;
+			return null;
+		}
+		static void Execute(GameObject g, EventTriggerType type, Vector3 world)
+		{
+			GameObject h = Handler(g, type);
+			if (h == null) return;
+			EventTrigger et = h.GetComponent<EventTrigger>();
+			if (et != null && et.Handles(type)) et.Fire(type, new PointerEventData { position = Camera.main.WorldToScreenPoint(world) });
+			else if (type == EventTriggerType.PointerClick) h.GetComponent<Selectable>().Click();
+			else if (h.GetComponent<Scrollbar>() != null) h.GetComponent<Scrollbar>().DragTo(world);
+		}
+
+		internal static void Process()
+		{
+			if (Input.touchCount == 0 || Camera.main == null) { Override = null; return; }
+			Touch t = Input.touches[0];
+			Vector3 world = Camera.main.ScreenToWorldPoint(t.position);
+			GameObject over = Override ?? Raycast(world);
+			if (over != hovered && t.phase != TouchPhase.Ended)
+			{
+				if (hovered != null) Execute(hovered, EventTriggerType.PointerExit, world);
+				hovered = over;
+				if (over != null) Execute(over, EventTriggerType.PointerEnter, world);
+			}
+			if (t.phase == TouchPhase.Began)
+			{
+				pressed = over;
+				dragging = false;
+				if (over != null) Execute(over, EventTriggerType.PointerDown, world);
+			}
+			else if (t.phase == TouchPhase.Moved && pressed != null)
+			{
+				if (!dragging) Execute(pressed, EventTriggerType.BeginDrag, world);
+				dragging = true;
+				Execute(pressed, EventTriggerType.Drag, world);
+			}
+			else if (t.phase == TouchPhase.Ended)
+			{
+				if (pressed != null)
+				{
+					Execute(pressed, EventTriggerType.PointerUp, world);
+					if (Handler(over, EventTriggerType.PointerClick) == Handler(pressed, EventTriggerType.PointerClick)) Execute(pressed, EventTriggerType.PointerClick, world);
+					if (dragging) Execute(pressed, EventTriggerType.EndDrag, world);
+				}
+				if (hovered != null) Execute(hovered, EventTriggerType.PointerExit, world);
+				hovered = pressed = null;
+				dragging = false;
+			}
+			Override = null;
+		}
+	}
+}

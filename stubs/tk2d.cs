@@ -1,0 +1,57 @@
+// Stand-in for 2D Toolkit (tk2d), the sprite package: tk2dSprite with its tint colour,
+// tk2dSpriteAnimator with a clip clock that LateUpdate advances (tk2dUISpriteAnimator in the
+// game derives from it), and tk2dSpriteCollectionData as a type only. Written from the game's calls.
+using UnityEngine;
+
+/// <summary>A sprite; the game only tints it (Alfa fades its alpha).</summary>
+public class tk2dSprite : MonoBehaviour
+{
+    Color _color = Color.white;
+
+    public Color color
+    {
+        get { return _color; }
+        set { _color = value; }
+    }
+}
+
+/// <summary>
+/// Plays a sprite clip: each LateUpdate adds the frame's time to the clip clock while playing,
+/// and the current frame follows from the clock and the clip's frame rate.
+/// </summary>
+public class tk2dSpriteAnimator : MonoBehaviour
+{
+    /// <summary>Frames per second of the clip.</summary>
+    public float ClipFps = 30f;
+
+    /// <summary>Whether the clock runs.</summary>
+    public bool Playing = true;
+
+    /// <summary>Seconds the clip has played.</summary>
+    public float ClipTimeSeconds { get; private set; }
+
+    /// <summary>Frames the clip has advanced, from the clock and ClipFps.</summary>
+    public int CurrentFrame
+    {
+        get { return ClipFps > 0f ? (int)Mathf.Floor(ClipTimeSeconds * ClipFps + 1e-4f) : 0; }
+    }
+
+    public virtual void LateUpdate()
+    {
+        UpdateAnimation(Time.deltaTime);
+    }
+
+    /// <summary>Advances the clip clock by deltaTime seconds while playing.</summary>
+    public void UpdateAnimation(float deltaTime)
+    {
+        if (Playing && deltaTime > 0f)
+        {
+            ClipTimeSeconds += deltaTime;
+        }
+    }
+}
+
+/// <summary>A sprite collection; the game names the type only (ISpriteCollectionForceBuild).</summary>
+public class tk2dSpriteCollectionData : MonoBehaviour
+{
+}
