@@ -472,10 +472,11 @@ public class BGAnimation : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reactivates the gameplay objects whatever Location is.
+    /// Reactivates the gameplay objects, which only the gameplay transition (Location 0) hid.
     /// </summary>
     void OnDisable()
     {
+        if (Location != 0) return;
         MainGamePlayUI.SetActive(true);
         MainGamePlay.SetActive(true);
     }

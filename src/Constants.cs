@@ -65,16 +65,10 @@ public class Constants
 	public static string MarketPlace;
 	#endregion
 
-	static Constants()
-	{
-		Init();
-	}
-
 	/// <summary>
-	/// The state of a fresh start: the saved settings read back, the session flags at their
-	/// starting values.
+	/// A fresh start: the saved settings read back, the session flags at their starting values.
 	/// </summary>
-	static void Init()
+	static Constants()
 	{
 		SOUND_STATUS = PlayerPrefs.GetInt("isSound", 0);
 		MUSIC_STATUS = PlayerPrefs.GetInt("isMusic", 0);

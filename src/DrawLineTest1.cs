@@ -459,7 +459,7 @@ public class DrawLineTest1 : MonoBehaviour
         }
         
         foreach (Transform child in transform.FindChild("LetterPanel")) {
-            if (child.name != "MainBG")
+            if (child.name != "MainBG" && child.name != "test_Traing")
             {
                 Destroy(child.gameObject);
             }
@@ -2361,6 +2361,7 @@ public class DrawLineTest1 : MonoBehaviour
                                 if (pointsList != null) {
                                     pointsList.Clear();
                                 }
+                                break;
                             } else {
                                 if (lineDraw != null) {
                                     if (PontDone == 0) {

@@ -224,7 +224,7 @@ public class FindLetter : MonoBehaviour {
         LetterToFind = ltr[index];
         transform.FindChild("Title/txt_letter").GetComponent<Text>().text = LetterToFind;
 
-        // Only "Q" moves the title letter. ManageLtr does not restore it for other letters.
+        // Only "Q" moves the title letter; ManageLtr puts it back at (140, 0) for the others.
         if (LetterToFind == "Q")
         {
             transform.FindChild("Title/txt_letter").GetComponent<RectTransform>().anchoredPosition = new Vector2(140, 8);
@@ -603,6 +603,10 @@ public class FindLetter : MonoBehaviour {
         if (LetterToFind == "Q")
         {
             transform.FindChild("Title/txt_letter").GetComponent<RectTransform>().anchoredPosition = new Vector2(140, 8);
+        }
+        else
+        {
+            transform.FindChild("Title/txt_letter").GetComponent<RectTransform>().anchoredPosition = new Vector2(140, 0);
         }
 
         b1 = transform.FindChild("balloon1").gameObject;

@@ -401,12 +401,11 @@ public class StickerCollection : MonoBehaviour {
 
 	public void OnToyClick()
 	{
-		// isToyClick ensures the save and close run once, even on repeated taps.
+		// isToyClick ensures the close runs once, even on repeated taps.
 		if (!isToyClick) {
 			if (Toy.transform.localScale.x >= 5) {
 				StackManager.Instance.PlayAudio ();
 				isToyClick = true;
-				XMLParser.XMLInst.CreateToy (Toy.name);
 				Invoke ("AfterClickOnToy", 0.5f);
 			}
 		}

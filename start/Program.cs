@@ -175,13 +175,24 @@ public static class Program
 				}
 			case "add":
 				{
+					// A script with its fields (add <path> <Component> [field=value ...]), else a placed
+					// prefab of Resources or a new empty child by that name, as in the editor.
 					GameObject g = Object(words[1]);
-					g.AddComponent(Layout.FindType(words[2]));
+					Type type = null;
+					try { type = Layout.FindType(words[2]); } catch (Exception) { }
+					if (type != null) Layout.Attach(g, type, words.Skip(3));
+					else
+					{
+						GameObject prefab = Resources.Load(words[2]) as GameObject;
+						GameObject child = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
+						child.name = words[2].Substring(words[2].LastIndexOf('/') + 1);
+						child.transform.SetParent(g.transform, false);
+					}
 					Engine.Step(Frame);
 					break;
 				}
 			case "show":
-				if (words.Length > 1) Show(Object(words[1]).transform, 1);
+				if (words.Length > 1) Show(Object(string.Join(" ", words.Skip(1))).transform, 1);
 				else foreach (GameObject g in Engine.Roots.ToArray()) Show(g.transform, 1);
 				break;
 			case "quit":
@@ -205,7 +216,35 @@ public static class Program
 		if (sr != null && sr.sprite != null) line += " sprite=" + sr.sprite.name;
 		Toggle toggle = t.GetComponent<Toggle>();
 		if (toggle != null) line += " isOn=" + toggle.isOn;
-		Console.WriteLine(line);
+		Console.WriteLine(line + State(t));
 		foreach (Transform c in t) Show(c, depth + 1);
 	}
+
+	/// <summary>Turn, scale, camera size, tints, material, sorting, emission, line points and clip frame, where they differ from the engine's defaults or the component is there.</summary>
+	static string State(Transform t)
+	{
+		string s = "";
+		if (t.localEulerAngles != Vector3.zero) s += " rot=" + V(t.localEulerAngles);
+		if (t.localScale != Vector3.one) s += " scale=" + V(t.localScale);
+		Camera cam = t.GetComponent<Camera>();
+		if (cam != null) s += " size=" + F(cam.orthographicSize) + " aspect=" + F(cam.aspect);
+		tk2dSprite sprite = t.GetComponent<tk2dSprite>();
+		if (sprite != null) s += " color=" + sprite.color;
+		SpriteRenderer sr = t.GetComponent<SpriteRenderer>();
+		if (sr != null) s += " color=" + sr.color;
+		Graphic graphic = t.GetComponent<Graphic>();
+		if (graphic != null && graphic.color != Color.white) s += " color=" + graphic.color;
+		Renderer r = t.GetComponent<Renderer>();
+		if (r != null) s += " offset=" + F(r.material.mainTextureOffset.x) + "," + F(r.material.mainTextureOffset.y) + " queue=" + r.material.renderQueue + " order=" + r.sortingOrder;
+		LineRenderer line = t.GetComponent<LineRenderer>();
+		if (line != null) s += " points=" + line.positionCount;
+		ParticleSystem ps = t.GetComponent<ParticleSystem>();
+		if (ps != null) s += " rate=" + F(ps.emissionRate);
+		tk2dSpriteAnimator anim = t.GetComponent<tk2dSpriteAnimator>();
+		if (anim != null) s += " frame=" + anim.CurrentFrame;
+		return s;
+	}
+
+	static string F(float v) { return (v + 0f).ToString("0.###", CultureInfo.InvariantCulture); }
+	static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
 }

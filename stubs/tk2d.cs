@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit (tk2d), the sprite package: tk2dSprite with its tint colour,
 // tk2dSpriteAnimator with a clip clock that LateUpdate advances (tk2dUISpriteAnimator in the
-// game derives from it), and tk2dSpriteCollectionData as a type only. Written from the game's calls.
+// game derives from it), tk2dUIManager driving the game's UI clock, and tk2dSpriteCollectionData
+// as a type only. Written from the game's calls.
 using UnityEngine;
 
 /// <summary>A sprite; the game only tints it (Alfa fades its alpha).</summary>
@@ -47,6 +48,34 @@ public class tk2dSpriteAnimator : MonoBehaviour
         if (Playing && deltaTime > 0f)
         {
             ClipTimeSeconds += deltaTime;
+        }
+    }
+}
+
+/// <summary>
+/// The UI manager's part of the UI clock: it starts tk2dUITime when it wakes and advances it each
+/// frame, before the animators read it in LateUpdate. tk2dUITime is in the game's code, so it is
+/// called by name. Without a manager in the scene the clock keeps its fixed 1/60 s step.
+/// </summary>
+public class tk2dUIManager : MonoBehaviour
+{
+    static readonly System.Type clock = System.Type.GetType("tk2dUITime, Game");
+
+    void Awake()
+    {
+        Tick("Init");
+    }
+
+    void Update()
+    {
+        Tick("Update");
+    }
+
+    static void Tick(string method)
+    {
+        if (clock != null)
+        {
+            clock.GetMethod(method).Invoke(null, null);
         }
     }
 }

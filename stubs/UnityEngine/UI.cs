@@ -146,6 +146,24 @@ namespace UnityEngine.UI
 	}
 	public class Outline : Shadow { }
 
+	/// <summary>Lays its active children out top-down from the top of its rect, each by its own height, as the engine's layout pass does.</summary>
+	public class VerticalLayoutGroup : Behaviour
+	{
+		public float spacing;
+		void LateUpdate()
+		{
+			RectTransform r = (RectTransform)transform;
+			float y = r.sizeDelta.y * (1f - r.pivot.y);
+			foreach (Transform child in transform)
+			{
+				if (!child.gameObject.activeSelf) continue;
+				float h = ((RectTransform)child).sizeDelta.y;
+				child.localPosition = new Vector3(0, y - h / 2f, child.localPosition.z);
+				y -= h + spacing;
+			}
+		}
+	}
+
 	public class CanvasScaler : Behaviour
 	{
 		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
@@ -195,6 +213,8 @@ namespace UnityEngine.EventSystems
 				Graphic gr = g.GetComponent<Graphic>();
 				RectTransform r = (RectTransform)g.transform;
 				if (gr == null || !gr.enabled || !gr.raycastTarget || r.sizeDelta.x <= 0 || r.sizeDelta.y <= 0) continue;
+				// A rect scaled to nothing (here or above) covers no point of the screen.
+				if (r.lossyScale.x == 0 || r.lossyScale.y == 0) continue;
 				Vector3 p = r.InverseTransformPoint(world);
 				if (Math.Abs(p.x) > r.sizeDelta.x / 2 || Math.Abs(p.y) > r.sizeDelta.y / 2) continue;
 				Canvas c = NearestCanvas(g);
