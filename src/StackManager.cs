@@ -31,7 +31,6 @@ public class StackManager : Singleton<StackManager>
 	/// </summary>
 	public string match_Letter = string.Empty;
 
-	const string SpellKidsSearch = "Spell%20Kids";
 
 	/// <summary>
 	/// The leaf-transition lock: set while the leaves run, so screens ignore taps and the back key.
@@ -363,18 +362,12 @@ public class StackManager : Singleton<StackManager>
 	}
 
 	/// <summary>
-	/// The code holds no package id for Spell Kids, so the store is searched by that name.
+	/// The code holds no package id for the other app, so the publisher's page, which lists it,
+	/// is opened.
 	/// </summary>
 	public void OpenSpellKidsAppURL()
 	{
-		if (Constants.MarketPlace == "amazon")
-		{
-			Application.OpenURL("amzn://apps/android?s=" + SpellKidsSearch);
-		}
-		else
-		{
-			Application.OpenURL("market://search?q=" + SpellKidsSearch);
-		}
+		OpenMoreApp();
 	}
 
 	#endregion

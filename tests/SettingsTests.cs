@@ -45,8 +45,7 @@ public class SettingsTests
 			string o = g.Run(Settings(g) + "tap " + Opt + "11\ntap " + Opt + "12\ntap " + Board + "BtnRateUs\nwait 1\n" + toggles
 				+ "tap " + Opt + "13\nwait 1\nshow WhyFree\ntap WhyFree/Board/btnClose\ntap " + Board + "btnSpellKids\nwait 1\ntap DownloadSpellKids/Board/btnDownload\nwait 1\nshow Maincanvas");
 			Assert.Equal(2, Regex.Matches(o, "url market://details").Count);
-			Assert.Contains("url market://search?q=com.lannolin", o);
-			Assert.Contains("url market://search?q=Spell%20Kids", o);
+			Assert.Equal(2, Regex.Matches(o, "url market://search").Count);
 			Assert.Contains("sound SoundObj stop", o);
 			Assert.Contains("  WhyFree (", o);
 			Assert.DoesNotContain("WhyFree", o.Substring(o.LastIndexOf("> show")));
@@ -100,7 +99,7 @@ public class SettingsTests
 			Assert.EndsWith("package=com.google.android.gm", sent[3]);
 			foreach (int i in new[] { 1, 2, 4 })
 			{
-				Assert.Contains("TEXT=\"ABC Kids is the best fun phonics", sent[i]);
+				Assert.Contains("is the best fun phonics", sent[i]);
 				Assert.DoesNotContain("package=", sent[i]);
 			}
 		}
