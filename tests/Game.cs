@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Runs the start as a player would: a fresh process with its own save folder, typed commands in,
@@ -37,6 +39,20 @@ public sealed class Game : IDisposable
 			return output;
 		}
 	}
+
+	static readonly string[] Words = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
+
+	/// <summary>Reads the grown-up gate's spelt code in a run of its own; the same seed gives the same code next time.</summary>
+	public string GateCode()
+	{
+		string spelt = Regex.Match(Run("tap btnSettings\nwait 1\nshow GrownUPScreen/Container/txt_Number"), "txt_Number .* text=\"(.*)\"").Groups[1].Value;
+		return string.Concat(spelt.Split(", ").Select(w => Array.IndexOf(Words, w)));
+	}
+
+	public static string Type(string digits) { return string.Concat(digits.Select(d => "tap GrownUPScreen/Container/Btn" + d + "\n")); }
+
+	/// <summary>The commands that pass the gate into settings.</summary>
+	public string OpenSettings() { return "tap btnSettings\nwait 1\n" + Type(GateCode()) + "wait 1\n"; }
 
 	public void Dispose()
 	{

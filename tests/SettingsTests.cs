@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -7,28 +6,15 @@ using Xunit;
 public class SettingsTests
 {
 	const string Keys = "GrownUPScreen/Container/", Opt = "SettingScreen/SettingScreenBoard/OptionsPanel/", Board = "SettingScreen/SettingScreenBoard/";
-	static readonly string[] Words = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
-
-	/// <summary>Opens the gate once to read the spelt code (the same seed gives the same code at the restart).</summary>
-	static string Code(Game g)
-	{
-		string o = g.Run("tap btnSettings\nwait 1\nshow " + Keys + "txt_Number");
-		string spelt = Regex.Match(o, "txt_Number .* text=\"(.*)\"").Groups[1].Value;
-		return string.Concat(spelt.Split(", ").Select(w => Array.IndexOf(Words, w)));
-	}
-
-	static string Type(string digits) { return string.Concat(digits.Select(d => "tap " + Keys + "Btn" + d + "\n")); }
-
-	static string Settings(Game g) { return "tap btnSettings\nwait 1\n" + Type(Code(g)) + "wait 1\n"; }
 
 	[Fact]
 	public void GateOpensSettingsOnlyForTheSpeltCode()
 	{
 		using (Game g = new Game())
 		{
-			string code = Code(g), wrong = code.Substring(0, 3) + (code[3] == '9' ? '0' : '9');
-			string o = g.Run("tap btnSettings\nwait 1\n" + Type(wrong + "1") + "wait 1\nshow " + Keys + "InputText\nshow SettingScreen\ntap " + Keys + "InputBack\n"
-				+ Type(code.Substring(3)) + "wait 1\nshow SettingScreen/btnClose\ntap SettingScreen/btnClose\nwait 1\nshow btnSettings");
+			string code = g.GateCode(), wrong = code.Substring(0, 3) + (code[3] == '9' ? '0' : '9');
+			string o = g.Run("tap btnSettings\nwait 1\n" + Game.Type(wrong + "1") + "wait 1\nshow " + Keys + "InputText\nshow SettingScreen\ntap " + Keys + "InputBack\n"
+				+ Game.Type(code.Substring(3)) + "wait 1\nshow SettingScreen/btnClose\ntap SettingScreen/btnClose\nwait 1\nshow btnSettings");
 			Assert.Matches("InputText .* text=\"" + wrong + "\"", o);
 			Assert.Contains("error no active object SettingScreen\n", o);
 			Assert.Contains("  btnClose", o);
@@ -42,7 +28,7 @@ public class SettingsTests
 		using (Game g = new Game())
 		{
 			string toggles = string.Concat(new[] { "1", "2", "3", "4", "6", "8" }.Select(n => "tap " + Opt + n + "/Toggle\n"));
-			string o = g.Run(Settings(g) + "tap " + Opt + "11\ntap " + Opt + "12\ntap " + Board + "BtnRateUs\nwait 1\n" + toggles
+			string o = g.Run(g.OpenSettings() + "tap " + Opt + "11\ntap " + Opt + "12\ntap " + Board + "BtnRateUs\nwait 1\n" + toggles
 				+ "tap " + Opt + "13\nwait 1\nshow WhyFree\ntap WhyFree/Board/btnClose\ntap " + Board + "btnSpellKids\nwait 1\ntap DownloadSpellKids/Board/btnDownload\nwait 1\nshow Maincanvas");
 			Assert.Equal(2, Regex.Matches(o, "url market://details").Count);
 			Assert.Equal(2, Regex.Matches(o, "url market://search").Count);
@@ -50,7 +36,7 @@ public class SettingsTests
 			Assert.Contains("  WhyFree (", o);
 			Assert.DoesNotContain("WhyFree", o.Substring(o.LastIndexOf("> show")));
 			Assert.DoesNotContain("DownloadSpellKids", o.Substring(o.LastIndexOf("> show")));
-			o = g.Run(Settings(g) + "show " + Opt.TrimEnd('/'));
+			o = g.Run(g.OpenSettings() + "show " + Opt.TrimEnd('/'));
 			Assert.DoesNotContain("SoundObj play", o);
 			Assert.DoesNotContain("oneshot click", o);
 			Assert.Equal(6, Regex.Matches(o, "isOn=False").Count);
@@ -64,7 +50,7 @@ public class SettingsTests
 		{
 			Directory.CreateDirectory(g.DataPath);
 			File.WriteAllText(Path.Combine(g.DataPath, "prefs.txt"), "SessionCount\t5\n");
-			string o = g.Run(Settings(g) + "show RateUsScreen\ntap RateUsScreen/Board/Yes\nwait 1\nshow SettingScreen/btnClose");
+			string o = g.Run(g.OpenSettings() + "show RateUsScreen\ntap RateUsScreen/Board/Yes\nwait 1\nshow SettingScreen/btnClose");
 			Assert.Contains("text=\"Please Visit Google Play Store to Review\"", o);
 			Assert.Contains("url market://details", o);
 			Assert.Contains("  btnClose", o);
@@ -74,7 +60,7 @@ public class SettingsTests
 		{
 			Directory.CreateDirectory(g.DataPath);
 			File.WriteAllText(Path.Combine(g.DataPath, "prefs.txt"), "SessionCount\t1\n");
-			string o = g.Run(Settings(g) + "tap RateUsScreen/Board/No\nwait 1\nshow Maincanvas");
+			string o = g.Run(g.OpenSettings() + "tap RateUsScreen/Board/No\nwait 1\nshow Maincanvas");
 			Assert.DoesNotContain("url", o);
 			Assert.DoesNotContain("RateUsScreen", o.Substring(o.LastIndexOf("> show")));
 			Assert.Contains("SettingScreen", o.Substring(o.LastIndexOf("> show")));
@@ -83,7 +69,7 @@ public class SettingsTests
 
 	static string Share(Game g, string then = "")
 	{
-		return g.Run(Settings(g) + string.Concat(new[] { "Facebook", "WhatsApp", "Twitter", "Email", "Share" }.Select(b => "tap " + Board + "SharePanel/btn" + b + "\nwait 1\n")) + then);
+		return g.Run(g.OpenSettings() + string.Concat(new[] { "Facebook", "WhatsApp", "Twitter", "Email", "Share" }.Select(b => "tap " + Board + "SharePanel/btn" + b + "\nwait 1\n")) + then);
 	}
 
 	[Fact]

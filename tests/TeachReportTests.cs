@@ -7,15 +7,11 @@ using Xunit;
 public class TeachReportTests
 {
 	const string Teach = "TeachMode/TeachMode-Root/", Hide = "HideSettingScreen/HideSetting-Root/", Player = "PlayerSetting/PlayerSetting-Root/";
-	static readonly string[] Words = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
-
 	/// <summary>A new game (offline, so no rate prompt) and the commands that pass the grown-up gate into settings and tap option n.</summary>
 	static string Option(Game g, int n)
 	{
 		g.Online = false;
-		string spelt = Regex.Match(g.Run("tap btnSettings\nwait 1\nshow GrownUPScreen/Container/txt_Number"), "text=\"(.*)\"").Groups[1].Value;
-		string keys = string.Concat(spelt.Split(", ").Select(w => "tap GrownUPScreen/Container/Btn" + Array.IndexOf(Words, w) + "\n"));
-		return "tap btnSettings\nwait 1\n" + keys + "wait 1\ntap SettingScreen/SettingScreenBoard/OptionsPanel/" + n + "\nwait 0.5\n";
+		return g.OpenSettings() + "tap SettingScreen/SettingScreenBoard/OptionsPanel/" + n + "\nwait 0.5\n";
 	}
 
 	[Fact]
