@@ -34,6 +34,17 @@ public class TracingTests
 	}
 
 	[Fact]
+	public void LowerCaseVIsTracedToTheEndInTwoStrokesSplitAtItsPoint()
+	{
+		using (Game g = new Game())
+		{
+			string o = g.Run("tap engine2\nwait 3\ntap LetterContainer/btnV\nwait 3\n" + Line(-1.2f, 1.25f, 0, -1.25f) + Line(0, -1.25f, 1.2f, 1.25f) + "wait 3\n");
+			Assert.Contains("oneshot fantastic", o);
+			Assert.Contains("LetterName=\"v\"", File.ReadAllText(Path.Combine(g.DataPath, "GameData.xml")));
+		}
+	}
+
+	[Fact]
 	public void AJumpOrAnEarlyLiftResetsTheStrokeAndARetryFromItsStartCompletesIt()
 	{
 		using (Game g = new Game())
