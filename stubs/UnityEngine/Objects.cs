@@ -318,8 +318,17 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta;
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+		/// <summary>Measured from the anchor's point in the parent's rect (anchorMin; the anchors are points here).</summary>
+		public Vector2 anchoredPosition { get { return localPosition - AnchorPoint; } set { localPosition = new Vector3(value.x, value.y, localPosition.z) + AnchorPoint; } }
+		public Vector3 anchoredPosition3D { get { return localPosition - AnchorPoint; } set { localPosition = value + AnchorPoint; } }
+		Vector3 AnchorPoint
+		{
+			get
+			{
+				RectTransform p = parent as RectTransform;
+				return p == null ? Vector3.zero : new Vector3(p.sizeDelta.x * (anchorMin.x - p.pivot.x), p.sizeDelta.y * (anchorMin.y - p.pivot.y), 0);
+			}
+		}
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }
