@@ -296,7 +296,6 @@ namespace UnityEngine
 	}
 
 	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
-	public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
 	public static class Screen
 	{
@@ -304,7 +303,6 @@ namespace UnityEngine
 		public static int height { get { return Device.ScreenHeight; } }
 		public static int sleepTimeout;
 		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait, autorotateToPortraitUpsideDown;
-		public static ScreenOrientation orientation;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -325,15 +323,11 @@ namespace UnityEngine
 		static Touch[] current = new Touch[0];
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
-		public static bool multiTouchEnabled = true;
 		public static Touch[] touches { get { return current; } }
 		public static int touchCount { get { return current.Length; } }
-		public static Touch GetTouch(int i) { return current[i]; }
 		public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
-		public static bool GetKey(KeyCode k) { return keysDown.Contains(k); }
 		public static bool GetMouseButtonDown(int b) { return current.Any(t => t.phase == TouchPhase.Began); }
 		public static bool GetMouseButtonUp(int b) { return current.Any(t => t.phase == TouchPhase.Ended); }
-		public static bool GetMouseButton(int b) { return current.Any(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled); }
 
 		public static void SetTouch(TouchPhase phase, Vector2 screenPosition)
 		{
@@ -351,15 +345,12 @@ namespace UnityEngine
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
 
 	public static class Application
 	{
 		public static bool isQuitting;
 		public static NetworkReachability internetReachability { get { return Device.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; } }
 		public static string persistentDataPath { get { return Device.DataPath; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static int targetFrameRate;
 		public static void Quit() { isQuitting = true; Device.Record("quit"); }
 		public static void OpenURL(string url) { Device.Record("url " + url); }
 	}

@@ -31,15 +31,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
 	public class Canvas : Behaviour
 	{
 		public Camera worldCamera;
 		public int sortingOrder;
-		public bool overrideSorting;
 		public string sortingLayerName = "Default";
-		public RenderMode renderMode = RenderMode.ScreenSpaceCamera;
 	}
 
 	public static class RectTransformUtility
@@ -60,7 +56,6 @@ namespace UnityEngine
 		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public int sortingLayerID;
 		/// <summary>A unit square under the object's scale.</summary>
 		public Bounds bounds { get { return new Bounds { center = transform.position, size = transform.lossyScale }; } }
 	}
@@ -100,7 +95,7 @@ namespace UnityEngine
 	{
 		public Shader shader;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
 		public int renderQueue = 2000;
 		public Color color = Color.white;
 		Material() { }
@@ -108,14 +103,12 @@ namespace UnityEngine
 		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; renderQueue = source.renderQueue; name = source.name; }
 		public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
 		public void SetTextureScale(string property, Vector2 scale) { mainTextureScale = scale; }
-		public void SetColor(string property, Color c) { color = c; }
 	}
 
 	public class Sprite : Object
 	{
 		Texture2D tex;
 		public Texture2D texture { get { return tex ?? (tex = new Texture2D { name = name }); } }
-		public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
 	}
 
 	/// <summary>A blank clip one second long.</summary>
@@ -125,7 +118,6 @@ namespace UnityEngine
 	{
 		static float vol = 1f;
 		public static float volume { get { return vol; } set { vol = value; Device.Record("volume " + value); } }
-		public static bool pause;
 	}
 
 	public class AudioSource : Behaviour
@@ -141,7 +133,6 @@ namespace UnityEngine
 			Device.Record("sound " + name + " play " + (clip == null ? "none" : clip.name) + (loop ? " (loop)" : ""));
 		}
 		public void Stop() { if (endTime >= 0) Device.Record("sound " + name + " stop"); endTime = -1f; }
-		public void Pause() { Stop(); }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float scale) { Device.Record("sound " + name + " oneshot " + (c == null ? "none" : c.name)); }
 	}
@@ -174,9 +165,6 @@ namespace UnityEngine
 		public void ResetTrigger(string trigger) { parameters.Remove(trigger); }
 		public void SetBool(string key, bool value) { parameters[key] = value; Device.Record("animator " + name + " " + key + "=" + value); }
 		public bool GetBool(string key) { object v; return parameters.TryGetValue(key, out v) && (bool)v; }
-		public void SetInteger(string key, int value) { parameters[key] = value; Device.Record("animator " + name + " " + key + "=" + value); }
-		public void SetFloat(string key, float value) { parameters[key] = value; }
-		public void Play(string state) { Device.Record("animator " + name + " play " + state); }
 	}
 
 	public class AnimationClip : Object { public float length = 1f; }

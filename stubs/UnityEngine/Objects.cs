@@ -12,8 +12,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Object
@@ -37,7 +35,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { Destroy(o, 0f); }
 		public static void Destroy(Object o, float t) { if (o != null) Engine.ScheduleDestroy(o, Time.time + t); }
-		public static void DestroyImmediate(Object o) { if (o != null) Engine.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o) { }
 
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
@@ -53,7 +50,6 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type t) { return Engine.SceneObjects().SelectMany(g => g.components).FirstOrDefault(c => t.IsInstanceOfType(c) && c.gameObject.activeInHierarchy); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.SceneObjects().SelectMany(g => g.components).OfType<T>().Where(c => (c as Component).gameObject.activeInHierarchy).ToArray(); }
 	}
 
 	public class Component : Object
@@ -66,10 +62,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public Component GetComponent(string t) { return go.GetComponent(t); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions o) { go.SendMessage(method, o); }
@@ -130,8 +122,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); Engine.Track(this); }
 		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Key == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(i => i.Key == methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class GameObject : Object
@@ -168,7 +158,6 @@ namespace UnityEngine
 				return p == null ? !isAsset && Engine.IsRoot(this) : p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -196,13 +185,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type t) { return components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
-		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return Engine.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
-		}
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
@@ -217,7 +199,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
-		public bool CompareTag(string t) { return tag == t; }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -264,16 +245,12 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
 		public void SetSiblingIndex(int i)
 		{
 			if (parentT == null) return;
 			parentT.children.Remove(this);
 			parentT.children.Insert(Math.Max(0, Math.Min(i, parentT.children.Count)), this);
 		}
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public IEnumerator GetEnumerator()
 		{
@@ -310,8 +287,6 @@ namespace UnityEngine
 		}
 		public void Translate(Vector3 d) { localPos += localRot * d; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 e) { localRot = localRot * Quaternion.Euler(e); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 	}
 
 	public class RectTransform : Transform
@@ -320,7 +295,6 @@ namespace UnityEngine
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
 		/// <summary>Measured from the anchor's point in the parent's rect (anchorMin; the anchors are points here).</summary>
 		public Vector2 anchoredPosition { get { return localPosition - AnchorPoint; } set { localPosition = new Vector3(value.x, value.y, localPosition.z) + AnchorPoint; } }
-		public Vector3 anchoredPosition3D { get { return localPosition - AnchorPoint; } set { localPosition = value + AnchorPoint; } }
 		Vector3 AnchorPoint
 		{
 			get
@@ -329,6 +303,5 @@ namespace UnityEngine
 				return p == null ? Vector3.zero : new Vector3(p.sizeDelta.x * (anchorMin.x - p.pivot.x), p.sizeDelta.y * (anchorMin.y - p.pivot.y), 0);
 			}
 		}
-		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }

@@ -9,9 +9,6 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
-
 	/// <summary>A handler set in a layout: a method by name on a script of an object, with an optional fixed argument.</summary>
 	public class PersistentCall
 	{
@@ -25,24 +22,10 @@ namespace UnityEngine.Events
 			if (target == null) return;
 			Component c = target.GetComponent(component);
 			if (c == null) { Debug.LogError("no " + component + " on " + target.name + " for " + method); return; }
-			MethodInfo m = Engine_FindMethod(c.GetType(), method, 1) ?? Engine_FindMethod(c.GetType(), method, 0);
+			MethodInfo m = Engine.FindMethod(c.GetType(), method, 1) ?? Engine.FindMethod(c.GetType(), method, 0);
 			object arg = hasArgument ? argument : dynamicArgument;
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { Layout.ConvertArgument(arg, m.GetParameters()[0].ParameterType) };
-			Engine_Invoke(c, m, args);
-		}
-		static MethodInfo Engine_FindMethod(Type t, string name, int count)
-		{
-			for (; t != null; t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == count);
-				if (m != null) return m;
-			}
-			return null;
-		}
-		static void Engine_Invoke(object target, MethodInfo m, object[] args)
-		{
-			try { m.Invoke(target, args); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			Engine.Invoke(c, m, args);
 		}
 	}
 
@@ -54,20 +37,12 @@ namespace UnityEngine.Events
 
 	public class UnityEvent : UnityEventBase
 	{
-		readonly List<UnityAction> listeners = new List<UnityAction>();
-		public void AddListener(UnityAction a) { listeners.Add(a); }
-		public void RemoveListener(UnityAction a) { listeners.Remove(a); }
-		public void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke() { InvokePersistent(null); foreach (UnityAction a in listeners.ToArray()) a(); }
+		public void Invoke() { InvokePersistent(null); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> a) { listeners.Add(a); }
-		public void RemoveListener(UnityAction<T0> a) { listeners.Remove(a); }
-		public void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke(T0 value) { InvokePersistent(value); foreach (UnityAction<T0> a in listeners.ToArray()) a(value); }
+		public void Invoke(T0 value) { InvokePersistent(value); }
 	}
 }
 
@@ -96,8 +71,6 @@ namespace UnityEngine.UI
 		public bool preserveAspect;
 		public void SetNativeSize() { if (sprite != null) ((RectTransform)transform).sizeDelta = new Vector2(sprite.texture.width, sprite.texture.height); }
 	}
-
-	public class RawImage : MaskableGraphic { public Texture texture; }
 
 	public class Selectable : Behaviour
 	{
