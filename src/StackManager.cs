@@ -186,6 +186,7 @@ public class StackManager : Singleton<StackManager>
 			{
 				Constants.StickerScreenLaunch = 0;
 				top.GetComponent<FindLetter>().StartCoroutine("CloseScreen");
+				Destroy(GameObject.Find("GameplayClose"));
 			}
 			else if (top.GetComponent<DrawLineTest1>() != null)
 			{

@@ -6,7 +6,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -45,7 +44,8 @@ public static class Program
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
+		// The 1280x720 design at the canvas's 1/64 scale: 720 / 64 / 2 units above and below.
+		camera.AddComponent<Camera>().orthographicSize = 5.625f;
 		camera.AddComponent<UIGameCamera>();
 
 		GameObject canvas = new GameObject("Maincanvas");
@@ -108,18 +108,19 @@ public static class Program
 		return new Vector3(n[0], n[1], 0);
 	}
 
-	/// <summary>One finger along world points: down at the first, moved through the rest, lifted at the last, a frame each.</summary>
-	static void Touch(Vector3[] points, GameObject from, GameObject to)
+	/// <summary>One finger along world points: down at the first, moved through the rest, lifted at the last, a frame each. A point off the screen is refused before the finger goes down.</summary>
+	static void Touch(Vector3[] points)
 	{
+		foreach (Vector3 p in points)
+		{
+			Vector2 s = Screen(p);
+			if (s.x < 0 || s.y < 0 || s.x > UnityEngine.Screen.width || s.y > UnityEngine.Screen.height) throw new ArgumentException("the point " + p + " is off the screen");
+		}
 		for (int i = 0; i < points.Length; i++)
 		{
-			TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
-			if (i == 0) EventSystem.Override = from;
-			else if (i == points.Length - 1 && to != null && EventSystem.Raycast(points[i]) == null) EventSystem.Override = to;
-			Input.SetTouch(phase, Screen(points[i]));
+			Input.SetTouch(i == 0 ? TouchPhase.Began : TouchPhase.Moved, Screen(points[i]));
 			Engine.Step(Frame);
 		}
-		if (to != null && EventSystem.Raycast(points[points.Length - 1]) == null) EventSystem.Override = to;
 		Input.SetTouch(TouchPhase.Ended, Screen(points[points.Length - 1]));
 		Engine.Step(Frame);
 	}
@@ -130,18 +131,16 @@ public static class Program
 		{
 			case "tap":
 				{
-					GameObject g = Object(words[1]);
-					Touch(new[] { g.transform.position }, g, g);
+					Touch(new[] { Object(words[1]).transform.position });
 					break;
 				}
 			case "touch":
-				Touch(words.Skip(1).Select(Point).ToArray(), null, null);
+				Touch(words.Skip(1).Select(Point).ToArray());
 				break;
 			case "drag":
 				{
-					GameObject from = Object(words[1]), to = Object(words[2]);
-					Vector3 a = from.transform.position, b = to.transform.position;
-					Touch(Enumerable.Range(0, 11).Select(i => a + (b - a) * (i / 10f)).ToArray(), from, to);
+					Vector3 a = Object(words[1]).transform.position, b = Object(words[2]).transform.position;
+					Touch(Enumerable.Range(0, 11).Select(i => a + (b - a) * (i / 10f)).ToArray());
 					break;
 				}
 			case "wait":

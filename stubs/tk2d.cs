@@ -17,16 +17,13 @@ public class tk2dSprite : MonoBehaviour
 }
 
 /// <summary>
-/// Plays a sprite clip: each LateUpdate adds the frame's time to the clip clock while playing,
-/// and the current frame follows from the clock and the clip's frame rate.
+/// Plays a sprite clip: each LateUpdate adds the frame's time to the clip clock, and the current
+/// frame follows from the clock and the clip's frame rate.
 /// </summary>
 public class tk2dSpriteAnimator : MonoBehaviour
 {
     /// <summary>Frames per second of the clip.</summary>
-    public float ClipFps = 30f;
-
-    /// <summary>Whether the clock runs.</summary>
-    public bool Playing = true;
+    const float ClipFps = 30f;
 
     /// <summary>Seconds the clip has played.</summary>
     public float ClipTimeSeconds { get; private set; }
@@ -34,7 +31,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
     /// <summary>Frames the clip has advanced, from the clock and ClipFps.</summary>
     public int CurrentFrame
     {
-        get { return ClipFps > 0f ? (int)Mathf.Floor(ClipTimeSeconds * ClipFps + 1e-4f) : 0; }
+        get { return (int)Mathf.Floor(ClipTimeSeconds * ClipFps + 1e-4f); }
     }
 
     public virtual void LateUpdate()
@@ -42,10 +39,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
         UpdateAnimation(Time.deltaTime);
     }
 
-    /// <summary>Advances the clip clock by deltaTime seconds while playing.</summary>
+    /// <summary>Advances the clip clock by deltaTime seconds.</summary>
     public void UpdateAnimation(float deltaTime)
     {
-        if (Playing && deltaTime > 0f)
+        if (deltaTime > 0f)
         {
             ClipTimeSeconds += deltaTime;
         }

@@ -42,7 +42,8 @@ public class FindMatchTests
 	[Fact]
 	public void MatchLettersThreeMatchesFinishTheRoundThenNextRoundAndClose()
 	{
-		string drags = string.Concat(from u in "123" from l in "123" select "drag " + M + "/LetterU_" + u + " " + M + "/LetterL_" + l + "\nwait 0.5\n");
+		// The lower row's order is not seeded, so a drag between two upper-case letters makes sure one partner is wrong.
+		string drags = "drag " + M + "/LetterU_1 " + M + "/LetterU_2\nwait 0.5\n" + string.Concat(from u in "123" from l in "123" select "drag " + M + "/LetterU_" + u + " " + M + "/LetterL_" + l + "\nwait 0.5\n");
 		using (Game g = new Game())
 		{
 			string o = g.Run(Match + "show " + M + "/LetterU_1\n" + drags + "wait 3\nshow " + M + "/panel_Next\ntap " + M + "/panel_Next/btnFindNext\nwait 6\n" + Close);

@@ -5,7 +5,7 @@ using Xunit;
 public class RewardsTests
 {
 	// One finished round of Find the letter: every balloon is tapped (wrong ones only wobble), then Next.
-	const string Round = "tap FindLetter/balloon1\ntap FindLetter/balloon2\ntap FindLetter/balloon3\ntap FindLetter/balloon4\nwait 5\ntap FindLetter/panel_Next/btnFindNext\nwait 8\n";
+	const string Round = "tap FindLetter/balloon1\ntap FindLetter/balloon2\ntap FindLetter/balloon3\ntap FindLetter/balloon4\nwait 8\ntap FindLetter/panel_Next/btnFindNext\nwait 8\n";
 	const string ThreeRounds = "tap engine3\nwait 4\n" + Round + Round + Round;
 
 	// The printed lines of the n-th command that starts with the given text.

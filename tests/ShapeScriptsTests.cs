@@ -9,14 +9,14 @@ public class ShapeScriptsTests
 		{
 			g.Screen = "2160x1080";
 			string o = g.Run("show Main Camera\nshow btnSettings\ntap btnSettings\nwait 1\nshow GrownUPScreen/Container\nscreen 1280x800\nshow Main Camera\nshow GrownUPScreen/Container");
-			Assert.Contains("Main Camera (0.0, 0.0, -10.0) size=5 aspect=2", o);
+			Assert.Contains("Main Camera (0.0, 0.0, -10.0) size=5.625 aspect=2", o);
 			Assert.Contains("btnSettings (-10.2, 4.7, 0.0)", o);
 			Assert.Contains("Container (0.0, 0.0, 0.0) scale=(1.25, 1.25, 1)", o);
-			Assert.Contains("Main Camera (0.0, 0.0, -10.0) size=5.556 aspect=1.6", o);
+			Assert.Contains("Main Camera (0.0, 0.0, -10.0) size=6.25 aspect=1.6", o);
 			Assert.Contains("Container (0.0, 0.0, 0.0)\n", o);
 			g.Screen = "1024x768";
 			o = g.Run("show Main Camera\nshow btnSettings");
-			Assert.Contains("Main Camera (0.0, 0.0, -10.0) size=5 aspect=1.5", o);
+			Assert.Contains("Main Camera (0.0, 0.0, -10.0) size=5.625 aspect=1.5", o);
 			Assert.Contains("btnSettings (-7.6, 4.7, 0.0)", o);
 		}
 	}

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static bool Online = true;
 		public static List<string> InstalledApps = new List<string>();
 		public static string DataPath;
-		public static readonly List<string> Records = new List<string>();
 		public static Action<string> OnRecord;
 
 		/// <summary>GAME_SCREEN (WxH), GAME_SEED, GAME_ONLINE (0 or 1), GAME_APPS (package ids), GAME_DATA (save folder).</summary>
@@ -39,7 +38,6 @@ namespace UnityEngine
 
 		public static void Record(string line)
 		{
-			Records.Add(line);
 			if (OnRecord != null) OnRecord(line);
 		}
 	}
@@ -282,8 +280,7 @@ namespace UnityEngine
 	{
 		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad, timeScale = 1f;
 		public static float maximumDeltaTime = 0.3333333f;
-		public static int frameCount;
-		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0; timeScale = 1; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0; timeScale = 1; }
 		internal static void Advance(float delta)
 		{
 			unscaledDeltaTime = delta;
@@ -291,29 +288,27 @@ namespace UnityEngine
 			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
 			realtimeSinceStartup += delta;
-			frameCount++;
 		}
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+	public static class SleepTimeout { public const int SystemSetting = -2; }
 
 	public static class Screen
 	{
 		public static int width { get { return Device.ScreenWidth; } }
 		public static int height { get { return Device.ScreenHeight; } }
 		public static int sleepTimeout;
-		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait, autorotateToPortraitUpsideDown;
+		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Space, Return, Backspace }
+	public enum KeyCode { None, Escape }
 
 	public struct Touch
 	{
 		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -332,7 +327,7 @@ namespace UnityEngine
 		public static void SetTouch(TouchPhase phase, Vector2 screenPosition)
 		{
 			Vector2 last = current.Length > 0 ? current[0].position : screenPosition;
-			current = new[] { new Touch { fingerId = 0, phase = phase, position = screenPosition, deltaPosition = screenPosition - last, deltaTime = Time.deltaTime, tapCount = 1 } };
+			current = new[] { new Touch { fingerId = 0, phase = phase, position = screenPosition, deltaPosition = screenPosition - last, deltaTime = Time.deltaTime } };
 			mousePosition = screenPosition;
 		}
 		public static void PressKey(KeyCode k) { keysDown.Add(k); }
@@ -373,21 +368,14 @@ namespace UnityEngine
 		public static void Save() { System.IO.File.WriteAllLines(File, values.Select(v => v.Key + "\t" + v.Value)); }
 		static void Set(string key, string value) { values[key] = value; Save(); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int def) { int v; return values.ContainsKey(key) && int.TryParse(values[key], out v) ? v : def; }
-		public static float GetFloat(string key, float def) { float v; return values.ContainsKey(key) && float.TryParse(values[key], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : def; }
-		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string def) { return values.ContainsKey(key) ? values[key] : def; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Device.Record("log " + message); }
-		public static void LogWarning(object message) { Device.Record("log warning " + message); }
 		public static void LogError(object message) { Device.Record("log error " + message); }
 		public static void LogException(Exception e) { Device.Record("exception " + e.GetType().Name + ": " + e.Message + " at " + (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim()); }
 	}
@@ -398,7 +386,7 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	public class AsyncOperation { public bool isDone = true; }
+	public class AsyncOperation { }
 
 	/// <summary>Loads src/Resources beside the build: prefabs from layout files, text files as TextAsset, and blank placeholders for art and sound.</summary>
 	public static class Resources
@@ -438,7 +426,6 @@ namespace UnityEngine
 		/// <summary>The host presses a button by its label; it answers true in the next OnGUI pass.</summary>
 		public static void Press(string label) { pressed = label; }
 		public static bool Button(Rect position, string text) { if (pressed != text) return false; Device.Record("gui button " + text); return true; }
-		public static void Label(Rect position, string text) { }
 	}
 }
 

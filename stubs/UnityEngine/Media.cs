@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public Color backgroundColor;
-		public float depth;
 		/// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
 		public static Camera main { get { return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 		float setAspect;
@@ -35,7 +33,6 @@ namespace UnityEngine
 	{
 		public Camera worldCamera;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 
 	public static class RectTransformUtility
@@ -52,10 +49,8 @@ namespace UnityEngine
 	{
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material((Shader)null)); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		/// <summary>A unit square under the object's scale.</summary>
 		public Bounds bounds { get { return new Bounds { center = transform.position, size = transform.lossyScale }; } }
 	}
@@ -64,7 +59,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -74,13 +68,11 @@ namespace UnityEngine
 		internal Vector3[] points = new Vector3[0];
 		public bool useWorldSpace = true;
 		public float startWidth, endWidth;
-		public Color startColor, endColor;
 		public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
 		public void SetVertexCount(int count) { positionCount = count; }
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
-		public Vector3 GetPosition(int index) { return points[index]; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+		public void SetColors(Color start, Color end) { }
 	}
 
 	public class Shader : Object
@@ -97,10 +89,8 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
 		public int renderQueue = 2000;
-		public Color color = Color.white;
 		Material() { }
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "Default" : shader.name; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; renderQueue = source.renderQueue; name = source.name; }
 		public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
 		public void SetTextureScale(string property, Vector2 scale) { mainTextureScale = scale; }
 	}
@@ -123,10 +113,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public float volume = 1f;
+		public bool loop;
 		float endTime = -1f;
-		public bool isPlaying { get { return endTime >= 0 && (loop || Time.time < endTime); } }
 		public void Play()
 		{
 			endTime = Time.time + (clip == null ? 0 : clip.length);
@@ -164,7 +153,6 @@ namespace UnityEngine
 		public void SetTrigger(string trigger) { parameters[trigger] = true; Device.Record("animator " + name + " trigger " + trigger); }
 		public void ResetTrigger(string trigger) { parameters.Remove(trigger); }
 		public void SetBool(string key, bool value) { parameters[key] = value; Device.Record("animator " + name + " " + key + "=" + value); }
-		public bool GetBool(string key) { object v; return parameters.TryGetValue(key, out v) && (bool)v; }
 	}
 
 	public class AnimationClip : Object { public float length = 1f; }
@@ -175,24 +163,18 @@ namespace UnityEngine
 		float endTime = -1f;
 		public bool isPlaying { get { return Time.time < endTime; } }
 		public bool Play() { endTime = Time.time + (clip == null ? 1f : clip.length); Device.Record("animation " + name + " play"); return true; }
-		public bool Play(string clipName) { return Play(); }
 		public void Stop() { endTime = -1f; }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public float emissionRate = 10f, duration = 1f;
+		public float emissionRate = 10f;
 		public Color startColor = Color.white;
-		public bool loop = true, playOnAwake = true;
-		bool playing = true;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
-		public void Clear() { }
+		public bool loop = true;
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum FullScreenMovieControlMode { CancelOnInput, Hidden }
+	public enum FullScreenMovieScalingMode { None, AspectFit, Fill }
 
 	public static class Handheld
 	{

@@ -61,14 +61,11 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = string.Empty;
-		public int fontSize = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
-		public bool preserveAspect;
 		public void SetNativeSize() { if (sprite != null) ((RectTransform)transform).sizeDelta = new Vector2(sprite.texture.width, sprite.texture.height); }
 	}
 
@@ -112,11 +109,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Shadow : Behaviour
-	{
-		public Color effectColor = Color.black;
-		public Vector2 effectDistance = new Vector2(1, -1);
-	}
+	public class Shadow : Behaviour { }
 	public class Outline : Shadow { }
 
 	/// <summary>Lays its active children out top-down from the top of its rect, each by its own height, as the engine's layout pass does.</summary>
@@ -139,11 +132,7 @@ namespace UnityEngine.UI
 
 	public class CanvasScaler : Behaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public ScaleMode uiScaleMode;
 		public float referencePixelsPerUnit = 100f;
-		public Vector2 referenceResolution = new Vector2(1280, 720);
-		public float matchWidthOrHeight;
 	}
 }
 
@@ -152,7 +141,7 @@ namespace UnityEngine.EventSystems
 	using UnityEngine.Events;
 	using UnityEngine.UI;
 
-	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag }
 
 	public class BaseEventData { }
 	public class PointerEventData : BaseEventData { public Vector2 position; }
@@ -169,13 +158,10 @@ namespace UnityEngine.EventSystems
 	/// <summary>Turns the first touch of each frame into pointer events on the UI objects under it.</summary>
 	public static class EventSystem
 	{
-		/// <summary>When set, the host's pointer is on this object whatever lies under it.</summary>
-		public static GameObject Override;
 		static GameObject hovered, pressed;
-		static bool dragging;
 
 		/// <summary>The topmost active UI object with a raycast-target graphic whose rect holds the world point.</summary>
-		public static GameObject Raycast(Vector3 world)
+		static GameObject Raycast(Vector3 world)
 		{
 			GameObject best = null;
 			int bestOrder = int.MinValue, index = 0;
@@ -232,10 +218,10 @@ namespace UnityEngine.EventSystems
 
 		internal static void Process()
 		{
-			if (Input.touchCount == 0 || Camera.main == null) { Override = null; return; }
+			if (Input.touchCount == 0 || Camera.main == null) return;
 			Touch t = Input.touches[0];
 			Vector3 world = Camera.main.ScreenToWorldPoint(t.position);
-			GameObject over = Override ?? Raycast(world);
+			GameObject over = Raycast(world);
 			if (over != hovered && t.phase != TouchPhase.Ended)
 			{
 				if (hovered != null) Execute(hovered, EventTriggerType.PointerExit, world);
@@ -245,13 +231,10 @@ namespace UnityEngine.EventSystems
 			if (t.phase == TouchPhase.Began)
 			{
 				pressed = over;
-				dragging = false;
 				if (over != null) Execute(over, EventTriggerType.PointerDown, world);
 			}
 			else if (t.phase == TouchPhase.Moved && pressed != null)
 			{
-				if (!dragging) Execute(pressed, EventTriggerType.BeginDrag, world);
-				dragging = true;
 				Execute(pressed, EventTriggerType.Drag, world);
 			}
 			else if (t.phase == TouchPhase.Ended)
@@ -260,13 +243,10 @@ namespace UnityEngine.EventSystems
 				{
 					Execute(pressed, EventTriggerType.PointerUp, world);
 					if (Handler(over, EventTriggerType.PointerClick) == Handler(pressed, EventTriggerType.PointerClick)) Execute(pressed, EventTriggerType.PointerClick, world);
-					if (dragging) Execute(pressed, EventTriggerType.EndDrag, world);
 				}
 				if (hovered != null) Execute(hovered, EventTriggerType.PointerExit, world);
 				hovered = pressed = null;
-				dragging = false;
 			}
-			Override = null;
 		}
 	}
 }
