@@ -111,17 +111,15 @@ public static class Program
 	/// <summary>One finger along world points: down at the first, moved through the rest, lifted at the last, a frame each. A point off the screen is refused before the finger goes down.</summary>
 	static void Touch(Vector3[] points)
 	{
-		foreach (Vector3 p in points)
+		Vector2[] screen = points.Select(Screen).ToArray();
+		for (int i = 0; i < screen.Length; i++)
+			if (screen[i].x < 0 || screen[i].y < 0 || screen[i].x > UnityEngine.Screen.width || screen[i].y > UnityEngine.Screen.height) throw new ArgumentException("the point " + points[i] + " is off the screen");
+		for (int i = 0; i < screen.Length; i++)
 		{
-			Vector2 s = Screen(p);
-			if (s.x < 0 || s.y < 0 || s.x > UnityEngine.Screen.width || s.y > UnityEngine.Screen.height) throw new ArgumentException("the point " + p + " is off the screen");
-		}
-		for (int i = 0; i < points.Length; i++)
-		{
-			Input.SetTouch(i == 0 ? TouchPhase.Began : TouchPhase.Moved, Screen(points[i]));
+			Input.SetTouch(i == 0 ? TouchPhase.Began : TouchPhase.Moved, screen[i]);
 			Engine.Step(Frame);
 		}
-		Input.SetTouch(TouchPhase.Ended, Screen(points[points.Length - 1]));
+		Input.SetTouch(TouchPhase.Ended, screen[screen.Length - 1]);
 		Engine.Step(Frame);
 	}
 
