@@ -17,8 +17,7 @@ public class AudioPlayer
     /// <param name="clip"></param>
     public static void PlayOneShotAudio(AudioSource source, AudioClip clip)
     {   
-        // Effects still play when only music is on; both flags must be off to silence them.
-        if (canPlaySound || canPlayMusic)
+        if (canPlaySound)
             source.PlayOneShot(clip);
     }
 

@@ -13,8 +13,6 @@ public class HandAnimation : MonoBehaviour {
 	}
 
 	public void TurnRed(){		
-		// The alpha is zero, so the sprite becomes fully transparent even though it is given a
-		// green tint.
-		gameObject.GetComponent<SpriteRenderer> ().color = new Color (0f, 0.5f, 0.2f, 0);
+		gameObject.GetComponent<SpriteRenderer> ().color = new Color (1f, 0f, 0f, 1);
 	}
 }

@@ -112,9 +112,6 @@ public class LionAnim : MonoBehaviour {
 		Lion_Anim.SetTrigger ("springjump_start");
 		StartCoroutine ("SpringJumpAudio");
 	}
-	/// <summary>
-	/// The third clip repeats clip_Spring1, and clip_Spring3 is never played.
-	/// </summary>
 	IEnumerator SpringJumpAudio(){
 		if(Constants.SOUND_STATUS == 0){
 			AudioPlayer.PlayOneShotAudio(thisSource, clip_Spring1);
@@ -125,7 +122,7 @@ public class LionAnim : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(0.01f);
 		if(Constants.SOUND_STATUS == 0){
-			AudioPlayer.PlayOneShotAudio(thisSource, clip_Spring1);
+			AudioPlayer.PlayOneShotAudio(thisSource, clip_Spring3);
 		}
 	}
 

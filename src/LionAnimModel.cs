@@ -104,9 +104,8 @@ public class LionAnimModel : MonoBehaviour {
 	}
 	
 	IEnumerator RoundJumpAudio(){
-		// This first clip plays even when SOUND_STATUS is not 0.
-		AudioPlayer.PlayOneShotAudio(thisSource , clip_Rotate3);
 		if(Constants.SOUND_STATUS == 0){
+			AudioPlayer.PlayOneShotAudio(thisSource , clip_Rotate3);
 			AudioPlayer.PlayOneShotAudio(thisSource , clip_Rotate1);
 		}
 		// The 0.01s waits only push each clip to a later frame, so the three clips effectively
@@ -147,7 +146,7 @@ public class LionAnimModel : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(0.01f);
 		if(Constants.SOUND_STATUS == 0){
-			AudioPlayer.PlayOneShotAudio(thisSource , clip_Spring1);
+			AudioPlayer.PlayOneShotAudio(thisSource , clip_Spring3);
 		}
 	}
 	

@@ -32,6 +32,7 @@ public class ShareABCKids : MonoBehaviour
 
     public void OnFacebookShareButtonPressed()
     {
+        if (!isTouchAvailable) return;
         StackManager.Instance.PlayAudio();
         // Audio and the touch block happen at once; the share itself follows after the coroutine's
         // half-second wait.
@@ -41,6 +42,7 @@ public class ShareABCKids : MonoBehaviour
 
     public void OnWhatsAppShareButtonPressed()
     {
+        if (!isTouchAvailable) return;
         StackManager.Instance.PlayAudio();
         StartCoroutine(ShareContent(WhatsappShareText + gameLink, "com.whatsapp"));
         DisableTouchForDelay();
@@ -48,6 +50,7 @@ public class ShareABCKids : MonoBehaviour
 
     public void OnTwitterShareButtonPressed()
     {
+        if (!isTouchAvailable) return;
         StackManager.Instance.PlayAudio();
         StartCoroutine(ShareContent(TwitterShareText + gameLink, "com.twitter.android"));
         DisableTouchForDelay();
@@ -55,12 +58,14 @@ public class ShareABCKids : MonoBehaviour
 
     public void OnEmailButtonPressed()
     {
+        if (!isTouchAvailable) return;
         StackManager.Instance.PlayAudio();
         StartCoroutine(ShareContent(GmailShareText_1 + GmailShareText_2 + GmailShareText_3 + gameLink, "com.google.android.gm"));
         DisableTouchForDelay();
     }
     public void OnShareButtonPressed()
     {
+        if (!isTouchAvailable) return;
         StackManager.Instance.PlayAudio();
         StartCoroutine(ShareContent(GeneralShareText + gameLink, string.Empty));
         DisableTouchForDelay();

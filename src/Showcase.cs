@@ -161,10 +161,10 @@ public class Showcase : MonoBehaviour
         if(totalStickers == 0)
         {
             transform.FindChild("txtNo").gameObject.SetActive(true);
-            // Only the sticker text is set here, so the toy text comes from the prefab and a
-            // switch from stickers back to toys keeps the sticker text.
             if(!isToyEnable)
                 transform.FindChild("txtNo").GetComponent<Text>().text = "No Any Sticker";
+            else
+                transform.FindChild("txtNo").GetComponent<Text>().text = "No Any Toy";
         }else
         {
             transform.FindChild("txtNo").gameObject.SetActive(false);
@@ -212,9 +212,7 @@ public class Showcase : MonoBehaviour
             if (isToyEnable)
             {
                 int count = 0;
-                // This loop stops before index 0, so the oldest item is never shown in this
-                // branch.
-                for (int i = XMLParser.XMLInst.ToysList.Count-1; i > 0; i--)
+                for (int i = XMLParser.XMLInst.ToysList.Count-1; i >= 0; i--)
                 {
                     if (count < Constants.StickersCount)
                     {
@@ -233,7 +231,7 @@ public class Showcase : MonoBehaviour
             else
             {
                 int count = 0;
-                for (int i = XMLParser.XMLInst.StickerList.Count-1; i > 0; i--)
+                for (int i = XMLParser.XMLInst.StickerList.Count-1; i >= 0; i--)
                 {
                     if (count < Constants.StickersCount)
                     {
@@ -296,7 +294,6 @@ public class Showcase : MonoBehaviour
 
     public void OnCloseButtonPressed()
     {
-        StackManager.Instance.PlayAudio();
         StackManager.Instance.PlayAudio();
         // Clears the stack before the main screen is spawned, then releases sprites loaded for the
         // tiles.

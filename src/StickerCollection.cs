@@ -215,8 +215,8 @@ public class StickerCollection : MonoBehaviour {
 			// sticker on the board.
 			transform.FindChild ("Container/HandAnimSticker/sticker").GetComponent <Image> ().sprite = transform.FindChild ("Container/2").GetComponent <Image> ().sprite;
 		} else {
-			OnGiftClick ();
 			EnableGiftBox ();
+			OnGiftClick ();
 		}
 		transform.FindChild ("Lion").gameObject.SetActive (true);
 		// On narrower screens (aspect below 1.5) the mascot is moved to a fixed position.

@@ -601,7 +601,9 @@ public class TeachModeLetters : MonoBehaviour {
 					
 					for(int i = 0; i < LetterCntr.childCount; i++)
 					{
-						LetterCntr.GetChild(i).FindChild("Check").gameObject.SetActive(false);
+						// The check mark sits on the letter's "Selected" marker, which only picked letters have.
+						if(LetterCntr.GetChild(i).FindChild("Selected"))
+							LetterCntr.GetChild(i).FindChild("Selected/Check").gameObject.SetActive(false);
 					}
 				}
 				else
@@ -625,7 +627,8 @@ public class TeachModeLetters : MonoBehaviour {
 
 					for(int i = 0; i < LetterCntr.childCount; i++)
 					{
-						LetterCntr.GetChild(i).FindChild("Check").gameObject.SetActive(false);
+						if(LetterCntr.GetChild(i).FindChild("Selected"))
+							LetterCntr.GetChild(i).FindChild("Selected/Check").gameObject.SetActive(false);
 					}
 				}
 				else

@@ -36,9 +36,10 @@ public class SettingsTests
 			Assert.Contains("  WhyFree (", o);
 			Assert.DoesNotContain("WhyFree", o.Substring(o.LastIndexOf("> show")));
 			Assert.DoesNotContain("DownloadSpellKids", o.Substring(o.LastIndexOf("> show")));
-			o = g.Run(g.OpenSettings() + "show " + Opt.TrimEnd('/'));
+			// With sound off no effect plays, the lion's round jump included.
+			o = g.Run(g.OpenSettings() + "show " + Opt.TrimEnd('/') + "\nadd Maincanvas Animation/newLion\nadd Maincanvas/newLion Animator events=0.1:RoundJump\nwait 0.5");
 			Assert.DoesNotContain("SoundObj play", o);
-			Assert.DoesNotContain("oneshot click", o);
+			Assert.DoesNotContain("oneshot", o);
 			Assert.Equal(6, Regex.Matches(o, "isOn=False").Count);
 		}
 	}

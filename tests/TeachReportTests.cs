@@ -20,7 +20,10 @@ public class TeachReportTests
 		using (Game g = new Game())
 		{
 			string open = Option(g, 5);
-			g.Run(open + "tap " + Teach + "Header/ModeToggle\ntap " + Teach + "scrollView/LetterContainer/btnB\ntap " + Teach + "scrollView/LetterContainer/btnD\ntap " + Teach + "close\nwait 0.5");
+			// The on/off button turns the mode off and on again, around the picked letters' markers.
+			string picked = g.Run(open + "tap " + Teach + "Header/ModeToggle\ntap " + Teach + "scrollView/LetterContainer/btnB\ntap " + Teach + "scrollView/LetterContainer/btnD\n"
+				+ "tap " + Teach + "Header/btnOnOff\ntap " + Teach + "Header/btnOnOff\ntap " + Teach + "close\nwait 0.5");
+			Assert.DoesNotContain("exception", picked);
 			string o = g.Run("tap btnTeach\nwait 0.5\nshow TeachMode\ntap " + Teach + "btnstart\nwait 2.5\nshow LetterSelection");
 			Assert.Matches("btnB .*\n +Selected", o);
 			Assert.Contains("ModeToggle (-4.7, 4.5, 0.0) sprite=mode-toggle isOn=True", o);
