@@ -32,10 +32,10 @@ public class SpriteSheet : MonoBehaviour {
         if(index != _lastIndex)
         {
             int u = index % _uvTieX;
+            int v = index / _uvTieX;
 
-            // Only the column changes; the vertical offset is fixed at 1, so rows beyond the first
-            // are not selected.
-            Vector2 offset = new Vector2(u * _size.x * -1, 1.0f);
+            // Frames run left to right along a row, then down to the next row from the top.
+            Vector2 offset = new Vector2(u * _size.x, 1.0f - _size.y - v * _size.y);
             _myRenderer.material.SetTextureOffset("_MainTex", offset);
             _lastIndex = index;
         }

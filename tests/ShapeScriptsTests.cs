@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class ShapeScriptsTests
@@ -41,6 +43,18 @@ public class ShapeScriptsTests
 			Assert.Contains("smoke(Clone)", o);
 			Assert.DoesNotContain("Party", o.Substring(o.LastIndexOf("> show")));
 			Assert.DoesNotContain("exception", o);
+		}
+	}
+
+	[Fact]
+	public void SpriteSheetStepsThroughEveryFrameLeftToRightRowByRow()
+	{
+		using (Game g = new Game())
+		{
+			string o = g.Run("add Maincanvas Sheet\nadd Maincanvas/Sheet MeshRenderer\nadd Maincanvas/Sheet SpriteSheet _uvTieX=3 _uvTieY=2 _fps=2\nwait 0.25\n"
+				+ string.Concat(Enumerable.Repeat("show Maincanvas/Sheet\nwait 0.5\n", 12)));
+			string frames = string.Join(" ", Regex.Matches(o, "offset=(\\S+)").Select(m => m.Groups[1].Value));
+			Assert.Contains("0,0.5 0.333,0.5 0.667,0.5 0,0 0.333,0 0.667,0", frames);
 		}
 	}
 
