@@ -35,12 +35,14 @@ public class ShapeScriptsTests
 				"add Maincanvas Lion", "add Maincanvas/Lion AudioSource", "add Maincanvas/Lion Animator events=0.5:Jump|1:Telling_NO",
 				"add Maincanvas/Lion LionAnim clip_jump=$Sounds/jump clip_No=$Sounds/no",
 				"add Maincanvas Letter", "add Maincanvas/Stage DrawLine", "touch 0,2 1,3 2,2",
-				"wait 0.3", "show Maincanvas/Stage", "show Letter(Clone)", "wait 5.6", "show Maincanvas"));
+				"wait 0.3", "show Maincanvas/Stage", "show Letter(Clone)",
+				"add Maincanvas Hand", "add Maincanvas/Hand SpriteRenderer", "add Maincanvas/Hand Animator events=0.1:TurnRed", "add Maincanvas/Hand HandAnimation", "wait 5.6", "show Maincanvas"));
 			Assert.Contains("Stage (0.0, 0.0, 0.0) rot=(0, 0, 24) color=RGBA(1.00, 1.00, 1.00, 0.81) rate=10", o);
 			Assert.Contains("Letter(Clone) (0.0, 0.0, 0.0) offset=0,0 queue=2000 order=0 points=3", o);
 			Assert.Contains("animator Lion trigger jump\n  sound Lion oneshot jump", o);
 			Assert.Contains("animator Lion trigger telling_no\n  sound Lion oneshot no", o);
 			Assert.Contains("smoke(Clone)", o);
+			Assert.Contains("Hand (0.0, 0.0, 0.0) color=RGBA(1.00, 0.00, 0.00, 1.00)", o);
 			Assert.DoesNotContain("Party", o.Substring(o.LastIndexOf("> show")));
 			Assert.DoesNotContain("exception", o);
 		}
