@@ -1658,10 +1658,10 @@ public class DrawLineTest1 : MonoBehaviour
                             }
                         }                        
                     }
-                    else
+                    else if (currentLine < TotalLines)
                     {
-                        // This branch indexes lineC without a bounds check, so it relies on
-                        // currentLine being below TotalLines while touches still arrive.
+                        // A touch after the final stroke, when currentLine has reached
+                        // TotalLines, has no point to resume at and is ignored.
                         float minX = lineC[currentLine][LetterIndex].x - 1.0f;
                         float maxX = lineC[currentLine][LetterIndex].x + 1.0f;
                         float minY = lineC[currentLine][LetterIndex].y - 1.0f;
@@ -1676,7 +1676,7 @@ public class DrawLineTest1 : MonoBehaviour
                     }
                     
 
-                } else if (touch.phase == TouchPhase.Ended && finger_ID == touch.fingerId) {
+                } else if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && finger_ID == touch.fingerId) {
                     finger_ID = -1;
                     StopCoroutine("HandFromBtwn");
                     StopHandAnimation();

@@ -1347,6 +1347,9 @@ public class DrawLineTest11: MonoBehaviour {
     /// cleared them while tracing.
     /// </summary>
     IEnumerator HandFromBtwn() {
+        // One frame first, so a dot parent that BackToHome has just destroyed and rebuilt under
+        // the same name is gone before the lookup.
+        yield return null;
         Transform BetwnDot = transform.FindChild("LineP_" + (currentLine + 1));
         Vector3[] pathPoints = new Vector3[vctrItwnList[(currentLine + 1) - 1].Count()];
         pathPoints = vctrItwnList[(currentLine + 1) - 1];
@@ -1864,8 +1867,8 @@ public class DrawLineTest11: MonoBehaviour {
 
     /// <summary>
     /// Touch handling. Began claims the stroke when the touch is within ±1 unit of the expected
-    /// point. Moved draws. Ended either advances to the next stroke or sends the marker back and
-    /// resets the unfinished stroke.
+    /// point. Moved draws. Ended, or cancelled by the system, either advances to the next stroke
+    /// or sends the marker back and resets the unfinished stroke.
     /// </summary>
     void Update () {
 
@@ -1899,7 +1902,7 @@ public class DrawLineTest11: MonoBehaviour {
                                 }
                             }
                         }
-                        else
+                        else if (currentLine < TotalLines)
                         {
                             float xMin = lineC[currentLine][LetterIndex].x - 1f;
                             float xMax = lineC[currentLine][LetterIndex].x + 1f;
@@ -1914,7 +1917,7 @@ public class DrawLineTest11: MonoBehaviour {
                             }
                         }
                     }
-                    else if (T.phase == TouchPhase.Ended && finger_ID == T.fingerId )
+                    else if ((T.phase == TouchPhase.Ended || T.phase == TouchPhase.Canceled) && finger_ID == T.fingerId )
                     {
                         finger_ID = -1;
                         StopCoroutine("HandFromBtwn");

@@ -58,15 +58,18 @@ public class TracingTests
 	}
 
 	[Fact]
-	public void WithStopBetweenStrokesALiftKeepsTheProgress()
+	public void WithStopBetweenStrokesALiftKeepsTheProgressAndATouchAfterTheLastStrokeIsIgnored()
 	{
 		using (Game g = new Game())
 		{
 			Directory.CreateDirectory(g.DataPath);
 			File.WriteAllText(Path.Combine(g.DataPath, "prefs.txt"), "IsAllowStopBtwn\tTrue\n");
-			string o = g.Run(OpenA + Line(0, 2.5f, -1, 0) + Line(-1.3f, -0.75f, -2, -2.5f) + "show GamePlay/LineP_2");
+			string o = g.Run(OpenA + Line(0, 2.5f, -1, 0) + Line(-1.3f, -0.75f, -2, -2.5f) + "show GamePlay/LineP_2\n"
+				+ Line(0, 2.5f, 2, -2.5f) + Line(-1.2f, -0.5f, 1.2f, -0.5f) + "wait 1\n" + Line(0, 2.5f, -1, 0));
 			Assert.Contains("half_cheer", o);
 			Assert.Contains("  LineP_2", o);
+			Assert.Contains("oneshot fantastic", o);
+			Assert.DoesNotContain("exception", o);
 		}
 	}
 }
