@@ -134,12 +134,20 @@ public class DrawLine : MonoBehaviour {
 			checkPoints(L1.EndPoint, L2.EndPoint))
 			return false; // Lines are connected.
 		
-		// Tests bounding-box overlap only, with touching edges included. For example, (0,0)-(2,2)
-		// and (1.5,0)-(2,1) count as intersecting.
+		// The bounding boxes overlap, touching edges included, and each segment's ends lie on
+		// opposite sides of the other's line, or on it.
 		return  (Mathf.Max(L1.StartPoint.x, L1.EndPoint.x) >= Mathf.Min(L2.StartPoint.x, L2.EndPoint.x) 
 		         && Mathf.Max(L2.StartPoint.x, L2.EndPoint.x) >= Mathf.Min(L1.StartPoint.x, L1.EndPoint.x)
 		         && Mathf.Max(L1.StartPoint.y, L1.EndPoint.y) >= Mathf.Min(L2.StartPoint.y, L2.EndPoint.y) 
-		         && Mathf.Max(L2.StartPoint.y, L2.EndPoint.y) >= Mathf.Min(L1.StartPoint.y, L1.EndPoint.y));
+		         && Mathf.Max(L2.StartPoint.y, L2.EndPoint.y) >= Mathf.Min(L1.StartPoint.y, L1.EndPoint.y)
+		         && side(L1, L2.StartPoint) * side(L1, L2.EndPoint) <= 0
+		         && side(L2, L1.StartPoint) * side(L2, L1.EndPoint) <= 0);
+	}
+
+	// The cross product of the segment with the point: its sign gives the side, 0 on the line.
+	float side(myLine L, Vector3 p)
+	{
+		return (L.EndPoint.x - L.StartPoint.x) * (p.y - L.StartPoint.y) - (L.EndPoint.y - L.StartPoint.y) * (p.x - L.StartPoint.x);
 	}
 
 

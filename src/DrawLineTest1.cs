@@ -473,6 +473,7 @@ public class DrawLineTest1 : MonoBehaviour
         canvasIndex = 0;
         if (transform.FindChild("mainObj").gameObject) {
             foreach (Transform child in transform.FindChild("mainObj")) {
+                Destroy(child.GetComponent<LineRenderer>().material);
                 Destroy(child.gameObject);
             }
             Destroy(transform.FindChild("mainObj").gameObject);
@@ -853,7 +854,10 @@ public class DrawLineTest1 : MonoBehaviour
     /// </summary>
     public void OnBtnPrev()
     {
+        firstTimeGreen = false;
         if (!isTracingComplete) {
+            StopCoroutine("startPointingAnim");
+            StopCoroutine("startAnimationAfterComplete");
             stopanimation();
             if (nextChar > 0 && nextChar < LetterListGame.Count) {
                 isNextPressed = true;
@@ -1923,7 +1927,7 @@ public class DrawLineTest1 : MonoBehaviour
 
         transform.FindChild("LetterParent").GetComponent<Animator>().enabled = false;
         if (aspectRatio < 1.5f) {
-            if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "a" && isSmallLetter || (LetterChar == "m" && isSmallLetter || LetterChar == "w" && isSmallLetter))) {
+            if (LetterChar == "M" || LetterChar == "W" || ((LetterChar == "a" || LetterChar == "A") && isSmallLetter || (LetterChar == "m" && isSmallLetter || LetterChar == "w" && isSmallLetter))) {
                 transform.FindChild("LetterParent/W").localPosition = new Vector3(0f, -2.22f, 0f);
             } else {
                 transform.FindChild("LetterParent/W").localPosition = new Vector3(0f, -2.6f, 0);
@@ -2105,8 +2109,8 @@ public class DrawLineTest1 : MonoBehaviour
                                         PontDone = 1;
                                     }
                                     // The letter's phonic clip plays once, on the first point of
-                                    // the first stroke, when PhnLetterDisp is 0.
-                                    if (currentLine == 0 && pointsList.Count == 1 && Constants.PhnLetterDisp == 0) {
+                                    // the first stroke, when PhnLetterDisp is 0 and sound is on.
+                                    if (currentLine == 0 && pointsList.Count == 1 && Constants.PhnLetterDisp == 0 && Constants.SOUND_STATUS == 0) {
                                         AudioPlayer.PlayOneShotAudio(thisSource, clip_Letter1);
                                     }
                                     if (isSingleLinerender) {
@@ -2899,7 +2903,7 @@ public class DrawLineTest1 : MonoBehaviour
                 else if (LetterChar == "S") {
                     trans.GetComponent<RectTransform>().sizeDelta = new Vector2(2.5f, 2.5f);
                 }
-                else if (LetterChar == "T" && (Index_id >= 2 || Index_id <= 8)) {
+                else if (LetterChar == "T" && (Index_id >= 2 && Index_id <= 8)) {
                     trans.GetComponent<RectTransform>().sizeDelta = new Vector2(1.5f, 2f);
                 }
                 else if (LetterChar == "U") {

@@ -529,6 +529,7 @@ public class DrawLineTest11: MonoBehaviour {
         if (transform.FindChild("mainObj").gameObject)
         {
             foreach (Transform child in transform.FindChild("mainObj")) {
+                Destroy(child.GetComponent<LineRenderer>().material);
                 Destroy(child.gameObject);
             }            
             Destroy(transform.FindChild("mainObj").gameObject);
@@ -974,8 +975,10 @@ public class DrawLineTest11: MonoBehaviour {
     /// Moves back only when the current index lies inside the list.
     /// </summary>
     public void OnBtnPrev() {
-        
+        firstTimeGreen = false;
         if (!isTracingComplete) {
+            StopCoroutine("startPointingAnim");
+            StopCoroutine("startAnimationAfterComplete");
             stopanimation();
             if (nextChar > 0 && nextChar < LetterListGame.Count)
             {
@@ -1856,8 +1859,8 @@ public class DrawLineTest11: MonoBehaviour {
 
             if (isSmallLetter)
             {
-                // This lower-cases LetterChar itself, not a copy. Checks later in the win sequence
-                // compare against lower-case names for that reason.
+                // This lower-cases LetterChar itself, not a copy, and only when reporting is on.
+                // Checks later in the win sequence accept either case for that reason.
                 LetterChar = LetterChar.ToLower();
             }
             CaptureScreenshots.SaveScreenShot(PressLabel, LetterChar);
@@ -2149,7 +2152,7 @@ public class DrawLineTest11: MonoBehaviour {
         panelL.localPosition = new Vector3(0, -0.35f, 0);
         if (aspectRatio < 1.5f)
         {
-            if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "a" && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
+            if (LetterChar == "M" || LetterChar == "W" || ((LetterChar == "a" || LetterChar == "A") && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
             {
                 panelL.localScale = new Vector3(0.67f, 0.675f, 0f);
             }
@@ -2164,7 +2167,7 @@ public class DrawLineTest11: MonoBehaviour {
 
         if (aspectRatio < 1.5f)
         {
-            if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "a" && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
+            if (LetterChar == "M" || LetterChar == "W" || ((LetterChar == "a" || LetterChar == "A") && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
             {
                 transform.FindChild("LetterParent").gameObject.AddComponent<Animator>().runtimeAnimatorController = EndLetterController1;
             }
@@ -2245,7 +2248,7 @@ public class DrawLineTest11: MonoBehaviour {
         
         if (aspectRatio < 1.5)
         {
-            if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "a" && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
+            if (LetterChar == "M" || LetterChar == "W" || ((LetterChar == "a" || LetterChar == "A") && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
             {
                 transform.FindChild("LetterParent/W").localPosition = new Vector3(0, -2.3f, 0);
             }
@@ -2262,7 +2265,7 @@ public class DrawLineTest11: MonoBehaviour {
         if (aspectRatio < 1.5f)
         {
             Debug.Log("IssamllLatter====="+isSmallLetter+"LetterChar==="+LetterChar);
-            if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "a" && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
+            if (LetterChar == "M" || LetterChar == "W" || ((LetterChar == "a" || LetterChar == "A") && isSmallLetter) || (LetterChar == "m" && isSmallLetter) || (LetterChar == "w" && isSmallLetter))
             {
                 Debug.Log("scale not change...");
                 transform.FindChild("LetterParent/W").localScale = new Vector3(0.85f, 0.85f, 0f);
@@ -2395,7 +2398,7 @@ public class DrawLineTest11: MonoBehaviour {
                                     }
                                     // The phonics sound plays once, on the first point of the
                                     // first stroke.
-                                    if (currentLine == 0 && pointsList.Count == 1 && Constants.PhnLetterDisp == 0)
+                                    if (currentLine == 0 && pointsList.Count == 1 && Constants.PhnLetterDisp == 0 && Constants.SOUND_STATUS == 0)
                                     {
                                         AudioPlayer.PlayOneShotAudio(thisSource, clip_Letter1);
                                     }
@@ -3361,7 +3364,7 @@ public class DrawLineTest11: MonoBehaviour {
                 }
                 else if (LetterChar == "T")
                 {
-                    if (Index_id >= 2 || Index_id <= 8)
+                    if (Index_id >= 2 && Index_id <= 8)
                     {
                         trans.GetComponent<RectTransform>().sizeDelta = new Vector2(1.5f, 2f);
                     }
