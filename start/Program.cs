@@ -100,7 +100,7 @@ public static class Program
 		return g;
 	}
 
-	static Vector2 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
+	static Vector2 ScreenPoint(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
 
 	static Vector3 Point(string text)
 	{
@@ -111,9 +111,9 @@ public static class Program
 	/// <summary>One finger along world points: down at the first, moved through the rest, lifted at the last, a frame each. A point off the screen is refused before the finger goes down.</summary>
 	static void Touch(Vector3[] points)
 	{
-		Vector2[] screen = points.Select(Screen).ToArray();
+		Vector2[] screen = points.Select(ScreenPoint).ToArray();
 		for (int i = 0; i < screen.Length; i++)
-			if (screen[i].x < 0 || screen[i].y < 0 || screen[i].x > UnityEngine.Screen.width || screen[i].y > UnityEngine.Screen.height) throw new ArgumentException("the point " + points[i] + " is off the screen");
+			if (screen[i].x < 0 || screen[i].y < 0 || screen[i].x > Screen.width || screen[i].y > Screen.height) throw new ArgumentException("the point " + points[i] + " is off the screen");
 		for (int i = 0; i < screen.Length; i++)
 		{
 			Input.SetTouch(i == 0 ? TouchPhase.Began : TouchPhase.Moved, screen[i]);
