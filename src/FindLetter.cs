@@ -17,7 +17,7 @@ public class FindLetter : MonoBehaviour {
 	private LionAnimModel lion;
 	private bool isTest = false;
 	private bool isCloseMatch=false,isCloseStart=false;
-	private GameObject closeBtn, Lion, b1, b2, b3, b4;
+	private GameObject closeBtn, Lion, balloon1, balloon2, balloon3, balloon4;
 	private int objIndex;
 	private AudioSource thisSource;
 	/// <summary>
@@ -32,10 +32,10 @@ public class FindLetter : MonoBehaviour {
 
     // Use this for initialization
     IEnumerator Start() {
-        b1 = transform.FindChild("balloon1").gameObject;
-        b2 = transform.FindChild("balloon2").gameObject;
-        b3 = transform.FindChild("balloon3").gameObject;
-        b4 = transform.FindChild("balloon4").gameObject;
+        balloon1 = transform.FindChild("balloon1").gameObject;
+        balloon2 = transform.FindChild("balloon2").gameObject;
+        balloon3 = transform.FindChild("balloon3").gameObject;
+        balloon4 = transform.FindChild("balloon4").gameObject;
         thisSource = GetComponent<AudioSource>();
         // Touch stays off until playTitle has spoken the prompt, so an early tap cannot count as a
         // pick.
@@ -61,17 +61,17 @@ public class FindLetter : MonoBehaviour {
         if (aspectRatio < 1.5f)
         {
             transform.FindChild("Title").GetComponent<RectTransform>().anchoredPosition = new Vector2(14, transform.FindChild("Title").GetComponent<RectTransform>().anchoredPosition.y);
-            b1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, 58);
-            b2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, -178);
-            b3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
-            b4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
+            balloon1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, 58);
+            balloon2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, -178);
+            balloon3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
+            balloon4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
         }
         else
         {
-            b1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, 58);
-            b2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, -178);
-            b3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
-            b4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
+            balloon1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, 58);
+            balloon2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, -178);
+            balloon3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
+            balloon4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
         }
 
         // Range(0, 2) with ints gives 0 or 1.
@@ -230,10 +230,10 @@ public class FindLetter : MonoBehaviour {
             transform.FindChild("Title/txt_letter").GetComponent<RectTransform>().anchoredPosition = new Vector2(140, 8);
         }
 
-        b1 = transform.FindChild("balloon1").gameObject;
-        b2 = transform.FindChild("balloon2").gameObject;
-        b3 = transform.FindChild("balloon3").gameObject;
-        b4 = transform.FindChild("balloon4").gameObject;
+        balloon1 = transform.FindChild("balloon1").gameObject;
+        balloon2 = transform.FindChild("balloon2").gameObject;
+        balloon3 = transform.FindChild("balloon3").gameObject;
+        balloon4 = transform.FindChild("balloon4").gameObject;
 
         // Range(1, 5) with ints gives 1 to 4. The same lowest-free search as for letters then
         // makes the four sprites all different.
@@ -292,10 +292,10 @@ public class FindLetter : MonoBehaviour {
             balloonCnt4 = 3;
         }
 
-        b1.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt1.ToString());
-        b2.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt2.ToString());
-        b3.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt3.ToString());
-        b4.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt4.ToString());
+        balloon1.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt1.ToString());
+        balloon2.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt2.ToString());
+        balloon3.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt3.ToString());
+        balloon4.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt4.ToString());
         // From the main screen the balloons float at once. Otherwise the float starts 2 s later,
         // after the entry transition.
         if (Location == "Main")
@@ -314,10 +314,10 @@ public class FindLetter : MonoBehaviour {
     /// </summary>
     void balloonAnim()
     {
-        iTween.MoveBy(b1, iTween.Hash("y", 0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
-        iTween.MoveBy(b2, iTween.Hash("y", -0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
-        iTween.MoveBy(b3, iTween.Hash("y", -0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
-        iTween.MoveBy(b4, iTween.Hash("y", 0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+        iTween.MoveBy(balloon1, iTween.Hash("y", 0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+        iTween.MoveBy(balloon2, iTween.Hash("y", -0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+        iTween.MoveBy(balloon3, iTween.Hash("y", -0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+        iTween.MoveBy(balloon4, iTween.Hash("y", 0.3f, "time", 1.0f, "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
     }
 
 	#region Button Actions
@@ -509,30 +509,30 @@ public class FindLetter : MonoBehaviour {
         isCloseMatch = false;
         objIndex = 0;
         objIndex = UnityEngine.Random.Range(0, 2);
-        Transform b1 = transform.FindChild("balloon1");
-        Transform b2 = transform.FindChild("balloon2");
-        Transform b3 = transform.FindChild("balloon3");
-        Transform b4 = transform.FindChild("balloon4");
+        Transform balloon1 = transform.FindChild("balloon1");
+        Transform balloon2 = transform.FindChild("balloon2");
+        Transform balloon3 = transform.FindChild("balloon3");
+        Transform balloon4 = transform.FindChild("balloon4");
         if (aspectRatio < 1.5f)
         {
             transform.FindChild("Title").GetComponent<RectTransform>().anchoredPosition = new Vector2(14, transform.FindChild("Title").GetComponent<RectTransform>().anchoredPosition.y);
-            b1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, 58);
-            b2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, -178);
-            b3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
-            b4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
+            balloon1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, 58);
+            balloon2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-114, -178);
+            balloon3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
+            balloon4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
         }
         else
         {
-            b1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, 58);
-            b2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, -178);
-            b3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
-            b4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
+            balloon1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, 58);
+            balloon2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-125, -178);
+            balloon3.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, 75);
+            balloon4.GetComponent<RectTransform>().anchoredPosition = new Vector2(175, -200);
         }
         // Letters picked in the last round were turned yellow and are reset to white here.
-        b1.FindChild("Letter_1").GetComponent<Text>().color = Color.white;
-        b2.FindChild("Letter_2").GetComponent<Text>().color = Color.white;
-        b3.FindChild("Letter_3").GetComponent<Text>().color = Color.white;
-        b4.FindChild("Letter_4").GetComponent<Text>().color = Color.white;
+        balloon1.FindChild("Letter_1").GetComponent<Text>().color = Color.white;
+        balloon2.FindChild("Letter_2").GetComponent<Text>().color = Color.white;
+        balloon3.FindChild("Letter_3").GetComponent<Text>().color = Color.white;
+        balloon4.FindChild("Letter_4").GetComponent<Text>().color = Color.white;
         ManageLtr();
         Constants.StickerScreenLaunch++;
         GameObject.Find("SoundObj").GetComponent<AudioSource>().volume = 0.3f;
@@ -609,10 +609,10 @@ public class FindLetter : MonoBehaviour {
             transform.FindChild("Title/txt_letter").GetComponent<RectTransform>().anchoredPosition = new Vector2(140, 0);
         }
 
-        b1 = transform.FindChild("balloon1").gameObject;
-        b2 = transform.FindChild("balloon2").gameObject;
-        b3 = transform.FindChild("balloon3").gameObject;
-        b4 = transform.FindChild("balloon4").gameObject;
+        balloon1 = transform.FindChild("balloon1").gameObject;
+        balloon2 = transform.FindChild("balloon2").gameObject;
+        balloon3 = transform.FindChild("balloon3").gameObject;
+        balloon4 = transform.FindChild("balloon4").gameObject;
 
         int balloonCnt1 = UnityEngine.Random.Range(1, 5);
         int balloonCnt2 = UnityEngine.Random.Range(1, 5);
@@ -669,10 +669,10 @@ public class FindLetter : MonoBehaviour {
             balloonCnt4 = 3;
         }
 
-        b1.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt1.ToString());
-        b2.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt2.ToString());
-        b3.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt3.ToString());
-        b4.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt4.ToString());
+        balloon1.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt1.ToString());
+        balloon2.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt2.ToString());
+        balloon3.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt3.ToString());
+        balloon4.GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCnt4.ToString());
 
     }
 
