@@ -83,8 +83,7 @@ public class FindLetter : MonoBehaviour {
         StackManager.Instance.ShowGameBG(true);
         StartCoroutine("startPointingAnim");
         GameObject.Find("SoundObj").GetComponent<AudioSource>().volume = 0.3f;
-        GameObject g1 = transform.FindChild("Title/txt_letter").gameObject;
-        StartCoroutine("letterAnim", g1);
+        StartCoroutine("letterAnim", transform.FindChild("Title/txt_letter").gameObject);
         // Coming from the main screen, the title plays after 0.5 s. Otherwise it waits 1.8 s,
         // which matches the 2 s delay before the balloons float in SetMatchLetter.
         if (Location == "Main") {
@@ -536,8 +535,7 @@ public class FindLetter : MonoBehaviour {
         ManageLtr();
         Constants.StickerScreenLaunch++;
         GameObject.Find("SoundObj").GetComponent<AudioSource>().volume = 0.3f;
-        GameObject g1 = transform.FindChild("Title/txt_letter").gameObject;
-        StartCoroutine("letterAnim", g1);
+        StartCoroutine("letterAnim", transform.FindChild("Title/txt_letter").gameObject);
     }
 
     private void ManageLtr()
