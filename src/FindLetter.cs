@@ -465,8 +465,8 @@ public class FindLetter : MonoBehaviour {
         if (collector != null)
         {
             collector.parent = transform;
-            Vector3 tmp = collector.localPosition;
-            collector.localPosition = new Vector3(0, tmp.y, tmp.z);
+            Vector3 popupPos = collector.localPosition;
+            collector.localPosition = new Vector3(0, popupPos.y, popupPos.z);
             foreach (Transform t in collector)
             {
                 if (t.name.Contains("balloon"))
@@ -717,8 +717,8 @@ public class FindLetter : MonoBehaviour {
     private void OnFindLetter(GameObject balloon)
     {
         balloon.transform.SetParent(transform.FindChild("CollectorPopup"));
-        Vector3 tmp = balloon.transform.localPosition;
-        balloon.transform.localPosition = new Vector3(tmp.x, tmp.y, 0);
+        Vector3 balloonPos = balloon.transform.localPosition;
+        balloon.transform.localPosition = new Vector3(balloonPos.x, balloonPos.y, 0);
         StartCoroutine("startaudio");
     }
 
@@ -740,10 +740,10 @@ public class FindLetter : MonoBehaviour {
 
     private void animateImage()
     {
-        GameObject g = transform.FindChild("CollectorPopup/LetterImage").gameObject;
-        iTween.RotateTo(g, iTween.Hash("z", 2f, "time", 0.5f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
-        iTween.ScaleTo(g, iTween.Hash("x", 1.05f, "y", 1.05f, "time", 0.5f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
-        iTween.MoveBy(g, iTween.Hash("y", 0.1f, "time", 0.5f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+        GameObject image = transform.FindChild("CollectorPopup/LetterImage").gameObject;
+        iTween.RotateTo(image, iTween.Hash("z", 2f, "time", 0.5f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+        iTween.ScaleTo(image, iTween.Hash("x", 1.05f, "y", 1.05f, "time", 0.5f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+        iTween.MoveBy(image, iTween.Hash("y", 0.1f, "time", 0.5f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
     }
 
     /// <summary>
@@ -908,11 +908,11 @@ public class FindLetter : MonoBehaviour {
         if (LetterInfo != null)
         {
             String[] objectiveList = LetterInfo.Objectives.Split(',');
-            // Range with ints excludes the top value, so obj is 0 or 1. Each Objectives string
-            // needs at least two comma-separated words.
-            int obj = UnityEngine.Random.Range(0, 2);
-            objectives = objectiveList[obj];
-            objIndex = obj;
+            // Range with ints excludes the top value, so objectiveIndex is 0 or 1. Each Objectives
+            // string needs at least two comma-separated words.
+            int objectiveIndex = UnityEngine.Random.Range(0, 2);
+            objectives = objectiveList[objectiveIndex];
+            objIndex = objectiveIndex;
 
             // Builds a path such as "LetterSound/A_1", one clip per letter and word index.
             clip_Letter = Resources.Load<AudioClip>("LetterSound/" + LetterToFind + "_" + objIndex); // override audio clip based on found letter
@@ -940,44 +940,44 @@ public class FindLetter : MonoBehaviour {
         Vector2 spriteSize = new Vector2(LetterSprite.texture.width, LetterSprite.texture.height);
         transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().sizeDelta = spriteSize;
         transform.FindChild("CollectorPopup/LetterImage").GetComponent<Image>().sprite = LetterSprite;
-        Vector3 t1 = transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition;
+        Vector3 imagePos = transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition;
         // These per-word offsets only adjust where specific pictures sit. Any word not listed uses
         // (40, -175).
         if (objectives == "unicorn")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(60, t1.y, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(60, imagePos.y, imagePos.z);
         }
         else if (objectives == "elephant")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(55, t1.y, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(55, imagePos.y, imagePos.z);
         }
         else if (objectives == "queen")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, t1.y, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, imagePos.y, imagePos.z);
         }
         else if (objectives == "zebra")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(70, t1.y, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(70, imagePos.y, imagePos.z);
         }
         else if (objectives == "pencil")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(t1.x, -130, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(imagePos.x, -130, imagePos.z);
         }
         else if (objectives == "helicopter")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(50, -100, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(50, -100, imagePos.z);
         }
         else if (objectives == "sun")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, -175, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, -175, imagePos.z);
         }
         else if (objectives == "rabbit")
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, -175, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, -175, imagePos.z);
         }
         else
         {
-            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, -175, t1.z);
+            transform.FindChild("CollectorPopup/LetterImage").GetComponent<RectTransform>().anchoredPosition = new Vector3(40, -175, imagePos.z);
         }
     }
 
@@ -1027,15 +1027,15 @@ public class FindLetter : MonoBehaviour {
     /// The title letter is restarted by name with no stop shown, so it pulses every 3 s for as long
     /// as this object lives. Each pulse lasts 1.0 s.
     /// </summary>
-    IEnumerator letterAnim(GameObject g1)
+    IEnumerator letterAnim(GameObject titleLetter)
     {
         yield return new WaitForSeconds(3.0f);
-        iTween.ScaleTo(g1, iTween.Hash("x", 1.25f, "y", 1.25f, "time", 0.25f, "easeType", iTween.EaseType.linear));
-        iTween.ScaleTo(g1, iTween.Hash("x", 1f, "y", 1f, "delay", 0.25f, "time", 0.25f, "easeType", iTween.EaseType.linear));
-        iTween.ScaleTo(g1, iTween.Hash("x", 1.15f, "y", 1.15f, "delay", 0.5f, "time", 0.25f, "easeType", iTween.EaseType.linear));
-        iTween.ScaleTo(g1, iTween.Hash("x", 1f, "y", 1f, "delay", 0.75f, "time", 0.25f, "easeType", iTween.EaseType.linear));
+        iTween.ScaleTo(titleLetter, iTween.Hash("x", 1.25f, "y", 1.25f, "time", 0.25f, "easeType", iTween.EaseType.linear));
+        iTween.ScaleTo(titleLetter, iTween.Hash("x", 1f, "y", 1f, "delay", 0.25f, "time", 0.25f, "easeType", iTween.EaseType.linear));
+        iTween.ScaleTo(titleLetter, iTween.Hash("x", 1.15f, "y", 1.15f, "delay", 0.5f, "time", 0.25f, "easeType", iTween.EaseType.linear));
+        iTween.ScaleTo(titleLetter, iTween.Hash("x", 1f, "y", 1f, "delay", 0.75f, "time", 0.25f, "easeType", iTween.EaseType.linear));
         // The next pulse is started by name, so StopCoroutine("letterAnim") would end the chain.
-        StartCoroutine("letterAnim", g1);
+        StartCoroutine("letterAnim", titleLetter);
     }
 
     public void OnLetterButtonPressed(string s_LetterName)
@@ -1052,10 +1052,10 @@ public class FindLetter : MonoBehaviour {
             // the balloon number; "Letter_3" gives "3", which rebuilds the path
             // "balloon3/Letter_3". Button names must keep this prefix length or the lookup below
             // fails.
-            string strcnt = s_LetterName.Substring(7);
+            string balloonNumber = s_LetterName.Substring(7);
             Text SelectedLetterText;
-            GameObject SelectedLetterObject = transform.FindChild("balloon" + strcnt + "/" + s_LetterName).gameObject;
-            SelectedLetterText = transform.FindChild("balloon" + strcnt + "/" + s_LetterName).GetComponent<Text>();
+            GameObject SelectedLetterObject = transform.FindChild("balloon" + balloonNumber + "/" + s_LetterName).gameObject;
+            SelectedLetterText = transform.FindChild("balloon" + balloonNumber + "/" + s_LetterName).GetComponent<Text>();
             // is found
             if (SelectedLetterText.text == LetterToFind)
             {
@@ -1071,9 +1071,9 @@ public class FindLetter : MonoBehaviour {
                         && t.name.Contains("balloon"))
                     {
                         // The same seven-character cut on "balloon3" gives "3", so only the
-                        // balloon holding the pressed letter matches strcnt; every other balloon
-                        // takes the else branch.
-                        if (t.name.Substring(7) == strcnt)
+                        // balloon holding the pressed letter matches balloonNumber; every other
+                        // balloon takes the else branch.
+                        if (t.name.Substring(7) == balloonNumber)
                         {
                             isFound = true;
                             // Removing the iTween component stops the chosen balloon's float, so
@@ -1131,7 +1131,7 @@ public class FindLetter : MonoBehaviour {
     {
         // Cuts "balloon" (seven characters) off the parent's name, so "balloon2" gives "2".
         // int.Parse below needs the rest of the name to be digits only.
-        string nameLetter = LetterParent.transform.name.Substring(7);
+        string balloonNumber = LetterParent.transform.name.Substring(7);
         // A fresh Animator is added for each wrong pick and destroyed 1.5 s later. isAnimStop
         // keeps a second one from being added while this one is still playing.
         LetterParent.AddComponent<Animator>().runtimeAnimatorController = lettercontroller;
@@ -1145,7 +1145,7 @@ public class FindLetter : MonoBehaviour {
         // Even numbers (balloon2, balloon4) sit in the lower row and odd ones in the upper row, so
         // each wobbled balloon goes back to its own row height before the ping-pong float starts
         // again.
-        if (int.Parse(nameLetter) % 2 == 0)
+        if (int.Parse(balloonNumber) % 2 == 0)
         {
             // Balloons on the even row restart from a local y of -182.
             LetterParent.transform.localPosition = new Vector3(pos.x, -182f, 0);
