@@ -14,7 +14,7 @@ public class FindLetter : MonoBehaviour {
 	private AudioClip clip_Letter;
 	private bool isAnimStop, isFound;
 	public RuntimeAnimatorController lettercontroller,Popupcontroller;
-	private LionAnimModel lion;
+	private LionAnimModel lionModel;
 	private bool isTest = false;
 	private bool isCloseMatch=false,isCloseStart=false;
 	private GameObject closeBtn, Lion, balloon1, balloon2, balloon3, balloon4;
@@ -56,7 +56,7 @@ public class FindLetter : MonoBehaviour {
             Lion.transform.localPosition = new Vector3(-340, -200, -240);
         }
         Lion.SetActive(false);
-        lion = transform.FindChild("Lion").GetComponent<LionAnimModel>();
+        lionModel = transform.FindChild("Lion").GetComponent<LionAnimModel>();
 
         if (aspectRatio < 1.5f)
         {
@@ -695,7 +695,7 @@ public class FindLetter : MonoBehaviour {
             Lion.transform.localPosition = new Vector3(-340, -200, -240);
         }
         Lion.SetActive(false);
-        lion = transform.FindChild("Lion").GetComponent<LionAnimModel>();
+        lionModel = transform.FindChild("Lion").GetComponent<LionAnimModel>();
 
         transform.FindChild("panel_Next").GetComponent<RectTransform>().anchoredPosition = new Vector2(-105, -100);
         // Undoes the 5-unit upward move of the title made on a right pick.
@@ -753,7 +753,7 @@ public class FindLetter : MonoBehaviour {
     IEnumerator startaudio()
     {
         yield return new WaitForSeconds(1.0f);
-        lion.StartCoroutine("Flute");
+        lionModel.StartCoroutine("Flute");
         yield return new WaitForSeconds(1.3f);
         if (Constants.SOUND_STATUS == 0)
         {
@@ -1008,16 +1008,16 @@ public class FindLetter : MonoBehaviour {
                 int lion_cnt = UnityEngine.Random.Range(0, 3);
                 if (lion_cnt == 0)
                 {
-                    lion.Pointing();
+                    lionModel.Pointing();
 
                 }
                 else if (lion_cnt == 1)
                 {
-                    lion.Jump();
+                    lionModel.Jump();
                 }
                 else
                 {
-                    lion.Dance();
+                    lionModel.Dance();
                 }
             }
         }
@@ -1115,7 +1115,7 @@ public class FindLetter : MonoBehaviour {
                         AudioPlayer.PlayOneShotAudio(thisSource, clip_try);
                     }
                     SelectedLetterText.color = Color.yellow;
-                    lion.Telling_NO();
+                    lionModel.Telling_NO();
                 }
                 pointingTimer = true;
                 StartCoroutine("startPointingAnim");
