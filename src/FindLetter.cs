@@ -925,10 +925,10 @@ public class FindLetter : MonoBehaviour {
 
         // The header shifts left by the word length: 5 characters give -35. Words longer than 7
         // use a steeper factor, so 8 characters give -88.
-        float xpos = (float.Parse(objectives.Length.ToString()) * -7);
+        float xpos = objectives.Length * -7;
         if (objectives.Length > 7)
         {
-            xpos = (float.Parse(objectives.Length.ToString()) * -11);
+            xpos = objectives.Length * -11;
         }
         LetterSelected.transform.localPosition = new Vector3(xpos, 455, -1);
 
@@ -1137,7 +1137,7 @@ public class FindLetter : MonoBehaviour {
         LetterParent.AddComponent<Animator>().runtimeAnimatorController = lettercontroller;
         yield return new WaitForSeconds(1.5f);
         Vector3 pos = LetterParent.transform.localPosition;
-        LetterParent.transform.transform.eulerAngles = new Vector3(0, 0, 0);
+        LetterParent.transform.eulerAngles = new Vector3(0, 0, 0);
         Destroy(LetterParent.GetComponent<Animator>());
         // Clearing the flag here allows the next wrong pick to wobble a balloon again.
         isAnimStop = false;
