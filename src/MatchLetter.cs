@@ -16,7 +16,7 @@ public class MatchLetter : MonoBehaviour
     private bool isBalloonBlow = false, letterMatched = false;
     private List<string> MatchedLetters;
 
-    private bool lineRenderUSed = true, pointingTimer = true;
+    private bool lineRenderUsed = true, pointingTimer = true;
 
 
 	public string Location = "Main";
@@ -407,7 +407,7 @@ public class MatchLetter : MonoBehaviour
     /// false freezes the balloon's float. true snaps it back to its row's base height and restarts
     /// the ping-pong, so repeated restarts do not drift.
     /// </summary>
-    void BallonItween(bool isStart, string LetterToItween)
+    void BalloonItween(bool isStart, string LetterToItween)
     {
         if (!isStart)
         {
@@ -531,7 +531,7 @@ public class MatchLetter : MonoBehaviour
         Constants.isTouchAvailable = false;
         transform.FindChild("panel_Next").GetComponent<RectTransform>().anchoredPosition = new Vector2(-105f, -100f);
         LetterName = LastEnteredLetter = string.Empty;
-        lineRenderUSed = true;
+        lineRenderUsed = true;
         isBalloonBlow = false;
         pointingTimer = true;
         matchCount = 0;
@@ -594,7 +594,7 @@ public class MatchLetter : MonoBehaviour
 
     void DrawALine(Vector3 StartPoint, Vector3 Endpoint, string Parentname)
     {
-        if (!lineRenderUSed)
+        if (!lineRenderUsed)
         {
             // Angle of the segment measured from the vertical axis: asin(|dx| / length). For
             // example, dx = 3 and dy = -4 give length 5 and asin(0.6) ≈ 36.87°. The branches below
@@ -676,7 +676,7 @@ public class MatchLetter : MonoBehaviour
             // point to the pointer.
             if (transform.FindChild(Parentname + "/Line(Clone)") == null)
             {
-                BallonItween(false, Parentname);
+                BalloonItween(false, Parentname);
                 Vector3 middle = (Endpoint - StartPoint) * .5f + StartPoint;
                 GameObject point = (GameObject)Instantiate(Resources.Load("UIPrefeb/Line"), middle, Quaternion.identity);
                 point.transform.SetParent(transform.FindChild(Parentname));
@@ -792,9 +792,9 @@ public class MatchLetter : MonoBehaviour
             star.transform.localPosition = Vector3.zero;
             star.SetActive(true);
         }
-        // letterflag still names the balloon the drag started on, because LettetMatchDone is what
+        // letterflag still names the balloon the drag started on, because LetterMatchDone is what
         // clears it.
-        LettetMatchDone(letterflag);
+        LetterMatchDone(letterflag);
     }
 
 
@@ -899,7 +899,7 @@ public class MatchLetter : MonoBehaviour
 
                 if (finger_ID == touch.fingerId && letterflag == s_LetterName && isMousepressed && Constants.isTouchAvailable)
                 {
-                    // Marks that a real drag happened. Without it, LettetMatchDone treats the
+                    // Marks that a real drag happened. Without it, LetterMatchDone treats the
                     // release as a plain tap.
                     dragFlag = true;
                     Vector2 mousePos = Camera.main.ScreenToWorldPoint(touch.position);
@@ -940,7 +940,7 @@ public class MatchLetter : MonoBehaviour
                 {
                     if (letterflag == s_LetterName && finger_ID == touch.fingerId && !letterMatched)
                     {
-                        LettetMatchDone(s_LetterName);
+                        LetterMatchDone(s_LetterName);
                     }
                     else
                     {
@@ -958,7 +958,7 @@ public class MatchLetter : MonoBehaviour
     /// (LastEnteredLetter), and a start balloon not already matched. Otherwise the balloon springs
     /// back and its line is removed.
     /// </summary>
-    void LettetMatchDone(string s_LetterName)
+    void LetterMatchDone(string s_LetterName)
     {
 
         if (Constants.isTouchAvailable)
@@ -1137,7 +1137,7 @@ public class MatchLetter : MonoBehaviour
                                 }
                             }
 
-                            BallonItween(false, LastEnteredLetter);
+                            BalloonItween(false, LastEnteredLetter);
                             GameObject Letter1 = transform.FindChild(LetterName).gameObject;
                             GameObject Letter2 = transform.FindChild(LastEnteredLetter).gameObject;
                             Letter1.transform.localScale = Vector3.one;
@@ -1319,7 +1319,7 @@ public class MatchLetter : MonoBehaviour
                                     }
                                 }
 
-                                BallonItween(false, LastEnteredLetter);
+                                BalloonItween(false, LastEnteredLetter);
                                 GameObject Letter1 = transform.FindChild(LetterName).gameObject;
                                 GameObject Letter2 = transform.FindChild(LastEnteredLetter).gameObject;
                                 Letter1.transform.localScale = Vector3.one;
@@ -1372,7 +1372,7 @@ public class MatchLetter : MonoBehaviour
                             Elastic.transform.localPosition = transform.FindChild(LetterName).localPosition;
                             Elastic.transform.localScale = Vector3.one;
                             iTween.ScaleTo(transform.FindChild(LetterName).gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 1.5f, "EaseType", iTween.EaseType.easeOutElastic));
-                            BallonItween(true, LetterName);
+                            BalloonItween(true, LetterName);
                             isMousepressed = false;
                             isBalloonBlow = false;
                             if (transform.FindChild(LetterName + "/Line(Clone)") != null)
@@ -1408,7 +1408,7 @@ public class MatchLetter : MonoBehaviour
                         Elastic.transform.localPosition = transform.FindChild(LetterName).localPosition;
                         Elastic.transform.localScale = Vector3.one;
                         iTween.ScaleTo(transform.FindChild(LetterName).gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 1.5f, "EaseType", iTween.EaseType.easeOutElastic));
-                        BallonItween(true, LetterName);
+                        BalloonItween(true, LetterName);
                         if (Constants.SOUND_STATUS == 0)
 							AudioPlayer.PlayOneShotAudio(thisSource, clip_BalloonRelease);
                         isMousepressed = false;
@@ -1439,7 +1439,7 @@ public class MatchLetter : MonoBehaviour
                     Elastic.transform.localPosition = transform.FindChild(LetterName).localPosition;
                     Elastic.transform.localScale = Vector3.one;
                     iTween.ScaleTo(transform.FindChild(LetterName).gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 1.5f, "EaseType", iTween.EaseType.easeOutElastic));
-                    BallonItween(true, LetterName);
+                    BalloonItween(true, LetterName);
                     if (Constants.SOUND_STATUS == 0)
 						AudioPlayer.PlayOneShotAudio(thisSource,clip_BalloonRelease);
                     isMousepressed = false;
