@@ -31,7 +31,7 @@ public class MatchLetter : MonoBehaviour
 
     public Texture2D changeTexture;
 
-    string letterflag = string.Empty;
+    string draggedLetter = string.Empty;
     /// <summary>
     /// -1 means no finger owns a drag.
     /// </summary>
@@ -50,16 +50,16 @@ public class MatchLetter : MonoBehaviour
     GameObject closeBtn, HelpLine;
     string HelpLowerLetter;
 
-    int AudioCnt, AudioCnt1;
+    int firstReaction, secondReaction;
 
     GameObject upper1, upper2, upper3, lower1, lower2, lower3;
-    GameObject Lion1;
+    GameObject lion;
     AudioSource thisSource;
 
     Vector3 StartPoint, EndPoint;
     bool isMousepressed;
-    float length;
-    int k;
+    float lastDistance;
+    int dragFrame;
 
 
     /// <summary>
@@ -106,20 +106,20 @@ public class MatchLetter : MonoBehaviour
             Invoke("EnableBalloon", 1.1f - 1f);
             Invoke("playTitle", 2.5f);
         }
-        Lion1 = (GameObject)Instantiate(Resources.Load("Animation/newLion"));
-        Lion1.transform.name = "LionModel";
-        Lion1.transform.SetParent(transform);
-        Lion1.transform.localScale = new Vector3(64, 64, 64);
+        lion = (GameObject)Instantiate(Resources.Load("Animation/newLion"));
+        lion.transform.name = "LionModel";
+        lion.transform.SetParent(transform);
+        lion.transform.localScale = new Vector3(64, 64, 64);
 		if (aspectRatio < 1.5f) {
-			Lion1.transform.localPosition = new Vector3 (-318, -200, -240);
+			lion.transform.localPosition = new Vector3 (-318, -200, -240);
 		} else {
-			Lion1.transform.localPosition = new Vector3 (-340, -200, -36);
+			lion.transform.localPosition = new Vector3 (-340, -200, -36);
 		}
 
         // The mascot stays hidden until playTitle shows it.
-        Lion1.SetActive(false);
+        lion.SetActive(false);
 
-        lionModel = Lion1.GetComponent<LionAnimModel>();
+        lionModel = lion.GetComponent<LionAnimModel>();
         StartCoroutine("startPointingAnim");
 		GameObject.Find ("SoundObj").GetComponent<AudioSource> ().volume = 0.3f;
     }
@@ -186,7 +186,7 @@ public class MatchLetter : MonoBehaviour
         {
             AudioPlayer.PlayOneShotAudio(thisSource,  clip_Title);
         }
-        Lion1.SetActive(true);
+        lion.SetActive(true);
         Constants.isTouchAvailable = true;
         if (GameObject.Find("GamePlayBG"))
         {
@@ -364,7 +364,7 @@ public class MatchLetter : MonoBehaviour
     /// </summary>
     IEnumerator startPointingAnim()
     {
-        Animator Lion_Anim = Lion1.GetComponent<Animator>();
+        Animator Lion_Anim = lion.GetComponent<Animator>();
         while (true)
         {
             // The first wait is 3 seconds, then an idle trigger, then 4 to 6 seconds, then a big
@@ -558,18 +558,18 @@ public class MatchLetter : MonoBehaviour
         setBalloons();
         SetMatchLetter();
         Constants.StickerScreenLaunch++;
-        Lion1 = (GameObject)Instantiate(Resources.Load("Animation/newLion"));
-        Lion1.transform.name = "LionModel";
-        Lion1.transform.SetParent(transform);
-        Lion1.transform.localScale = new Vector3(64, 64, 64);
+        lion = (GameObject)Instantiate(Resources.Load("Animation/newLion"));
+        lion.transform.name = "LionModel";
+        lion.transform.SetParent(transform);
+        lion.transform.localScale = new Vector3(64, 64, 64);
 		if (aspectRatio < 1.5f) {
-			Lion1.transform.localPosition = new Vector3 (-318, -200, -240);
+			lion.transform.localPosition = new Vector3 (-318, -200, -240);
 		} else {
-			Lion1.transform.localPosition = new Vector3 (-340, -200, -36);
+			lion.transform.localPosition = new Vector3 (-340, -200, -36);
 		}
-        Lion1.SetActive(false);
+        lion.SetActive(false);
 
-        lionModel = Lion1.GetComponent<LionAnimModel>();
+        lionModel = lion.GetComponent<LionAnimModel>();
         GameObject.Find("SoundObj").GetComponent<AudioSource>().volume = 0.3f;
     }
 
@@ -701,22 +701,22 @@ public class MatchLetter : MonoBehaviour
 
             }
 
-            // k skips the first drag frame, then on the second frame it records a baseline
-            // distance. After that, length always holds the previous frame's distance, so
-            // newLength >= length means the pointer moved away from the start balloon or held
-            // still. k and length are never reset here, so later drags compare against the last
-            // stored distance.
-            if (k == 0)
+            // dragFrame skips the first drag frame, then on the second frame it records a baseline
+            // distance. After that, lastDistance always holds the previous frame's distance, so
+            // newLength >= lastDistance means the pointer moved away from the start balloon or held
+            // still. dragFrame and lastDistance are never reset here, so later drags compare
+            // against the last stored distance.
+            if (dragFrame == 0)
             {
-                k = 1;
+                dragFrame = 1;
             }
-            else if (k == 1)
+            else if (dragFrame == 1)
             {
-                k = 2;
-                length = (new Vector3(EndPoint.x, EndPoint.y, -3) - new Vector3(x_, y_, -3)).magnitude;
+                dragFrame = 2;
+                lastDistance = (new Vector3(EndPoint.x, EndPoint.y, -3) - new Vector3(x_, y_, -3)).magnitude;
             }
             float newLength = (new Vector3(EndPoint.x, EndPoint.y, -3) - new Vector3(x_, y_, -3)).magnitude;
-            if (newLength >= length)
+            if (newLength >= lastDistance)
             {
                 // The blow effect fires once per drag. isBalloonBlow is cleared again on release
                 // and when a round is reset.
@@ -748,7 +748,7 @@ public class MatchLetter : MonoBehaviour
                 }
             }
 
-            length = newLength;
+            lastDistance = newLength;
         }
     }
     IEnumerator PutStarParticle(GameObject parentOf)
@@ -792,16 +792,16 @@ public class MatchLetter : MonoBehaviour
             star.transform.localPosition = Vector3.zero;
             star.SetActive(true);
         }
-        // letterflag still names the balloon the drag started on, because LetterMatchDone is what
-        // clears it.
-        LetterMatchDone(letterflag);
+        // draggedLetter still names the balloon the drag started on, because LetterMatchDone is
+        // what clears it.
+        LetterMatchDone(draggedLetter);
     }
 
 
     /// <summary>
     /// Starts a drag only on a new touch, on an unmatched balloon, while touch is enabled and no
-    /// other finger owns a drag. finger_ID and letterflag tie later drag and release events to this
-    /// finger and this balloon.
+    /// other finger owns a drag. finger_ID and draggedLetter tie later drag and release events to
+    /// this finger and this balloon.
     /// </summary>
     public void OnLetterButtonPressed(string s_LetterName)
     {
@@ -809,9 +809,9 @@ public class MatchLetter : MonoBehaviour
         {
             foreach (Touch touch in Input.touches)
             {
-                if (touch.phase == TouchPhase.Began && !MatchedLetters.Contains(s_LetterName) && letterflag == string.Empty && Constants.isTouchAvailable && finger_ID == -1)
+                if (touch.phase == TouchPhase.Began && !MatchedLetters.Contains(s_LetterName) && draggedLetter == string.Empty && Constants.isTouchAvailable && finger_ID == -1)
                 {
-                    letterflag = s_LetterName;
+                    draggedLetter = s_LetterName;
                     finger_ID = touch.fingerId;
                     pointingTimer = false;
                     // Stopped right after pointingTimer is cleared. See startPointingAnim.
@@ -897,7 +897,7 @@ public class MatchLetter : MonoBehaviour
                     continue;
                 }
 
-                if (finger_ID == touch.fingerId && letterflag == s_LetterName && isMousepressed && Constants.isTouchAvailable)
+                if (finger_ID == touch.fingerId && draggedLetter == s_LetterName && isMousepressed && Constants.isTouchAvailable)
                 {
                     // Marks that a real drag happened. Without it, LetterMatchDone treats the
                     // release as a plain tap.
@@ -938,7 +938,7 @@ public class MatchLetter : MonoBehaviour
             {
                 if (touch.phase == TouchPhase.Ended)
                 {
-                    if (letterflag == s_LetterName && finger_ID == touch.fingerId && !letterMatched)
+                    if (draggedLetter == s_LetterName && finger_ID == touch.fingerId && !letterMatched)
                     {
                         LetterMatchDone(s_LetterName);
                     }
@@ -966,7 +966,7 @@ public class MatchLetter : MonoBehaviour
             // Clearing the drag owner first lets a new touch start, even if the branches below
             // throw partway.
             finger_ID = -1;
-            letterflag = string.Empty;
+            draggedLetter = string.Empty;
             StackManager.Instance.match_Letter = string.Empty;
             isMousepressed = false;
             if (LastEnteredLetter != null && LastEnteredLetter != string.Empty && LastEnteredLetter != string.Empty && !MatchedLetters.Contains(s_LetterName) && dragFlag)
@@ -1479,17 +1479,17 @@ public class MatchLetter : MonoBehaviour
         if (matchCount == 1)
         {
             // Index 0 is Clap, 1 is Jump and 2 is Flute. The first match picks any of the three
-            // and remembers it in AudioCnt.
-            AudioCnt = UnityEngine.Random.Range(0, 3);
-            if (AudioCnt == 0)
+            // and remembers it in firstReaction.
+            firstReaction = UnityEngine.Random.Range(0, 3);
+            if (firstReaction == 0)
             {
                 lionModel.Clap();
             }
-            else if (AudioCnt == 1)
+            else if (firstReaction == 1)
             {
                 lionModel.Jump();
             }
-            else if (AudioCnt == 2)
+            else if (firstReaction == 2)
             {
                 lionModel.StartCoroutine("Flute");
             }
@@ -1500,7 +1500,7 @@ public class MatchLetter : MonoBehaviour
             // example, first pick 1 and draw 1 gives 2. If the first pick was 2, a draw of 0 or 1
             // can never repeat it.
             int lion_cnt = UnityEngine.Random.Range(0, 2);
-            if (lion_cnt == AudioCnt)
+            if (lion_cnt == firstReaction)
             {
                 lion_cnt = 2;
             }
@@ -1516,22 +1516,22 @@ public class MatchLetter : MonoBehaviour
             {
                 lionModel.StartCoroutine("Flute");
             }
-            AudioCnt1 = lion_cnt;
+            secondReaction = lion_cnt;
         }
         else if (matchCount == 3)
         {
             // The third match takes the one index not yet used. For example, picks 1 then 2 leave
             // 0, so the mascot claps.
             int lion_cnt = 0;
-            if (AudioCnt == 0 && AudioCnt1 == 1 || AudioCnt == 1 && AudioCnt1 == 0)
+            if (firstReaction == 0 && secondReaction == 1 || firstReaction == 1 && secondReaction == 0)
             {
                 lion_cnt = 2;
             }
-            else if (AudioCnt == 0 && AudioCnt1 == 2 || AudioCnt == 2 && AudioCnt1 == 0)
+            else if (firstReaction == 0 && secondReaction == 2 || firstReaction == 2 && secondReaction == 0)
             {
                 lion_cnt = 1;
             }
-            else if (AudioCnt == 1 && AudioCnt1 == 2 || AudioCnt == 2 && AudioCnt1 == 1)
+            else if (firstReaction == 1 && secondReaction == 2 || firstReaction == 2 && secondReaction == 1)
             {
                 lion_cnt = 0;
             }
