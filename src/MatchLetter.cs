@@ -131,7 +131,7 @@ public class MatchLetter : MonoBehaviour
     private void setBalloons()
     {
         List<int> countList = new List<int>();
-        int lasetLetter = 0;
+        int slotNumber = 0;
         string transformName = "LetterU_";
         while (countList.Count < 6)
         {
@@ -139,13 +139,13 @@ public class MatchLetter : MonoBehaviour
             if (!countList.Contains(balloonCount))
             {
                 countList.Add(balloonCount);
-                lasetLetter++;
-                transform.FindChild(transformName + lasetLetter).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCount.ToString());
+                slotNumber++;
+                transform.FindChild(transformName + slotNumber).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Balloons/" + balloonCount.ToString());
                 // After three picks, the slot counter restarts and the prefix switches to the
                 // lowercase row.
                 if (countList.Count % 3 == 0)
                 {
-                    lasetLetter = 0;
+                    slotNumber = 0;
                     transformName = "LetterL_";
                 }
             }
@@ -415,20 +415,20 @@ public class MatchLetter : MonoBehaviour
         }
         else
         {
-            GameObject upper2 = transform.FindChild(LetterToItween).gameObject;
+            GameObject balloon = transform.FindChild(LetterToItween).gameObject;
 
-            Vector3 localPos = upper2.transform.localPosition;
+            Vector3 localPos = balloon.transform.localPosition;
             if (LetterToItween.Contains("LetterU"))
             {
-                upper2.transform.localPosition = new Vector3(localPos.x, 147, localPos.z);
-                upper2.transform.localScale = Vector3.one;
-                iTween.MoveBy(upper2, iTween.Hash("y", UnityEngine.Random.Range(0.4f, 0.55f), "time", UnityEngine.Random.Range(1f, 2f), "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+                balloon.transform.localPosition = new Vector3(localPos.x, 147, localPos.z);
+                balloon.transform.localScale = Vector3.one;
+                iTween.MoveBy(balloon, iTween.Hash("y", UnityEngine.Random.Range(0.4f, 0.55f), "time", UnityEngine.Random.Range(1f, 2f), "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
             }
             else if (LetterToItween.Contains("LetterL"))
             {
-                upper2.transform.localPosition = new Vector3(localPos.x, -158f, localPos.z);
-                upper2.transform.localScale = Vector3.one;
-                iTween.MoveBy(upper2, iTween.Hash("y", UnityEngine.Random.Range(-0.4f, -0.55f), "time", UnityEngine.Random.Range(1f, 2f), "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+                balloon.transform.localPosition = new Vector3(localPos.x, -158f, localPos.z);
+                balloon.transform.localScale = Vector3.one;
+                iTween.MoveBy(balloon, iTween.Hash("y", UnityEngine.Random.Range(-0.4f, -0.55f), "time", UnityEngine.Random.Range(1f, 2f), "easeType", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
             }
         }
     }
@@ -517,9 +517,9 @@ public class MatchLetter : MonoBehaviour
         // plays the title and restarts the mascot loop.
         if (GameObject.Find("GamePlayBG"))
             Destroy(GameObject.Find("GamePlayBG"));
-        GameObject SpawnObject1 = StackManager.SpawnUIObjectFromResource("UIPrefeb", "GamePlayBG");
-        SpawnObject1.transform.SetParent(transform.parent);
-        SpawnObject1.GetComponent<BGAnimation>().Location = 2;
+        GameObject background = StackManager.SpawnUIObjectFromResource("UIPrefeb", "GamePlayBG");
+        background.transform.SetParent(transform.parent);
+        background.GetComponent<BGAnimation>().Location = 2;
     }
 
     /// <summary>
@@ -592,28 +592,28 @@ public class MatchLetter : MonoBehaviour
         lower3.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
     }
 
-    void DrawALine(Vector3 StartPoint, Vector3 Endpoint, string Parentname)
+    void DrawALine(Vector3 lineStart, Vector3 lineEnd, string Parentname)
     {
         if (!lineRenderUsed)
         {
             // Angle of the segment measured from the vertical axis: asin(|dx| / length). For
             // example, dx = 3 and dy = -4 give length 5 and asin(0.6) ≈ 36.87°. The branches below
             // turn that into a z rotation for each quadrant.
-            Vector3 middle = (Endpoint - StartPoint) * .5f + StartPoint;
-            float length = (Endpoint - StartPoint).magnitude;
-            float cos = (Endpoint.x - StartPoint.x) / length;
-            float angle = Mathf.Asin(Mathf.Abs(cos)) * Mathf.Rad2Deg;
+            Vector3 middle = (lineEnd - lineStart) * .5f + lineStart;
+            float length = (lineEnd - lineStart).magnitude;
+            float sine = (lineEnd.x - lineStart.x) / length;
+            float angle = Mathf.Asin(Mathf.Abs(sine)) * Mathf.Rad2Deg;
 
-            if (Endpoint.x < StartPoint.x)
+            if (lineEnd.x < lineStart.x)
             {
-                if (Endpoint.y > StartPoint.y)
+                if (lineEnd.y > lineStart.y)
                     angle = 180f + angle;
                 else
                     angle = -angle;
             }
             else
             {
-                if (Endpoint.y > StartPoint.y)
+                if (lineEnd.y > lineStart.y)
                     angle = 180f - angle;
             }
             // Only one LineCube exists per balloon. Later calls stretch and rotate it instead of
@@ -647,28 +647,28 @@ public class MatchLetter : MonoBehaviour
             // parts map to the fixed world position of that balloon slot, and the live line is
             // drawn from there. For example, "LetterL_2" gives (1.2, -2.45). Any other name leaves
             // the anchor at (0, 0).
-            string[] temp = Parentname.Split('_');
-            float x_ = 0f, y_ = 0f;
-            if (temp[0] == "LetterU")
+            string[] nameParts = Parentname.Split('_');
+            float slotX = 0f, slotY = 0f;
+            if (nameParts[0] == "LetterU")
             {
-                y_ = 2.45f;
+                slotY = 2.45f;
             }
-            else if (temp[0] == "LetterL")
+            else if (nameParts[0] == "LetterL")
             {
-                y_ = -2.45f;
+                slotY = -2.45f;
             }
 
-            if (temp[1] == "1")
+            if (nameParts[1] == "1")
             {
-                x_ = -2.15f;
+                slotX = -2.15f;
             }
-            else if (temp[1] == "2")
+            else if (nameParts[1] == "2")
             {
-                x_ = 1.2f;
+                slotX = 1.2f;
             }
-            else if (temp[1] == "3")
+            else if (nameParts[1] == "3")
             {
-                x_ = 4.5f;
+                slotX = 4.5f;
             }
 
             // The first call of a drag only creates the Line prefab and stops the balloon's float
@@ -677,7 +677,7 @@ public class MatchLetter : MonoBehaviour
             if (transform.FindChild(Parentname + "/Line(Clone)") == null)
             {
                 BalloonItween(false, Parentname);
-                Vector3 middle = (Endpoint - StartPoint) * .5f + StartPoint;
+                Vector3 middle = (lineEnd - lineStart) * .5f + lineStart;
                 GameObject point = (GameObject)Instantiate(Resources.Load("UIPrefeb/Line"), middle, Quaternion.identity);
                 point.transform.SetParent(transform.FindChild(Parentname));
                 point.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
@@ -696,7 +696,7 @@ public class MatchLetter : MonoBehaviour
                 lnRndr = point.GetComponent<LineRenderer>();
                 lnRndr.SetVertexCount(2);
                 // z = -3 keeps the line in front of the balloons.
-                lnRndr.SetPosition(0, new Vector3(x_, y_, -3));
+                lnRndr.SetPosition(0, new Vector3(slotX, slotY, -3));
                 lnRndr.SetPosition(1, new Vector3(EndPoint.x, EndPoint.y, -3));
 
             }
@@ -713,9 +713,9 @@ public class MatchLetter : MonoBehaviour
             else if (dragFrame == 1)
             {
                 dragFrame = 2;
-                lastDistance = (new Vector3(EndPoint.x, EndPoint.y, -3) - new Vector3(x_, y_, -3)).magnitude;
+                lastDistance = (new Vector3(EndPoint.x, EndPoint.y, -3) - new Vector3(slotX, slotY, -3)).magnitude;
             }
-            float newLength = (new Vector3(EndPoint.x, EndPoint.y, -3) - new Vector3(x_, y_, -3)).magnitude;
+            float newLength = (new Vector3(EndPoint.x, EndPoint.y, -3) - new Vector3(slotX, slotY, -3)).magnitude;
             if (newLength >= lastDistance)
             {
                 // The blow effect fires once per drag. isBalloonBlow is cleared again on release
@@ -999,34 +999,34 @@ public class MatchLetter : MonoBehaviour
                             matchCount++;
                             if (Constants.SOUND_STATUS == 0)
                                 AudioPlayer.PlayOneShotAudio(thisSource, clip_BalloonPop);
-                            string[] temp = LastEnteredLetter.Split('_');
-                            float x_ = 0f, y_ = 0f;
-                            if (temp[0] == "LetterU")
+                            string[] nameParts = LastEnteredLetter.Split('_');
+                            float slotX = 0f, slotY = 0f;
+                            if (nameParts[0] == "LetterU")
                             {
-                                y_ = 2.45f;
+                                slotY = 2.45f;
                             }
-                            else if (temp[0] == "LetterL")
+                            else if (nameParts[0] == "LetterL")
                             {
-                                y_ = -2.45f;
+                                slotY = -2.45f;
                             }
-                            if (temp[1] == "1")
+                            if (nameParts[1] == "1")
                             {
-                                x_ = -2.15f;
+                                slotX = -2.15f;
                             }
-                            else if (temp[1] == "2")
+                            else if (nameParts[1] == "2")
                             {
-                                x_ = 1.2f;
+                                slotX = 1.2f;
                             }
-                            else if (temp[1] == "3")
+                            else if (nameParts[1] == "3")
                             {
-                                x_ = 4.5f;
+                                slotX = 4.5f;
                             }
 
                             // The line child was created under the start balloon by DrawALine. Its
                             // end is pinned to the slot of the hovered balloon, using the same
                             // slot table as DrawALine.
                             GameObject point = transform.FindChild(LetterName + "/Line(Clone)").gameObject;
-                            point.GetComponent<LineRenderer>().SetPosition(1, new Vector3(x_, y_, -3));
+                            point.GetComponent<LineRenderer>().SetPosition(1, new Vector3(slotX, slotY, -3));
 
                             point.GetComponent<SpriteSheet>().GetComponent<Renderer>().material.mainTexture = changeTexture;
                             point.GetComponent<SpriteSheet>().enabled = false;
@@ -1189,31 +1189,31 @@ public class MatchLetter : MonoBehaviour
                                 matchCount++;
                                 if (Constants.SOUND_STATUS == 0)
 									AudioPlayer.PlayOneShotAudio(thisSource, clip_BalloonPop);
-                                string[] temp = LastEnteredLetter.Split('_');
-                                float x_ = 0f, y_ = 0f;
-                                if (temp[0] == "LetterU")
+                                string[] nameParts = LastEnteredLetter.Split('_');
+                                float slotX = 0f, slotY = 0f;
+                                if (nameParts[0] == "LetterU")
                                 {
-                                    y_ = 2.45f;
+                                    slotY = 2.45f;
                                 }
-                                else if (temp[0] == "LetterL")
+                                else if (nameParts[0] == "LetterL")
                                 {
-                                    y_ = -2.45f;
+                                    slotY = -2.45f;
                                 }
-                                if (temp[1] == "1")
+                                if (nameParts[1] == "1")
                                 {
-                                    x_ = -2.15f;
+                                    slotX = -2.15f;
                                 }
-                                else if (temp[1] == "2")
+                                else if (nameParts[1] == "2")
                                 {
-                                    x_ = 1.2f;
+                                    slotX = 1.2f;
                                 }
-                                else if (temp[1] == "3")
+                                else if (nameParts[1] == "3")
                                 {
-                                    x_ = 4.5f;
+                                    slotX = 4.5f;
                                 }
 
                                 GameObject point = transform.FindChild(LetterName + "/Line(Clone)").gameObject;
-                                point.GetComponent<LineRenderer>().SetPosition(1, new Vector3(x_, y_, -3));
+                                point.GetComponent<LineRenderer>().SetPosition(1, new Vector3(slotX, slotY, -3));
 
                                 point.GetComponent<SpriteSheet>().GetComponent<Renderer>().material.mainTexture = changeTexture;
                                 point.GetComponent<SpriteSheet>().enabled = false;
