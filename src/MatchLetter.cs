@@ -829,7 +829,7 @@ public class MatchLetter : MonoBehaviour
                             }
                             Text txt1 = transform.FindChild(LetterName).FindChild("Letter").GetComponent<Text>();
                             Text txt2 = transform.FindChild(s_LetterName).FindChild("Letter").GetComponent<Text>();
-                            if (txt1.text.ToString() != txt2.text.ToUpper() || txt1.text.ToString() != txt2.text.ToLower())
+                            if (txt1.text != txt2.text.ToUpper() || txt1.text != txt2.text.ToLower())
                             {
                                 LetterName = s_LetterName;
                                 isMousepressed = true;
@@ -979,7 +979,7 @@ public class MatchLetter : MonoBehaviour
                     // An upper-to-lower match also requires release below y = -1.2, in the
                     // lowercase row. The mirrored branch below requires release above y = 1 for a
                     // lower-to-upper drag.
-                    if ((txt1.text.ToString() == txt2.text.ToUpper() && EndPoint.y < -1.2f))
+                    if ((txt1.text == txt2.text.ToUpper() && EndPoint.y < -1.2f))
                     {
                         // matchFlag stops the same pair from raising matchCount twice. matchCount
                         // reaches 3 only after three distinct pairs.
@@ -1170,7 +1170,7 @@ public class MatchLetter : MonoBehaviour
                             StartCoroutine("playFlute");
                         }
                     }
-                    else if ((txt1.text.ToString() == txt2.text.ToLower() && EndPoint.y > 1f))
+                    else if ((txt1.text == txt2.text.ToLower() && EndPoint.y > 1f))
                     {
                         {
                             bool matchFlag = false;
@@ -1717,7 +1717,7 @@ public class MatchLetter : MonoBehaviour
                 LastEnteredLetter = s_LetterName;
 
             }
-            else if (txt1.ToString() == txt2.ToLower())
+            else if (txt1 == txt2.ToLower())
             {
                 if (transform.FindChild(s_LetterName + "/" + s_LetterName + "_star") == null)
                 {
