@@ -817,7 +817,7 @@ public class MatchLetter : MonoBehaviour
                     // Stopped right after pointingTimer is cleared. See startPointingAnim.
                     StopCoroutine("startPointingAnim");
                     StackManager.Instance.match_Letter = s_LetterName;
-                    if (LetterName != string.Empty && LetterName != string.Empty && LetterName != null)
+                    if (LetterName != string.Empty && LetterName != null)
                     {
                         if (!MatchedLetters.Contains(s_LetterName))
                         {
@@ -969,7 +969,7 @@ public class MatchLetter : MonoBehaviour
             draggedLetter = string.Empty;
             StackManager.Instance.match_Letter = string.Empty;
             isMousepressed = false;
-            if (LastEnteredLetter != null && LastEnteredLetter != string.Empty && LastEnteredLetter != string.Empty && !MatchedLetters.Contains(s_LetterName) && dragFlag)
+            if (LastEnteredLetter != null && LastEnteredLetter != string.Empty && !MatchedLetters.Contains(s_LetterName) && dragFlag)
             {
                 LetterName = s_LetterName;
                 Text txt1 = transform.FindChild(LetterName).FindChild("Letter").GetComponent<Text>();
