@@ -198,25 +198,25 @@ public class BGAnimation : MonoBehaviour {
 		{
             if (Constants.StickerScreenLaunch > 0 && (Constants.StickerScreenLaunch % 3) == 0)
             {                
-                GameObject ObjInst1 = StackManager.SpawnObjectFromResource("UIPrefeb", "StickerScreen", true);                
-                ObjInst1.transform.FindChild("Background").gameObject.SetActive(false);
-                ObjInst1.SetActive(false);
-                ObjInst1.GetComponent<StickerCollection>().Location = "Gameplay";
+                GameObject stickerScreen = StackManager.SpawnObjectFromResource("UIPrefeb", "StickerScreen", true);                
+                stickerScreen.transform.FindChild("Background").gameObject.SetActive(false);
+                stickerScreen.SetActive(false);
+                stickerScreen.GetComponent<StickerCollection>().Location = "Gameplay";
 
                 // When not flying, the sticker path waits 2.1 s and slides for 1 s, ending at 3.1
                 // s like the 1.6 + 1.5 s path.
                 if (TrigName == "lion_fly")
                 {
                     yield return new WaitForSeconds(2.9f);
-                    iTween.MoveFrom(ObjInst1, iTween.Hash("x", 12, "time", 1.5f, "easetype", iTween.EaseType.linear));
+                    iTween.MoveFrom(stickerScreen, iTween.Hash("x", 12, "time", 1.5f, "easetype", iTween.EaseType.linear));
                 }
                 else
                 {
                     yield return new WaitForSeconds(2.1f);
-                    iTween.MoveFrom(ObjInst1, iTween.Hash("x", 12, "time", 1f, "easetype", iTween.EaseType.linear));
+                    iTween.MoveFrom(stickerScreen, iTween.Hash("x", 12, "time", 1f, "easetype", iTween.EaseType.linear));
                 }
                 
-                ObjInst1.SetActive(true);
+                stickerScreen.SetActive(true);
                 
             }
             else
