@@ -6,7 +6,7 @@ public class DeviceAudioListener : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+        Screen.sleepTimeout = SleepTimeout.SystemSetting;
         Invoke("PlayBGSound", 0.05f);
 
     }
