@@ -28,7 +28,7 @@ public class LionAnimModel : MonoBehaviour {
 
 	void Start () {
 		thisSource = gameObject.GetComponent<AudioSource>();
-		Lion_Anim = gameObject.gameObject.GetComponent<Animator>();
+		Lion_Anim = gameObject.GetComponent<Animator>();
 	}
 
 	public void Clap(){

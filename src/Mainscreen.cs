@@ -82,7 +82,7 @@ public class Mainscreen : MonoBehaviour {
 		    // step with the leaves.
 		    Invoke("visibleDriver",visibleDelay);
 		}else{
-			LionEngine.gameObject.SetActive(true);
+			LionEngine.SetActive(true);
 		}
 
 		if(Constants.isBackToMain){
@@ -95,8 +95,8 @@ public class Mainscreen : MonoBehaviour {
 	void visibleDriver(){				
 		LionTrain.gameObject.SetActive(true);                                      
 	 	// ScaleFrom with x 0 grows the lion horizontally from nothing over 0.1s.
-	 	iTween.ScaleFrom(LionEngine.gameObject, iTween.Hash("x", 0,"time", .1f,"easeType", iTween.EaseType.linear));
-		LionEngine.gameObject.SetActive(true);
+	 	iTween.ScaleFrom(LionEngine, iTween.Hash("x", 0,"time", .1f,"easeType", iTween.EaseType.linear));
+		LionEngine.SetActive(true);
 	}
 			
 	void Awake () {
