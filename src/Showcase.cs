@@ -74,11 +74,11 @@ public class Showcase : MonoBehaviour
 
         if (isToyEnable)
         {
-            totalStickers = float.Parse(XMLParser.XMLInst.ToysList.Count.ToString());
+            totalStickers = XMLParser.XMLInst.ToysList.Count;
         }
         else
         {
-            totalStickers = float.Parse(XMLParser.XMLInst.StickerList.Count.ToString());
+            totalStickers = XMLParser.XMLInst.StickerList.Count;
         }
         // At most 50 items are laid out and at most five footer pages exist.
         if (totalStickers > 50)
@@ -145,7 +145,7 @@ public class Showcase : MonoBehaviour
         valueList = new List<float>();
         // Splits the 0 to 1 scroll range into equal bands; three pages give 0, 0.333, 0.667, 1, so
         // the list holds pageCnt + 1 bounds.
-        float valueOffSet = 1 / float.Parse(pageCnt.ToString());
+        float valueOffSet = 1 / (float)pageCnt;
         float curentVal = 0;
         for (int i = 0; i <= pageCnt; i++)
         {
@@ -267,7 +267,7 @@ public class Showcase : MonoBehaviour
         tranSticker.GetComponent<Image>().enabled = false;
         tranSticker.GetComponent<Button>().enabled = true;
 
-        totalStickers = float.Parse(XMLParser.XMLInst.ToysList.Count.ToString());
+        totalStickers = XMLParser.XMLInst.ToysList.Count;
 
         SetContent();
     }
@@ -287,7 +287,7 @@ public class Showcase : MonoBehaviour
         tranToy.GetComponent<Image>().enabled = false;
         tranToy.GetComponent<Button>().enabled = true;
 
-        totalStickers = float.Parse(XMLParser.XMLInst.StickerList.Count.ToString());
+        totalStickers = XMLParser.XMLInst.StickerList.Count;
 
         SetContent();
     }

@@ -666,7 +666,7 @@ public class StickerCollection : MonoBehaviour {
 								int temp = int.Parse (sticker.name);
 								XMLParser.XMLInst.CreateSticker (lstStickers [temp - 1]);
 								clsStickers m_Obj = new clsStickers ();
-								m_Obj.LetterName = lstStickers [temp - 1].ToString ();
+								m_Obj.LetterName = lstStickers [temp - 1];
 								m_Obj.position = sticker.transform.localPosition;
 								XMLParser.XMLInst.lstStckrs.Add (m_Obj);
 								iTween.ScaleFrom (sticker, iTween.Hash ("x", 3, "y", 3, "time", 1, "easetype", iTween.EaseType.easeInElastic, "oncomplete", "StarBack", "oncompletetarget", this.gameObject, "oncompleteparams", sticker));
@@ -697,7 +697,7 @@ public class StickerCollection : MonoBehaviour {
 								int temp = int.Parse (sticker.name);
 								XMLParser.XMLInst.CreateSticker (lstStickers [temp - 1]);
 								clsStickers m_Obj = new clsStickers ();
-								m_Obj.LetterName = lstStickers [temp - 1].ToString ();
+								m_Obj.LetterName = lstStickers [temp - 1];
 								m_Obj.position = sticker.transform.localPosition;
 								XMLParser.XMLInst.lstStckrs.Add (m_Obj);
 								iTween.ScaleFrom (sticker, iTween.Hash ("x", 3, "y", 3, "time", 1, "easetype", iTween.EaseType.easeInElastic, "oncomplete", "StarBack", "oncompletetarget", this.gameObject, "oncompleteparams", sticker));
