@@ -81,9 +81,9 @@ public class Showcase : MonoBehaviour
             totalStickers = XMLParser.XMLInst.StickerList.Count;
         }
         // At most 50 items are laid out and at most five footer pages exist.
-        if (totalStickers > 50)
+        if (totalStickers > Constants.StickersCount)
         {
-            totalStickers = 50;
+            totalStickers = Constants.StickersCount;
         }
          // Two items per column: 7 items give 4 columns, width 4 * 150 + 4 * 25 = 700.
          float totalPages = Mathf.Ceil(totalStickers/2);
