@@ -533,13 +533,11 @@ public class SettingScreen : MonoBehaviour
         {
             if (isOn)
             {
-                Sprite onSprite = Resources.Load<Sprite>("UIPrefeb/on-button");
-                img.sprite = onSprite;
+                img.sprite = Resources.Load<Sprite>("UIPrefeb/on-button");
             }
             else
             {
-                Sprite offSprite = Resources.Load<Sprite>("UIPrefeb/off-button");
-                img.sprite = offSprite;
+                img.sprite = Resources.Load<Sprite>("UIPrefeb/off-button");
             }
         }
     }

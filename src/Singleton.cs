@@ -20,8 +20,7 @@ public class Singleton<T> : MonoBehaviour where T : Component
 			if(instance == null) {
 				instance = FindObjectOfType <T>();
 				if (instance == null) {
-					GameObject obj = new GameObject (string.Empty);
-					instance = obj.AddComponent<T>();
+					instance = new GameObject (string.Empty).AddComponent<T>();
 				}
 			}
 			return instance;

@@ -285,8 +285,7 @@ public class StickerCollection : MonoBehaviour {
 			}
 			else
 			{
-				string name="StickerOnBoard_"+(cnt+1);
-				container.transform.FindChild(name).gameObject.SetActive(true);
+				container.transform.FindChild("StickerOnBoard_"+(cnt+1)).gameObject.SetActive(true);
 			}
 		}
 	}
@@ -769,8 +768,7 @@ public class StickerCollection : MonoBehaviour {
 		List<GameObject> stickers = new List<GameObject> ();
 		// Slots "1" to "8" must all exist under Container, or FindChild returns null here.
 		for (int i = 1; i < 9; i++) {
-			GameObject _sticker = transform.FindChild ("Container/"+i).gameObject;
-			stickers.Add (_sticker);
+			stickers.Add (transform.FindChild ("Container/"+i).gameObject);
 		}
 
 		yield return new WaitForSeconds (0.01f);
@@ -785,8 +783,7 @@ public class StickerCollection : MonoBehaviour {
 		// Home positions are recorded only after the 1s wait, once the container scale-in has
 		// finished. Drags are allowed only 0.2s after that.
 		for (int i = 1; i < 9; i++) {
-			Vector3 _sticker = transform.FindChild ("Container/"+i).localPosition;
-			Posstickers.Add(_sticker);
+			Posstickers.Add(transform.FindChild ("Container/"+i).localPosition);
 		}
 		Invoke ("AllowDrag", 0.2f);
 	}

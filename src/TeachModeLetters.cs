@@ -430,8 +430,7 @@ public class TeachModeLetters : MonoBehaviour {
 		{
 			StackManager.Instance.PlayAudio();
 			// Letter buttons must be named "btn" followed by the letter name.
-			string letterNo = "btn" + LetterName;
-			Transform btnLetter = LetterCntr.FindChild(letterNo);
+			Transform btnLetter = LetterCntr.FindChild("btn" + LetterName);
 
 			// Each press toggles the marker and saves the new state right away.
 			if (btnLetter.FindChild ("Selected") == null) 
@@ -596,8 +595,7 @@ public class TeachModeLetters : MonoBehaviour {
 				{
 					Constants.isTeachOnABC = false;
 					PlayerPrefs.SetString("isTeachOnABC", Constants.isTeachOnABC.ToString());
-					Sprite btnsprite = Resources.Load<Sprite>("UIPrefeb/off-button");
-					btn.sprite = btnsprite;
+					btn.sprite = Resources.Load<Sprite>("UIPrefeb/off-button");
 					
 					for(int i = 0; i < LetterCntr.childCount; i++)
 					{
@@ -610,8 +608,7 @@ public class TeachModeLetters : MonoBehaviour {
 				{
 					Constants.isTeachOnABC = true;
 					PlayerPrefs.SetString("isTeachOnABC", Constants.isTeachOnABC.ToString());
-					Sprite btnsprite = Resources.Load<Sprite>("UIPrefeb/on-button");
-					btn.sprite = btnsprite;
+					btn.sprite = Resources.Load<Sprite>("UIPrefeb/on-button");
 					SetLetter();
 				}
 			}
@@ -622,8 +619,7 @@ public class TeachModeLetters : MonoBehaviour {
 				{
 					Constants.isTeachOnabc = false;
 					PlayerPrefs.SetString("isTeachOnabc", Constants.isTeachOnabc.ToString());
-					Sprite btnsprite = Resources.Load<Sprite>("UIPrefeb/off-button");
-					btn.sprite = btnsprite;
+					btn.sprite = Resources.Load<Sprite>("UIPrefeb/off-button");
 
 					for(int i = 0; i < LetterCntr.childCount; i++)
 					{
@@ -635,8 +631,7 @@ public class TeachModeLetters : MonoBehaviour {
 				{
 					Constants.isTeachOnabc = true;
 					PlayerPrefs.SetString("isTeachOnabc", Constants.isTeachOnabc.ToString());
-					Sprite btnsprite = Resources.Load<Sprite>("UIPrefeb/on-button");
-					btn.sprite = btnsprite;
+					btn.sprite = Resources.Load<Sprite>("UIPrefeb/on-button");
 					SetLetter();
 				}
 			}
