@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class HideSetting : MonoBehaviour {
 	private int OffCount = 0;
-	private bool isSwitched = true;
+	private bool isFromStart = true;
 	// Use this for initialization
 	void Start () {
 		StackManager.Push(this.gameObject);
@@ -58,9 +58,9 @@ public class HideSetting : MonoBehaviour {
 			toggle.isOn = false;
 			OffCount++;
 		}
-		// isSwitched stays true while the toggles are set here, so the callbacks that fire then do
+		// isFromStart stays true while the toggles are set here, so the callbacks that fire then do
 		// not change OffCount or save anything.
-		isSwitched = false;
+		isFromStart = false;
 	}
 
 	#region Hit-Middle toggles
@@ -71,7 +71,7 @@ public class HideSetting : MonoBehaviour {
 		StackManager.close ();
 	}
 	public void OnABC(bool isChecked){
-		if(!isSwitched)
+		if(!isFromStart)
 		{
 			StackManager.Instance.PlayAudio();
 			// When three are already off and this one is the last on, the toggle is forced back
@@ -102,7 +102,7 @@ public class HideSetting : MonoBehaviour {
 		}
 	}
 	public void Onabc(bool isChecked){
-		if(!isSwitched)
+		if(!isFromStart)
 		{
 			StackManager.Instance.PlayAudio();
 
@@ -129,7 +129,7 @@ public class HideSetting : MonoBehaviour {
 		}
 	}
 	public void OnLearn(bool isChecked){
-		if(!isSwitched)
+		if(!isFromStart)
 		{
 			StackManager.Instance.PlayAudio();
 
@@ -157,7 +157,7 @@ public class HideSetting : MonoBehaviour {
 		}
 	}
 	public void OnMatch(bool isChecked){
-		if(!isSwitched)
+		if(!isFromStart)
 		{
 			StackManager.Instance.PlayAudio();
 

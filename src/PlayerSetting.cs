@@ -6,7 +6,7 @@ public class PlayerSetting : MonoBehaviour {
     /// Starts true so the Toggle callbacks fired while SetAllButtons sets isOn are ignored and do
     /// not play a click or rewrite the prefs.
     /// </summary>
-    bool isSwitched = true;
+    bool isFromStart = true;
     void Start() {
         StackManager.Push(gameObject);
         SetAllButtons();
@@ -29,7 +29,7 @@ public class PlayerSetting : MonoBehaviour {
             toggle.isOn = false;
         }
         // From here on, toggle changes come from the user and are saved.
-        isSwitched = false;
+        isFromStart = false;
     }
 
     // Close button event
@@ -42,7 +42,7 @@ public class PlayerSetting : MonoBehaviour {
 
     // Allow button event
     public void OnAllowStop(bool isChecked) {
-        if (!isSwitched) {
+        if (!isFromStart) {
             StackManager.Instance.PlayAudio();
             if (isChecked) {
                 Constants.IsAllowStopBtwn = true;
@@ -57,7 +57,7 @@ public class PlayerSetting : MonoBehaviour {
 
     // Show letter on/off button event
     public void OnShowModel(bool isChecked) {
-        if (!isSwitched) {
+        if (!isFromStart) {
             StackManager.Instance.PlayAudio();
             if (isChecked) {
                 Constants.IsShowModel = true;
