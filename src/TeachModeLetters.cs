@@ -21,7 +21,7 @@ public class TeachModeLetters : MonoBehaviour {
 	bool isFromStart = true;
 	bool canStart;
 	bool isCapitalSelection = true;
-	bool isTouchAvail;
+	bool isTouchBlocked;
 	Toggle TglMode;
 	GameObject CapitalLtr;
 	GameObject SmallLtr;
@@ -421,7 +421,7 @@ public class TeachModeLetters : MonoBehaviour {
 	void EnableTouch()
 	{
 		// IsUpperCaseOn reacts only while this is false.
-		isTouchAvail = false;
+		isTouchBlocked = false;
 	}
 
 	public void OnLetterButtonPressed(string LetterName)
@@ -464,11 +464,11 @@ public class TeachModeLetters : MonoBehaviour {
 		}
 	}
 
-	public void OnSelectionPressed(string LetterName)
+	public void OnSelectionPressed(string caseName)
 	{
 		StackManager.Instance.PlayAudio();
 		// Any value other than "Upper" selects lower case.
-		if (LetterName == "Upper") 
+		if (caseName == "Upper") 
 		{
 			isCapitalSelection = true;
 			SetLetter();
@@ -528,7 +528,7 @@ public class TeachModeLetters : MonoBehaviour {
 
 	public void IsUpperCaseOn(bool isChecked)
 	{
-		if (!isFromStart && !isTouchAvail && !StackManager.IsLeafAnimation) 
+		if (!isFromStart && !isTouchBlocked && !StackManager.IsLeafAnimation) 
 		{
 			StackManager.Instance.PlayAudio();
 			// An unchecked case toggle means upper case, and a checked one means lower case.
