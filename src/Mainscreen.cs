@@ -128,9 +128,9 @@ public class Mainscreen : MonoBehaviour {
 		if(isBGWithRender){
 			if (GameObject.Find ("MainBackAnim") == null) {
 				// The spawned background is scaled 64x and pushed back to z 680.
-				GameObject SpawnObject = StackManager.SpawnUIObjectFromResource ("UIPrefeb", "MainBackAnim");
-				SpawnObject.transform.localScale = new Vector3(64f,64f,64f);
-				SpawnObject.transform.localPosition = new Vector3(0f,0f,680f);				
+				GameObject mainBackAnim = StackManager.SpawnUIObjectFromResource ("UIPrefeb", "MainBackAnim");
+				mainBackAnim.transform.localScale = new Vector3(64f,64f,64f);
+				mainBackAnim.transform.localPosition = new Vector3(0f,0f,680f);				
 			}else{
 				GameObject.Find ("MainBackAnim").GetComponent<ParallaxScroll>().StartAnim();
 			}			
@@ -318,18 +318,18 @@ public class Mainscreen : MonoBehaviour {
 	}
 	
 	IEnumerator ChangeScreen(string screenName){
-		GameObject SpawnObject = StackManager.SpawnUIObjectFromResource ("UIPrefeb", "Leaves");
-		SpawnObject.GetComponent<RectTransform>().localScale = new Vector3(64f,64f,64f);
-		SpawnObject.transform.localPosition= Vector3.zero;
+		GameObject leaves = StackManager.SpawnUIObjectFromResource ("UIPrefeb", "Leaves");
+		leaves.GetComponent<RectTransform>().localScale = new Vector3(64f,64f,64f);
+		leaves.transform.localPosition= Vector3.zero;
 		StackManager.Instance.PlayAudio();	
 		yield return new WaitForSeconds(hideDelay);	 
 		LionEngine.SetActive (false);				
 		// The menu is closed only after the leaves cover the screen.
 		yield return new WaitForSeconds(visibleDelay);		
 			StackManager.close();
-		GameObject spawnOBJ = StackManager.SpawnObjectFromResource ("UIPrefeb",screenName , true);
+		GameObject screen = StackManager.SpawnObjectFromResource ("UIPrefeb",screenName , true);
 		if (screenName == "FindLetter"){
-			spawnOBJ.GetComponent<FindLetter>().Location = "Main";
+			screen.GetComponent<FindLetter>().Location = "Main";
 		}
 		
 	} 
@@ -382,9 +382,9 @@ public class Mainscreen : MonoBehaviour {
 		
 	IEnumerator OpenTraceScreen(bool isSmallABC)
 	{
-		GameObject SpawnObject = StackManager.SpawnUIObjectFromResource ("UIPrefeb", "Leaves");
-		SpawnObject.GetComponent<RectTransform>().localScale = new Vector3(64f,64f,64f);
-		SpawnObject.transform.localPosition= Vector3.zero;
+		GameObject leaves = StackManager.SpawnUIObjectFromResource ("UIPrefeb", "Leaves");
+		leaves.GetComponent<RectTransform>().localScale = new Vector3(64f,64f,64f);
+		leaves.transform.localPosition= Vector3.zero;
 		StackManager.Instance.PlayAudio();		
 		yield return new WaitForSeconds(hideDelay);		
 			LionEngine.SetActive (false);		

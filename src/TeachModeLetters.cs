@@ -281,9 +281,9 @@ public class TeachModeLetters : MonoBehaviour {
 	{
 		// Leaves transition shown over the screen change. The 64 scale is applied to its
 		// RectTransform.
-		GameObject SpawnObject = StackManager.SpawnUIObjectFromResource("UIPrefeb","Leaves");
-		SpawnObject.GetComponent<RectTransform>().localScale = new Vector3(64, 64, 64);
-		SpawnObject.transform.localPosition = Vector3.zero;
+		GameObject leaves = StackManager.SpawnUIObjectFromResource("UIPrefeb","Leaves");
+		leaves.GetComponent<RectTransform>().localScale = new Vector3(64, 64, 64);
+		leaves.transform.localPosition = Vector3.zero;
 		StackManager.Instance.PlayAudio ();
 		// This screen is closed only after the transition has run for 1 s.
 		yield return new WaitForSeconds (1);
