@@ -76,11 +76,11 @@ public class BackGround : MonoBehaviour {
         {
             while (true)
             {
-                Vector2 size = TrackParent.GetComponent<RectTransform>().anchoredPosition;
+                Vector2 position = TrackParent.GetComponent<RectTransform>().anchoredPosition;
                 // Three tiles are spaced 1020 apart, and currentScreen % 3 picks which tile moves
                 // to -(currentScreen+1)*1020. At 512 tile 1 goes to -2040, at 1532 tile 2 goes to
                 // -3060, and at 2552 tile 3 goes to -4080.
-                if (size.x >= (512 + 1020 * (currentScreen-1)))
+                if (position.x >= (512 + 1020 * (currentScreen-1)))
                 {
 					grassInt = currentScreen % 3;
 					if (grassInt == 1) 
@@ -97,7 +97,7 @@ public class BackGround : MonoBehaviour {
 					}
                     currentScreen++;
                 }
-                TrackParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(size.x+=5, size.y);
+                TrackParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=5, position.y);
                 yield return new WaitForSeconds(0.01f);
             }
         }
@@ -110,10 +110,10 @@ public class BackGround : MonoBehaviour {
         {
             while (true)
             {
-                Vector2 size = Grass3Parent.GetComponent<RectTransform>().anchoredPosition;
+                Vector2 position = Grass3Parent.GetComponent<RectTransform>().anchoredPosition;
                 // The counter rises before placement, so the first crossing at 1910 puts grass1 at
                 // -3820. Even counts move grass1 and odd counts move grass2.
-                if (size.x >= (currentScreen3 * 1910))
+                if (position.x >= (currentScreen3 * 1910))
                 {
                     currentScreen3++;
                     if ((currentScreen3 % 2) == 0)
@@ -125,7 +125,7 @@ public class BackGround : MonoBehaviour {
                         Grass32.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen3) * 1910), 0);
                     }
                 }
-                Grass3Parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(size.x+=4, size.y);
+                Grass3Parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=4, position.y);
                 yield return new WaitForSeconds(0.015f);
             }
         }
@@ -137,9 +137,9 @@ public class BackGround : MonoBehaviour {
         {
             while (true)
             {
-                Vector2 size = Grass2Parent.GetComponent<RectTransform>().anchoredPosition;
+                Vector2 position = Grass2Parent.GetComponent<RectTransform>().anchoredPosition;
                 // Same leapfrog, using diffX 1196 per screen and 3 units per step.
-                if (size.x >= (currentScreen2 * diffX))
+                if (position.x >= (currentScreen2 * diffX))
                 {
                     currentScreen2++;
                     if ((currentScreen2 % 2) == 0)
@@ -151,7 +151,7 @@ public class BackGround : MonoBehaviour {
                         Grass22.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen2) * diffX), 0);
                     }
                 }
-                Grass2Parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(size.x+=3, size.y);
+                Grass2Parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=3, position.y);
                 yield return new WaitForSeconds(0.015f);
             }
         }
@@ -163,9 +163,9 @@ public class BackGround : MonoBehaviour {
         {
             while (true)
             {
-                Vector2 size = TreeParent.GetComponent<RectTransform>().anchoredPosition;
+                Vector2 position = TreeParent.GetComponent<RectTransform>().anchoredPosition;
                 // Trees use 1910 per screen but move only 1 unit per step, the slowest layer here.
-                if (size.x >= (currentScreen4 * 1910))
+                if (position.x >= (currentScreen4 * 1910))
                 {
                     currentScreen4++;
                     if ((currentScreen4 % 2) == 0)
@@ -177,7 +177,7 @@ public class BackGround : MonoBehaviour {
                         Tree2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen4) * 1910), 0);
                     }
                 }
-                TreeParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(size.x+=1, size.y);
+                TreeParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=1, position.y);
                 yield return new WaitForSeconds(0.01f);
             }
         }
@@ -189,9 +189,9 @@ public class BackGround : MonoBehaviour {
         {
             while (true)
             {
-                Vector2 size = BaseParent.GetComponent<RectTransform>().anchoredPosition;
+                Vector2 position = BaseParent.GetComponent<RectTransform>().anchoredPosition;
                 // Base tiles use 1200 per screen and move 4 units per step.
-                if (size.x >= (currentScreen1 * 1200))
+                if (position.x >= (currentScreen1 * 1200))
                 {
                     currentScreen1++;
                     if ((currentScreen1 % 2) == 0)
@@ -202,7 +202,7 @@ public class BackGround : MonoBehaviour {
                         Base2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen1) * 1200), 0);
                     }                    
                 }
-                BaseParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(size.x += 4, size.y);
+                BaseParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x += 4, position.y);
                 yield return new WaitForSeconds(0.01f);
             }
         }

@@ -150,11 +150,11 @@ public class Mainscreen : MonoBehaviour {
 		
 		if(TrackParent != null) {
 			while(true) {
-				Vector2 size = TrackParent.GetComponent<RectTransform>().anchoredPosition;
+				Vector2 position = TrackParent.GetComponent<RectTransform>().anchoredPosition;
 				// Each 1200 units of scroll moves the track piece that has fallen behind to
 				// -currentScreen*1200, alternating the two pieces. With currentScreen 1, once x
 				// reaches 1200 it becomes 2 and Track1 moves to -2400.
-				if(size.x >= currentScreen*1200) {
+				if(position.x >= currentScreen*1200) {
 					currentScreen ++;
 					if(currentScreen % 2 == 0) {
 						Track1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-currentScreen*1200, -183);
@@ -164,7 +164,7 @@ public class Mainscreen : MonoBehaviour {
 				}
 				// Moves 3 units per step, about every 0.01s; the loop ends only when the coroutine
 				// is stopped.
-				TrackParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(size.x = size.x+3.0f, size.y);
+				TrackParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x = position.x+3.0f, position.y);
 				yield return new WaitForSeconds(0.01f);
 			}
 		}
