@@ -10,13 +10,13 @@ public class BackGround : MonoBehaviour {
     private  GameObject Grass1, TrackParent, Track1, Track2, Track3, Grass3Parent, Grass31, Grass32,Grass2Parent ,Grass21 , Grass22,TreeParent,Tree1, Tree2, BaseParent, Base1, Base2 ;
 
     private float speedgrass1 = 9f;
-    private int currentScreen = 1;
-    private int currentScreen1 = 1;
-    private int currentScreen2 = 1;
-    private int currentScreen3 = 1;
-    private int currentScreen4 = 1;
+    private int currentTrackScreen = 1;
+    private int currentBaseScreen = 1;
+    private int currentGrass2Screen = 1;
+    private int currentGrass3Screen = 1;
+    private int currentTreeScreen = 1;
     private float diffX = 1196f;
-	private int grassInt = 1;
+	private int trackTile = 1;
     // Use this for initialization
     void Start () {
 
@@ -77,25 +77,25 @@ public class BackGround : MonoBehaviour {
             while (true)
             {
                 Vector2 position = TrackParent.GetComponent<RectTransform>().anchoredPosition;
-                // Three tiles are spaced 1020 apart, and currentScreen % 3 picks which tile moves
-                // to -(currentScreen+1)*1020. At 512 tile 1 goes to -2040, at 1532 tile 2 goes to
+                // Three tiles are spaced 1020 apart, and currentTrackScreen % 3 picks which tile moves
+                // to -(currentTrackScreen+1)*1020. At 512 tile 1 goes to -2040, at 1532 tile 2 goes to
                 // -3060, and at 2552 tile 3 goes to -4080.
-                if (position.x >= (512 + 1020 * (currentScreen-1)))
+                if (position.x >= (512 + 1020 * (currentTrackScreen-1)))
                 {
-					grassInt = currentScreen % 3;
-					if (grassInt == 1) 
+					trackTile = currentTrackScreen % 3;
+					if (trackTile == 1) 
 					{
-						Track1.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-((currentScreen + 1) * 1020), 0);
+						Track1.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-((currentTrackScreen + 1) * 1020), 0);
 					} 
-					else if (grassInt == 2) 
+					else if (trackTile == 2) 
 					{
-						Track2.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-((currentScreen + 1) * 1020), 0);
+						Track2.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-((currentTrackScreen + 1) * 1020), 0);
 					}
-					else if (grassInt == 0) 
+					else if (trackTile == 0) 
 					{
-						Track3.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-((currentScreen + 1) * 1020), 0);
+						Track3.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-((currentTrackScreen + 1) * 1020), 0);
 					}
-                    currentScreen++;
+                    currentTrackScreen++;
                 }
                 TrackParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=5, position.y);
                 yield return new WaitForSeconds(0.01f);
@@ -113,16 +113,16 @@ public class BackGround : MonoBehaviour {
                 Vector2 position = Grass3Parent.GetComponent<RectTransform>().anchoredPosition;
                 // The counter rises before placement, so the first crossing at 1910 puts grass1 at
                 // -3820. Even counts move grass1 and odd counts move grass2.
-                if (position.x >= (currentScreen3 * 1910))
+                if (position.x >= (currentGrass3Screen * 1910))
                 {
-                    currentScreen3++;
-                    if ((currentScreen3 % 2) == 0)
+                    currentGrass3Screen++;
+                    if ((currentGrass3Screen % 2) == 0)
                     {
-                        Grass31.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen3) * 1910), 0);
+                        Grass31.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentGrass3Screen) * 1910), 0);
                     }
                     else
                     {
-                        Grass32.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen3) * 1910), 0);
+                        Grass32.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentGrass3Screen) * 1910), 0);
                     }
                 }
                 Grass3Parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=4, position.y);
@@ -139,16 +139,16 @@ public class BackGround : MonoBehaviour {
             {
                 Vector2 position = Grass2Parent.GetComponent<RectTransform>().anchoredPosition;
                 // Same leapfrog, using diffX 1196 per screen and 3 units per step.
-                if (position.x >= (currentScreen2 * diffX))
+                if (position.x >= (currentGrass2Screen * diffX))
                 {
-                    currentScreen2++;
-                    if ((currentScreen2 % 2) == 0)
+                    currentGrass2Screen++;
+                    if ((currentGrass2Screen % 2) == 0)
                     {
-                        Grass21.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen2) * diffX), 0);
+                        Grass21.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentGrass2Screen) * diffX), 0);
                     }
                     else
                     {
-                        Grass22.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen2) * diffX), 0);
+                        Grass22.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentGrass2Screen) * diffX), 0);
                     }
                 }
                 Grass2Parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=3, position.y);
@@ -165,16 +165,16 @@ public class BackGround : MonoBehaviour {
             {
                 Vector2 position = TreeParent.GetComponent<RectTransform>().anchoredPosition;
                 // Trees use 1910 per screen but move only 1 unit per step, the slowest layer here.
-                if (position.x >= (currentScreen4 * 1910))
+                if (position.x >= (currentTreeScreen * 1910))
                 {
-                    currentScreen4++;
-                    if ((currentScreen4 % 2) == 0)
+                    currentTreeScreen++;
+                    if ((currentTreeScreen % 2) == 0)
                     {
-                        Tree1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen4) * 1910), 0);
+                        Tree1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentTreeScreen) * 1910), 0);
                     }
                     else
                     {
-                        Tree2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen4) * 1910), 0);
+                        Tree2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentTreeScreen) * 1910), 0);
                     }
                 }
                 TreeParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x+=1, position.y);
@@ -191,15 +191,15 @@ public class BackGround : MonoBehaviour {
             {
                 Vector2 position = BaseParent.GetComponent<RectTransform>().anchoredPosition;
                 // Base tiles use 1200 per screen and move 4 units per step.
-                if (position.x >= (currentScreen1 * 1200))
+                if (position.x >= (currentBaseScreen * 1200))
                 {
-                    currentScreen1++;
-                    if ((currentScreen1 % 2) == 0)
+                    currentBaseScreen++;
+                    if ((currentBaseScreen % 2) == 0)
                     {
-                        Base1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen1) * 1200), 0);
+                        Base1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentBaseScreen) * 1200), 0);
                     }else
                     {
-                        Base2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentScreen1) * 1200), 0);
+                        Base2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-((currentBaseScreen) * 1200), 0);
                     }                    
                 }
                 BaseParent.GetComponent<RectTransform>().anchoredPosition = new Vector2(position.x += 4, position.y);
