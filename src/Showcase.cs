@@ -86,22 +86,22 @@ public class Showcase : MonoBehaviour
             totalStickers = Constants.StickersCount;
         }
          // Two items per column: 7 items give 4 columns, width 4 * 150 + 4 * 25 = 700.
-         float totalPages = Mathf.Ceil(totalStickers/2);
-        float targetWidth = totalPages * 150;
-        if (totalPages > 1)
+         float totalColumns = Mathf.Ceil(totalStickers/2);
+        float targetWidth = totalColumns * 150;
+        if (totalColumns > 1)
         {
-            targetWidth += totalPages * 25;
+            targetWidth += totalColumns * 25;
         }
         Vector2 target = Content.GetComponent<RectTransform>().sizeDelta;
         target = new Vector2(targetWidth, target.y);
         Content.GetComponent<RectTransform>().sizeDelta = target;
         Content.GetComponent<RectTransform>().localPosition = new Vector3(targetWidth, 0, 0);
 
-        if (totalPages > 5)
+        if (totalColumns > 5)
         {
             // Beyond five columns the start shifts 90 units per extra column, e.g. 8 columns give
             // 270.
-            Content.GetComponent<RectTransform>().anchoredPosition = new Vector2((totalPages - 5) * 90f, 0);
+            Content.GetComponent<RectTransform>().anchoredPosition = new Vector2((totalColumns - 5) * 90f, 0);
         }
         else
         {
@@ -146,17 +146,17 @@ public class Showcase : MonoBehaviour
         // Splits the 0 to 1 scroll range into equal bands; three pages give 0, 0.333, 0.667, 1, so
         // the list holds pageCnt + 1 bounds.
         float valueOffSet = 1 / (float)pageCnt;
-        float curentVal = 0;
+        float currentVal = 0;
         for (int i = 0; i <= pageCnt; i++)
         {
-            valueList.Add(curentVal);
-            curentVal += valueOffSet;
+            valueList.Add(currentVal);
+            currentVal += valueOffSet;
         }
 
         // Shifts the footer right by 22.5 per missing marker so the visible markers stay centred;
         // two pages shift by 67.5.
-        float posY = (5 - pageCnt) * 22.5f;
-        transform.FindChild("Footer").localPosition = new Vector3(pos_Footer.x + posY, pos_Footer.y, pos_Footer.z);
+        float shiftX = (5 - pageCnt) * 22.5f;
+        transform.FindChild("Footer").localPosition = new Vector3(pos_Footer.x + shiftX, pos_Footer.y, pos_Footer.z);
 
         if(totalStickers == 0)
         {
@@ -186,10 +186,10 @@ public class Showcase : MonoBehaviour
             {
                 for (int i = XMLParser.XMLInst.ToysList.Count - 1; i >= 0; i--)
                 {
-                    string vastuName = XMLParser.XMLInst.ToysList[i];
-                    GameObject vastu = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
-                    vastu.transform.SetParent(Content);
-                    vastu.GetComponent<Image>().sprite = Resources.Load<Sprite>("toys/" + vastuName);
+                    string toyName = XMLParser.XMLInst.ToysList[i];
+                    GameObject tile = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
+                    tile.transform.SetParent(Content);
+                    tile.GetComponent<Image>().sprite = Resources.Load<Sprite>("toys/" + toyName);
                 }
             }
             else
@@ -197,11 +197,11 @@ public class Showcase : MonoBehaviour
                 for (int i = XMLParser.XMLInst.StickerList.Count - 1; i >= 0; i--)
                 {
                     // Sticker names are split on '_' into a folder and a sprite name; a name
-                    // without '_' throws on st[1].
-                    string[] st = XMLParser.XMLInst.StickerList[i].Split('_');
-                    GameObject vastu = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
-                    vastu.transform.SetParent(Content);
-                    vastu.GetComponent<Image>().sprite = Resources.Load<Sprite>("stickers/" + st[0] + "/" + st[1]);
+                    // without '_' throws on nameParts[1].
+                    string[] nameParts = XMLParser.XMLInst.StickerList[i].Split('_');
+                    GameObject tile = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
+                    tile.transform.SetParent(Content);
+                    tile.GetComponent<Image>().sprite = Resources.Load<Sprite>("stickers/" + nameParts[0] + "/" + nameParts[1]);
                 }
             }
 
@@ -216,10 +216,10 @@ public class Showcase : MonoBehaviour
                 {
                     if (count < Constants.StickersCount)
                     {
-                        string vastuName = XMLParser.XMLInst.ToysList[i];
-                        GameObject vastu = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
-                        vastu.transform.SetParent(Content);
-                        vastu.GetComponent<Image>().sprite = Resources.Load<Sprite>("toys/" + vastuName);
+                        string toyName = XMLParser.XMLInst.ToysList[i];
+                        GameObject tile = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
+                        tile.transform.SetParent(Content);
+                        tile.GetComponent<Image>().sprite = Resources.Load<Sprite>("toys/" + toyName);
                         count++;
                     }
                     else
@@ -235,10 +235,10 @@ public class Showcase : MonoBehaviour
                 {
                     if (count < Constants.StickersCount)
                     {
-                        string[] st = XMLParser.XMLInst.StickerList[i].Split('_');
-                        GameObject vastu = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
-                        vastu.transform.SetParent(Content);
-                        vastu.GetComponent<Image>().sprite = Resources.Load<Sprite>("stickers/" + st[0] + "/" + st[1]);
+                        string[] nameParts = XMLParser.XMLInst.StickerList[i].Split('_');
+                        GameObject tile = StackManager.SpawnObjectFromResource("UIPrefeb", "Sticker", true);
+                        tile.transform.SetParent(Content);
+                        tile.GetComponent<Image>().sprite = Resources.Load<Sprite>("stickers/" + nameParts[0] + "/" + nameParts[1]);
                         count++;
                     }
                     else
@@ -332,7 +332,7 @@ public class Showcase : MonoBehaviour
 
     }
 
-    void SetNoramalPosition()
+    void SetNormalPosition()
     {
 
         SetContent();
@@ -348,6 +348,6 @@ public class Showcase : MonoBehaviour
         {
             child.localScale = Vector3.one;
         }
-        SetNoramalPosition();
+        SetNormalPosition();
     }
 }
