@@ -91,11 +91,11 @@ public class StickerCollection : MonoBehaviour {
 		} else {
 			// The spawned object is renamed "star" because DisableGiftBox, EnableGiftBox and
 			// ToysFromGift look it up by that exact name.
-			GameObject _star = (GameObject)Instantiate (Resources.Load ("Particles/prefab/gift/gift stars")); 
-            _star.name = "star";
-			_star.transform.SetParent (this.transform);
-			_star.transform.localPosition = new Vector3 (0,-75f,0);
-			_star.transform.localScale = Vector3.one;
+			GameObject giftStars = (GameObject)Instantiate (Resources.Load ("Particles/prefab/gift/gift stars")); 
+            giftStars.name = "star";
+			giftStars.transform.SetParent (this.transform);
+			giftStars.transform.localPosition = new Vector3 (0,-75f,0);
+			giftStars.transform.localScale = Vector3.one;
 			container.SetActive (false);
             
 			// The gift grows from zero scale over 0.5s. DisableGiftBox then hides the rays, the
@@ -178,10 +178,10 @@ public class StickerCollection : MonoBehaviour {
 			// Integer Random.Range excludes the upper bound, so the pause is 4 to 6 whole seconds
 			// and the mascot action index is 0, 1 or 2.
 			yield return new WaitForSeconds (UnityEngine.Random.Range(4, 7));
-			int lion_cnt = UnityEngine.Random.Range (0, 3);
-			if (lion_cnt == 0) {
+			int lionAction = UnityEngine.Random.Range (0, 3);
+			if (lionAction == 0) {
 				lion.Pointing();
-			} else if (lion_cnt == 1) {
+			} else if (lionAction == 1) {
 				lion.Jump();
 			} else {
 				lion.Dance ();
@@ -194,9 +194,9 @@ public class StickerCollection : MonoBehaviour {
 		foreach(Transform item in container.transform)
 		{
 			if (item.name.Contains ("StickerOnBoard")) {
-				GameObject _starObj = (GameObject)Instantiate(Resources.Load("Particles/prefab/stciker/stars")); 
-				_starObj.transform.SetParent(container.transform);
-				_starObj.transform.localPosition = item.localPosition;
+				GameObject stars = (GameObject)Instantiate(Resources.Load("Particles/prefab/stciker/stars")); 
+				stars.transform.SetParent(container.transform);
+				stars.transform.localPosition = item.localPosition;
 			}
 		}
 	}
@@ -271,16 +271,16 @@ public class StickerCollection : MonoBehaviour {
 			{
 				// A saved LetterName has the form "group_number", which maps to the sprite path
 				// "stickers/group/number".
-				string[] abc=XMLParser.XMLInst.lstStckrs[cnt].LetterName.Split('_');
-				GameObject star=StackManager.SpawnUIObjectFromResource("UIPrefeb","StickerOnBoard");
-				star.GetComponent<Image>().sprite=Resources.Load<Sprite>("stickers/"+abc[0]+"/"+abc[1]);
-				star.transform.SetParent(container.transform);
-				star.name="StickerOnBoard_"+(cnt+1);
-				star.transform.localScale=Vector3.one;
-				star.transform.localPosition=XMLParser.XMLInst.lstStckrs[cnt].position;
-				star.SetActive(false);
-				star.GetComponent<RectTransform>().sizeDelta = new Vector2(80,80);
-				star.transform.SetSiblingIndex(0);
+				string[] nameParts=XMLParser.XMLInst.lstStckrs[cnt].LetterName.Split('_');
+				GameObject boardSticker=StackManager.SpawnUIObjectFromResource("UIPrefeb","StickerOnBoard");
+				boardSticker.GetComponent<Image>().sprite=Resources.Load<Sprite>("stickers/"+nameParts[0]+"/"+nameParts[1]);
+				boardSticker.transform.SetParent(container.transform);
+				boardSticker.name="StickerOnBoard_"+(cnt+1);
+				boardSticker.transform.localScale=Vector3.one;
+				boardSticker.transform.localPosition=XMLParser.XMLInst.lstStckrs[cnt].position;
+				boardSticker.SetActive(false);
+				boardSticker.GetComponent<RectTransform>().sizeDelta = new Vector2(80,80);
+				boardSticker.transform.SetSiblingIndex(0);
 
 			}
 			else
@@ -332,26 +332,26 @@ public class StickerCollection : MonoBehaviour {
 		particle.transform.localPosition = new Vector3 (0, -80f, 0);
 
 		// Random.Range(1, 26) yields 1 to 25, so toy sprites "toys/1" to "toys/25" are used.
-		int t_name=UnityEngine.Random.Range(1,26);
-		if (t_name >= 26) {
-			t_name = 1;
+		int toyNumber=UnityEngine.Random.Range(1,26);
+		if (toyNumber >= 26) {
+			toyNumber = 1;
 		}
 		Destroy (transform.FindChild ("star").gameObject);
 		Destroy (transform.FindChild ("Selection").gameObject);
-		GameObject sticker=StackManager.SpawnUIObjectFromResource("UIPrefeb","ToyFromGift");
-		sticker.GetComponent<Image>().sprite=Resources.Load<Sprite>("toys/"+t_name.ToString());
-		sticker.transform.SetParent (this.transform);
-		sticker.GetComponent<RectTransform>().sizeDelta = new Vector2(80,80);
-		sticker.transform.localScale = Vector3.zero;
-		sticker.transform.localPosition = new Vector3 (0, -75f, 0);
-		sticker.name = t_name.ToString ();
-		Toy = sticker;
+		GameObject newToy=StackManager.SpawnUIObjectFromResource("UIPrefeb","ToyFromGift");
+		newToy.GetComponent<Image>().sprite=Resources.Load<Sprite>("toys/"+toyNumber.ToString());
+		newToy.transform.SetParent (this.transform);
+		newToy.GetComponent<RectTransform>().sizeDelta = new Vector2(80,80);
+		newToy.transform.localScale = Vector3.zero;
+		newToy.transform.localPosition = new Vector3 (0, -75f, 0);
+		newToy.name = toyNumber.ToString ();
+		Toy = newToy;
 		lion.Dance ();
 		// The toy is saved as soon as it appears, whether or not the player taps it.
 		XMLParser.XMLInst.CreateToy (Toy.name);
 		// The toy grows to scale 5. OnToyClick accepts taps only once the scale reaches 5.
-		iTween.ScaleTo (sticker, iTween.Hash ("x", 5f, "y", 5f, "z", 1, "time", 1f,"EaseType",iTween.EaseType.easeOutSine));
-		iTween.MoveBy (sticker, iTween.Hash ("y", 2f, "time", 2f,"EaseType",iTween.EaseType.linear));
+		iTween.ScaleTo (newToy, iTween.Hash ("x", 5f, "y", 5f, "z", 1, "time", 1f,"EaseType",iTween.EaseType.easeOutSine));
+		iTween.MoveBy (newToy, iTween.Hash ("y", 2f, "time", 2f,"EaseType",iTween.EaseType.linear));
 		yield return new WaitForSeconds (0.5f);
 
 		int rndm = UnityEngine.Random.Range (0, 2);
@@ -419,8 +419,8 @@ public class StickerCollection : MonoBehaviour {
 	{
 		// One of two groups is picked at random: groups 2 to 5 or groups 1 to 4. Each group fills
 		// two of the eight slots named "1" to "8".
-		int temparea = UnityEngine.Random.Range (0, 2);
-		if (temparea == 0) {
+		int groupSet = UnityEngine.Random.Range (0, 2);
+		if (groupSet == 0) {
 			for (int i = 2; i <= 5; i++) {
 				// The integer range gives 1 to 5. When both picks match, the second is replaced
 				// with the first other value. For example, 1 and 1 becomes 1 and 2, and 3 and 3
@@ -469,8 +469,8 @@ public class StickerCollection : MonoBehaviour {
 		lstStickers=shuffle (lstStickers);
 		for(int i=1;i <= lstStickers.Count; i++)
 		{
-			string[] abc=lstStickers[i-1].Split('_');
-			container.transform.FindChild(i.ToString()).GetComponent<Image>().sprite=Resources.Load<Sprite>("stickers/"+abc[0]+"/"+abc[1]);
+			string[] nameParts=lstStickers[i-1].Split('_');
+			container.transform.FindChild(i.ToString()).GetComponent<Image>().sprite=Resources.Load<Sprite>("stickers/"+nameParts[0]+"/"+nameParts[1]);
 		}
 	}
 
@@ -480,18 +480,18 @@ public class StickerCollection : MonoBehaviour {
 	/// </summary>
 	public List<string> shuffle(List<string> input)
 	{
-		List<string> temp = new List<string> ();
+		List<string> shuffled = new List<string> ();
 		System.Random random = new System.Random ();
 		while (input.Count > 0) {
 			int index = random.Next (0, input.Count);
-			temp.Add (input [index]);
+			shuffled.Add (input [index]);
 			input.RemoveAt (index);
 		}
 		input.Clear ();
 		input = null;
 		random = null;
-		temp.Reverse ();
-		return temp;
+		shuffled.Reverse ();
+		return shuffled;
 	}
 
 	/// <summary>
@@ -521,13 +521,13 @@ public class StickerCollection : MonoBehaviour {
 			GameObject.Find ("GamePlay").transform.FindChild ("leaves").localScale = Vector3.one;
 		}
 		if (GameObject.Find ("MatchLetter")) {
-			Transform m_abc = GameObject.Find ("MatchLetter").transform;
-			foreach (Transform item in m_abc) {
+			Transform matchLetter = GameObject.Find ("MatchLetter").transform;
+			foreach (Transform item in matchLetter) {
 				if (item.name.Contains ("Letter")) {
 					item.GetComponent <Canvas>().enabled = true;
 				}
 			}
-			m_abc.FindChild ("leaves").localScale = Vector3.one;
+			matchLetter.FindChild ("leaves").localScale = Vector3.one;
 		}
 		StackManager.isbackButtonAvailable = true;
 		Resources.UnloadUnusedAssets ();
@@ -542,23 +542,23 @@ public class StickerCollection : MonoBehaviour {
 		}
         // Any existing background is destroyed first, so exactly one copy remains.
         // BGAnimation.Location uses 0 for Gameplay, 1 for Find and 2 for Match.
-        GameObject _BGObj=StackManager.SpawnUIObjectFromResource("UIPrefeb","GamePlayBG");
-		_BGObj.transform.SetParent(this.transform.parent);
+        GameObject background=StackManager.SpawnUIObjectFromResource("UIPrefeb","GamePlayBG");
+		background.transform.SetParent(this.transform.parent);
 		if(Location== "Find")
         {
-			_BGObj.GetComponent<BGAnimation>().Location=1;
+			background.GetComponent<BGAnimation>().Location=1;
             StackManager.close();
         }
         else if(Location =="Match")
         {
-			_BGObj.GetComponent<BGAnimation>().Location=2;
+			background.GetComponent<BGAnimation>().Location=2;
             StackManager.close();
         }else if(Location =="Gameplay")
         {
 			if (GameObject.Find ("GameplayClose")) {
 				GameObject.Find ("GameplayClose").SetActive (false);
 			}
-			_BGObj.GetComponent<BGAnimation>().Location=0;
+			background.GetComponent<BGAnimation>().Location=0;
             StackManager.close();
         }
 	}
@@ -623,11 +623,11 @@ public class StickerCollection : MonoBehaviour {
 						// Only one trail is attached per sticker. PutStickerOnBoard removes it on
 						// release.
 						if (sticker.transform.FindChild ("Trace") == null) {
-							GameObject star= StackManager.SpawnObjectFromResource ("Particles", "tracing", true);
-							star.name="Trace";
-							star.transform.SetParent(sticker.transform);
-							star.transform.localScale = Vector3.one;
-							star.transform.localPosition = Vector3.zero;
+							GameObject trail= StackManager.SpawnObjectFromResource ("Particles", "tracing", true);
+							trail.name="Trace";
+							trail.transform.SetParent(sticker.transform);
+							trail.transform.localScale = Vector3.one;
+							trail.transform.localPosition = Vector3.zero;
 
 						}
 					}
@@ -662,12 +662,12 @@ public class StickerCollection : MonoBehaviour {
 								isStickerPick = true;
 								// The slot name "1" to "8" is parsed to pick lstStickers[n-1]. The
 								// placement is saved both through CreateSticker and in lstStckrs.
-								int temp = int.Parse (sticker.name);
-								XMLParser.XMLInst.CreateSticker (lstStickers [temp - 1]);
-								clsStickers m_Obj = new clsStickers ();
-								m_Obj.LetterName = lstStickers [temp - 1];
-								m_Obj.position = sticker.transform.localPosition;
-								XMLParser.XMLInst.lstStckrs.Add (m_Obj);
+								int slot = int.Parse (sticker.name);
+								XMLParser.XMLInst.CreateSticker (lstStickers [slot - 1]);
+								clsStickers boardSticker = new clsStickers ();
+								boardSticker.LetterName = lstStickers [slot - 1];
+								boardSticker.position = sticker.transform.localPosition;
+								XMLParser.XMLInst.lstStckrs.Add (boardSticker);
 								iTween.ScaleFrom (sticker, iTween.Hash ("x", 3, "y", 3, "time", 1, "easetype", iTween.EaseType.easeInElastic, "oncomplete", "StarBack", "oncompletetarget", this.gameObject, "oncompleteparams", sticker));
 								GameObject btn = transform.FindChild ("panel_Next/btnNext").gameObject;
 								StartCoroutine ("nextAnim", btn);
@@ -693,12 +693,12 @@ public class StickerCollection : MonoBehaviour {
 						if ((sticker.transform.localPosition.x <= 200) && (sticker.transform.localPosition.x >= -200)) {
 							if ((sticker.transform.localPosition.y <= 520) && (sticker.transform.localPosition.y >= 190)) {
 								isStickerPick = true;
-								int temp = int.Parse (sticker.name);
-								XMLParser.XMLInst.CreateSticker (lstStickers [temp - 1]);
-								clsStickers m_Obj = new clsStickers ();
-								m_Obj.LetterName = lstStickers [temp - 1];
-								m_Obj.position = sticker.transform.localPosition;
-								XMLParser.XMLInst.lstStckrs.Add (m_Obj);
+								int slot = int.Parse (sticker.name);
+								XMLParser.XMLInst.CreateSticker (lstStickers [slot - 1]);
+								clsStickers boardSticker = new clsStickers ();
+								boardSticker.LetterName = lstStickers [slot - 1];
+								boardSticker.position = sticker.transform.localPosition;
+								XMLParser.XMLInst.lstStckrs.Add (boardSticker);
 								iTween.ScaleFrom (sticker, iTween.Hash ("x", 3, "y", 3, "time", 1, "easetype", iTween.EaseType.easeInElastic, "oncomplete", "StarBack", "oncompletetarget", this.gameObject, "oncompleteparams", sticker));
 								GameObject btn = transform.FindChild ("panel_Next/btnNext").gameObject;
 								StartCoroutine ("nextAnim", btn);
@@ -728,10 +728,10 @@ public class StickerCollection : MonoBehaviour {
 	/// children of its own (such as the attached trail).
 	/// </summary>
 	public void FromPause(){
-		foreach (Transform _stickers in container.transform) {
-			if (_stickers.childCount > 0) {
+		foreach (Transform child in container.transform) {
+			if (child.childCount > 0) {
 				if (isStickerPickup) {
-					PutStickerOnBoard (_stickers.gameObject);
+					PutStickerOnBoard (child.gameObject);
 					break;
 				}
 			}
@@ -743,9 +743,9 @@ public class StickerCollection : MonoBehaviour {
 		{
 			AudioPlayer.PlayOneShotAudio (thisSource,clip_stickerDrop);
 		}
-		GameObject prt = (GameObject)Instantiate (Resources.Load ("Particles/prefab/stciker/stars"));
-		prt.transform.SetParent (sticker.transform);
-		prt.transform.localPosition = new Vector3 (0, 0, -1f);
+		GameObject stars = (GameObject)Instantiate (Resources.Load ("Particles/prefab/stciker/stars"));
+		stars.transform.SetParent (sticker.transform);
+		stars.transform.localPosition = new Vector3 (0, 0, -1f);
 
 		StartCoroutine (HighLightSticker (sticker));
 	}
@@ -756,9 +756,9 @@ public class StickerCollection : MonoBehaviour {
 	IEnumerator HighLightSticker(GameObject sticker)
 	{
 		yield return new WaitForSeconds (1.5f);
-		GameObject star = (GameObject)Instantiate (Resources.Load ("Particles/prefab/stciker/highlights")); 
-		star.transform.SetParent (sticker.transform);
-		star.transform.localPosition = new Vector3 (0,0,0);
+		GameObject highlight = (GameObject)Instantiate (Resources.Load ("Particles/prefab/stciker/highlights")); 
+		highlight.transform.SetParent (sticker.transform);
+		highlight.transform.localPosition = new Vector3 (0,0,0);
 	}
 
 	IEnumerator StickerArrangements()
