@@ -8,10 +8,10 @@ public class CompleteAnimation : MonoBehaviour {
         // Centres the celebration in its parent at local z -180.
         this.transform.localPosition = new Vector3(0, 0, -180);
 
-		BallonAnimation ();
+		BalloonAnimation ();
 	}
 	
-	void BallonAnimation(){
+	void BalloonAnimation(){
 		GameObject balloon = this.transform.FindChild ("Ballon").gameObject;
 		// The balloon rises from y -10 over 5 s. On completion, animationDone removes the whole
 		// celebration.

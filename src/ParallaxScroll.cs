@@ -32,17 +32,17 @@ public class ParallaxScroll : MonoBehaviour
             // 0.005 * 0.15 = 0.00075 and trees 0.002 * 0.05 = 0.0001 per frame, so nearer layers
             // move faster.
             float groundOffSetValue = groundOffset * groundspeed;
-            float gras1OffSetValue = grass1Offset * grass1speed;
-            float gras2OffSetValue = grass2Offset * grass2speed;
-            float gras3OffSetValue = grass3Offset * grass3speed;
-            float tresOffSetValue = treeOffset * treespeed;
+            float grass1OffSetValue = grass1Offset * grass1speed;
+            float grass2OffSetValue = grass2Offset * grass2speed;
+            float grass3OffSetValue = grass3Offset * grass3speed;
+            float treeOffSetValue = treeOffset * treespeed;
             // Only the horizontal offset changes, so each layer's texture must wrap horizontally
             // or it shows stretched edge pixels once the offset leaves 0..1.
             ground.material.mainTextureOffset = new Vector2(groundOffSetValue, 0);
-            trees.material.mainTextureOffset = new Vector2(tresOffSetValue, 0);
-            grass1.material.mainTextureOffset = new Vector2(gras1OffSetValue, 0);
-            grass2.material.mainTextureOffset = new Vector2(gras2OffSetValue, 0);
-            grass3.material.mainTextureOffset = new Vector2(gras3OffSetValue, 0);
+            trees.material.mainTextureOffset = new Vector2(treeOffSetValue, 0);
+            grass1.material.mainTextureOffset = new Vector2(grass1OffSetValue, 0);
+            grass2.material.mainTextureOffset = new Vector2(grass2OffSetValue, 0);
+            grass3.material.mainTextureOffset = new Vector2(grass3OffSetValue, 0);
 
             // Steps are per frame, not scaled by Time.deltaTime, so the scroll speed follows the
             // frame rate.

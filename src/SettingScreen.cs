@@ -25,7 +25,7 @@ public class SettingScreen : MonoBehaviour
         StackManager.close();
         StackManager.Push(gameObject);
         SetAllButtons();
-        AnimateRAteIcon();
+        AnimateRateIcon();
         StartAnimatingArrow();
     }
 
@@ -120,7 +120,7 @@ public class SettingScreen : MonoBehaviour
         isFromStart = false;
     }
 
-    void AnimateRAteIcon()
+    void AnimateRateIcon()
     {
         GameObject rateIcon = transform.FindChild("SettingScreenBoard/BtnRateUs/RateIconThumb").gameObject;
         iTween.RotateTo(rateIcon, iTween.Hash("time", 2f, "z", -5f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));

@@ -16,11 +16,11 @@ public static class ExtentionMethod
     /// Scales basePosition by the manager's X/Y multipliers and keeps z; UIAspectManager.instance
     /// must already exist.
     /// </summary>
-    public static void SetAspectPositionTransform(Transform thisTransfrom, bool createAnchorBasedOnSize, Vector3 basePosition)
+    public static void SetAspectPositionTransform(Transform thisTransform, bool createAnchorBasedOnSize, Vector3 basePosition)
     {
         if (createAnchorBasedOnSize)
         {
-            if (thisTransfrom.GetComponent<Renderer>() != null)
+            if (thisTransform.GetComponent<Renderer>() != null)
             {
                 // On a square screen neither branch runs, so the position is left as it was.
                 if (Screen.width > Screen.height)//landscape mode
@@ -28,13 +28,13 @@ public static class ExtentionMethod
                     // Scales the edge nearest the border, not the centre: shift out by half the
                     // width on the side of x, scale, then shift back. Example: x=4, half width 1,
                     // multiplier 1.5 gives (4+1)*1.5-1 = 6.5.
-                    float size = (thisTransfrom.GetComponent<Renderer>().bounds.size.x / 2.0f) * Mathf.Sign(basePosition.x);
-                    thisTransfrom.localPosition = new Vector3((basePosition.x + size) * UIAspectManager.instance.AspectMultiplier_X - size, basePosition.y * UIAspectManager.instance.AspectMultiplier_Y, basePosition.z);
+                    float size = (thisTransform.GetComponent<Renderer>().bounds.size.x / 2.0f) * Mathf.Sign(basePosition.x);
+                    thisTransform.localPosition = new Vector3((basePosition.x + size) * UIAspectManager.instance.AspectMultiplier_X - size, basePosition.y * UIAspectManager.instance.AspectMultiplier_Y, basePosition.z);
                 }
                 else if (Screen.height > Screen.width)//portrait mode
                 {
-                    float size = (thisTransfrom.GetComponent<Renderer>().bounds.size.y / 2.0f) * Mathf.Sign(basePosition.y);
-                    thisTransfrom.localPosition = new Vector3(basePosition.x * UIAspectManager.instance.AspectMultiplier_X, (basePosition.y + size) * UIAspectManager.instance.AspectMultiplier_Y - size, basePosition.z);
+                    float size = (thisTransform.GetComponent<Renderer>().bounds.size.y / 2.0f) * Mathf.Sign(basePosition.y);
+                    thisTransform.localPosition = new Vector3(basePosition.x * UIAspectManager.instance.AspectMultiplier_X, (basePosition.y + size) * UIAspectManager.instance.AspectMultiplier_Y - size, basePosition.z);
                 }
             }
             else
@@ -46,7 +46,7 @@ public static class ExtentionMethod
 
         if (!createAnchorBasedOnSize)
         {
-            thisTransfrom.localPosition = new Vector3(basePosition.x * UIAspectManager.instance.AspectMultiplier_X, basePosition.y * UIAspectManager.instance.AspectMultiplier_Y, basePosition.z);
+            thisTransform.localPosition = new Vector3(basePosition.x * UIAspectManager.instance.AspectMultiplier_X, basePosition.y * UIAspectManager.instance.AspectMultiplier_Y, basePosition.z);
         }
     }
 }
