@@ -2,13 +2,13 @@ using UnityEngine;
 
 
 public class Alfa : MonoBehaviour {
-	private tk2dSprite s;
+	private tk2dSprite sprite;
 	float alfa;
 
 	bool posDirection = true;
 	// Use this for initialization
 	void Start () {
-		s=transform.GetComponent<tk2dSprite>();
+		sprite=transform.GetComponent<tk2dSprite>();
 	}
 	
 	// Update is called once per frame
@@ -34,6 +34,6 @@ public class Alfa : MonoBehaviour {
 			alfa=0;
 			posDirection=true;
 		}
-		s.color=new Color(1,1,1,alfa);
+		sprite.color=new Color(1,1,1,alfa);
 	}
 }

@@ -345,9 +345,9 @@ public class Mainscreen : MonoBehaviour {
 	/// Moves the object's descendants to layer 5 and collapses any MaskCube child to zero scale
 	/// rather than changing its layer; the root object keeps its own layer.
 	/// </summary>
-	void ChangeLayer(Transform t_child){
-		if(t_child.childCount>0){		    
-					foreach (Transform child in t_child)
+	void ChangeLayer(Transform parent){
+		if(parent.childCount>0){		    
+					foreach (Transform child in parent)
                             {
 					   if( child.name.Contains("MaskCube")){
 					       child.localScale = Vector3.zero;

@@ -25,10 +25,10 @@ public class ReportCard : MonoBehaviour
                 Card.transform.SetParent(PanelCard.transform);
                 Card.transform.localScale = Vector3.one;
 
-                string[] Obtain = XMLParser.XMLInst.lstShotsInfo[i].TimeOfDo.Split(' ');
+                string[] timeParts = XMLParser.XMLInst.lstShotsInfo[i].TimeOfDo.Split(' ');
                 // TimeOfDo must split on spaces into at least five parts; fewer parts throw an
                 // index error here.
-                Card.transform.FindChild("txttime").GetComponent<Text>().text = Obtain[0] + " " + Obtain[1] + ", " + Obtain[2] + "\n" + Obtain[3] + " " + Obtain[4];
+                Card.transform.FindChild("txttime").GetComponent<Text>().text = timeParts[0] + " " + timeParts[1] + ", " + timeParts[2] + "\n" + timeParts[3] + " " + timeParts[4];
                 Card.transform.FindChild("txtletter").GetComponent<Text>().text = XMLParser.XMLInst.lstShotsInfo[i].LetterName;
                 Card.transform.FindChild("txtmode").GetComponent<Text>().text = XMLParser.XMLInst.lstShotsInfo[i].GameMode;
 
@@ -56,8 +56,8 @@ public class ReportCard : MonoBehaviour
                 Card.transform.SetParent(PanelCard.transform);
                 Card.transform.localScale = Vector3.one;
 
-                string[] Obtain = XMLParser.XMLInst.lstShotsInfo[i - 1].TimeOfDo.Split(' ');
-                Card.transform.FindChild("txttime").GetComponent<Text>().text = Obtain[0] + " " + Obtain[1] + ", " + Obtain[2] + "\n" + Obtain[3] + " " + Obtain[4];
+                string[] timeParts = XMLParser.XMLInst.lstShotsInfo[i - 1].TimeOfDo.Split(' ');
+                Card.transform.FindChild("txttime").GetComponent<Text>().text = timeParts[0] + " " + timeParts[1] + ", " + timeParts[2] + "\n" + timeParts[3] + " " + timeParts[4];
                 Card.transform.FindChild("txtletter").GetComponent<Text>().text = XMLParser.XMLInst.lstShotsInfo[i - 1].LetterName;
                 Card.transform.FindChild("txtmode").GetComponent<Text>().text = XMLParser.XMLInst.lstShotsInfo[i - 1].GameMode;
 

@@ -17,7 +17,7 @@ public class ScreenScale : MonoBehaviour
         ResolutionDetector.OnResolutionChangedEvent += ResolutionDetector_OnResolutionChangedEvent;
     }
 
-    void ResolutionDetector_OnResolutionChangedEvent(Vector2 obj)
+    void ResolutionDetector_OnResolutionChangedEvent(Vector2 screenSize)
     {
         UpdateResolution();
     }

@@ -16,7 +16,7 @@ public class ScreenScale_WhyFree : MonoBehaviour
         ResolutionDetector.OnResolutionChangedEvent += ResolutionDetector_OnResolutionChangedEvent;
     }
 
-    void ResolutionDetector_OnResolutionChangedEvent(Vector2 obj)
+    void ResolutionDetector_OnResolutionChangedEvent(Vector2 screenSize)
     {
         UpdateResolution();
     }

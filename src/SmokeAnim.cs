@@ -3,7 +3,7 @@ using System.Collections;
 
 public class SmokeAnim : MonoBehaviour {
 
-    int i = 0;
+    int passCount = 0;
 	void Start () {
 	}
 
@@ -16,7 +16,7 @@ public class SmokeAnim : MonoBehaviour {
         while (true)
         {
 
-            if (i > 0)
+            if (passCount > 0)
             {
                 GameObject smokeObj = (GameObject)Instantiate(Resources.Load("Particles/smoke"));
                 smokeObj.transform.SetParent(transform);
@@ -25,7 +25,7 @@ public class SmokeAnim : MonoBehaviour {
                 smokeObj.transform.localPosition = new Vector3(0f, 0f, 0f);
                 
             }
-            i++;
+            passCount++;
             yield return new WaitForSeconds(1.5f);
 
         }
@@ -36,7 +36,7 @@ public class SmokeAnim : MonoBehaviour {
     /// </summary>
     public void StartSmokeAnim()
     {
-        i = 0;
+        passCount = 0;
         StartCoroutine("StartAnim");
     }
 

@@ -81,17 +81,17 @@ public class StackManager : Singleton<StackManager>
 	/// </summary>
 	public static GameObject SpawnObjectFromResource(string folder, string name, bool flag = false)
 	{
-		GameObject obj = (GameObject)Instantiate(Resources.Load(folder + "/" + name));
-		obj.name = name;
+		GameObject spawned = (GameObject)Instantiate(Resources.Load(folder + "/" + name));
+		spawned.name = name;
 		if (flag)
 		{
 			GameObject canvas = GameObject.Find("Maincanvas");
 			if (canvas != null)
 			{
-				obj.transform.SetParent(canvas.transform, false);
+				spawned.transform.SetParent(canvas.transform, false);
 			}
 		}
-		return obj;
+		return spawned;
 	}
 
 	public static GameObject SpawnUIObjectFromResource(string folder, string name)

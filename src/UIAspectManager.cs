@@ -132,9 +132,9 @@ public class UIAspectManager : MonoBehaviour
     {
         if (instance == null)
         {
-            GameObject obj = new GameObject("UIAspectManager");
-            DontDestroyOnLoad(obj);
-            instance = obj.AddComponent<UIAspectManager>();
+            GameObject managerObject = new GameObject("UIAspectManager");
+            DontDestroyOnLoad(managerObject);
+            instance = managerObject.AddComponent<UIAspectManager>();
             instance.CalculateAspect();
         }
     }
