@@ -8,7 +8,7 @@ public class GrownUpScreen : MonoBehaviour {
 	private string[] numberTxt = new string[10];
 	private string displayTxt;
 	private string inputTxt;
-	private string txtDigit;
+	private string code;
 	private GameObject backBtn;
 	
 	/// <summary>
@@ -68,12 +68,12 @@ public class GrownUpScreen : MonoBehaviour {
 				numberTxt[i]="Nine";
 			}
 		}
-		 // Builds a four-digit code and its spoken form, e.g. 4, 0, 7, 7 gives txtDigit "4077" and
+		 // Builds a four-digit code and its spoken form, e.g. 4, 0, 7, 7 gives code "4077" and
 		 // "Four, Zero, Seven, Seven".
 		 for (int i = 0; i <4; i++)
         {
 			int  num = Random.Range(0,10);
-			txtDigit = txtDigit + num.ToString();
+			code = code + num.ToString();
 			// The label is written only after the last digit, so it never shows a partial list.
 			if(i==3)
 			{
@@ -101,7 +101,7 @@ public class GrownUpScreen : MonoBehaviour {
 			}
             // A wrong four-digit entry is neither cleared nor reported; only backspace lets the
             // user retry.
-            if (inputTxt.Length == 4 && inputTxt == txtDigit)
+            if (inputTxt.Length == 4 && inputTxt == code)
             {
                 // The short delay lets the fourth digit show before the settings screen opens.
                 Invoke("OnStringMatch", 0.2f);

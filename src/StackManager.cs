@@ -76,14 +76,14 @@ public class StackManager : Singleton<StackManager>
 	}
 
 	/// <summary>
-	/// Instantiates Resources/folder/name and names it exactly name. With flag true it is put under
+	/// Instantiates Resources/folder/name and names it exactly name. With underCanvas true it is put under
 	/// "Maincanvas", keeping its local position, rotation and scale.
 	/// </summary>
-	public static GameObject SpawnObjectFromResource(string folder, string name, bool flag = false)
+	public static GameObject SpawnObjectFromResource(string folder, string name, bool underCanvas = false)
 	{
 		GameObject spawned = (GameObject)Instantiate(Resources.Load(folder + "/" + name));
 		spawned.name = name;
-		if (flag)
+		if (underCanvas)
 		{
 			GameObject canvas = GameObject.Find("Maincanvas");
 			if (canvas != null)
