@@ -24,7 +24,7 @@ public class StickerCollection : MonoBehaviour {
 	private Vector3 StckrObjPos = Vector3.one;
 	List<Vector3> Posstickers = new  List<Vector3>();
 	float xPosL=-0.8f, xPosR=2.5f;
-	int multiplier;
+	int placedCount;
 
 	GameObject hand;
 	GameObject helpSticker;
@@ -797,15 +797,15 @@ public class StickerCollection : MonoBehaviour {
 	/// </summary>
 	void animationDone(GameObject sticker)
 	{
-		if (multiplier == 0) {
+		if (placedCount == 0) {
 			iTween.MoveTo (sticker, iTween.Hash ("x", 0.75f, "y", -4.2f, "time", 0.2f,"easeType",iTween.EaseType.easeInElastic));
-		} else if (multiplier % 2 == 0) {
+		} else if (placedCount % 2 == 0) {
 			iTween.MoveTo (sticker, iTween.Hash ("x", xPosR, "y", -4.2f, "time", 0.2f,"easeType",iTween.EaseType.easeInElastic));
 			xPosR = xPosR + 1.6f;
-		} else if(multiplier % 2 == 1) {
+		} else if(placedCount % 2 == 1) {
 			iTween.MoveTo (sticker, iTween.Hash ("x", xPosL, "y", -4.2f, "time", 0.2f,"easeType",iTween.EaseType.easeInElastic));
 			xPosL = xPosL - 1.6f;
 		}
-		multiplier = multiplier + 1;
+		placedCount = placedCount + 1;
 	}
 }
