@@ -25,7 +25,7 @@ public class DrawLineTest1 : MonoBehaviour
     }
 
     private bool isMouseRelease;
-    private int temp;
+    private int lastPointIndex;
 
     private int TraceAudioCnt;
 
@@ -467,7 +467,7 @@ public class DrawLineTest1 : MonoBehaviour
 
 
         SWD_count = 0;
-        temp = 0;
+        lastPointIndex = 0;
         currentLine = 0;
         TotalLines = 0;
         canvasIndex = 0;
@@ -1436,7 +1436,7 @@ public class DrawLineTest1 : MonoBehaviour
         if (currentLine < TotalLines) {
             if (LineCompleted) {
                 if (Constants.IsAllowStopBtwn) {
-                    temp = 0;
+                    lastPointIndex = 0;
                 }
                 TraceArrow(currentLine);
 
@@ -1690,7 +1690,7 @@ public class DrawLineTest1 : MonoBehaviour
                     // the stroke again.
                     if (!Constants.IsAllowStopBtwn)
                     {
-                        temp = 0;
+                        lastPointIndex = 0;
                     }
                     // On lift there are four outcomes. The stroke was completed, so advance. The
                     // stroke was partial, so animate back and reset. The trail reached the end
@@ -1699,7 +1699,7 @@ public class DrawLineTest1 : MonoBehaviour
                     if (currentLine < TotalLines) {
                         if (LineCompleted) {
                             if (Constants.IsAllowStopBtwn) {
-                                temp = 0;
+                                lastPointIndex = 0;
                             }
                             TraceArrow(currentLine);
 
@@ -2093,9 +2093,9 @@ public class DrawLineTest1 : MonoBehaviour
                                 PointListCnt = pointsList.Count;
                             }
 
-                            // After a hit, temp equals LetterIndex, so this only trips when the
-                            // index moves more than one past the previous hit.
-                            if (Mathf.Abs(temp - LetterIndex) > 1) {
+                            // After a hit, lastPointIndex equals LetterIndex, so this only trips
+                            // when the index moves more than one past the previous hit.
+                            if (Mathf.Abs(lastPointIndex - LetterIndex) > 1) {
                                 isLineDestroy = true;
                                 isMouseRelease = true;
                                 isMousePressed = false;
@@ -2237,9 +2237,9 @@ public class DrawLineTest1 : MonoBehaviour
                                     }
                                 }
                             }
-                            // temp records the last accepted index for the jump check on the next
-                            // hit.
-                            temp = LetterIndex;
+                            // lastPointIndex records the last accepted index for the jump check on
+                            // the next hit.
+                            lastPointIndex = LetterIndex;
                             if (!isLineDestroy) {
                                 if (LetterChar == "O" || (LetterChar == "Q" && !isSmallLetter))
                                 {
@@ -2354,10 +2354,10 @@ public class DrawLineTest1 : MonoBehaviour
                         if (!pointsList.Contains(vec)) {
                             pointsList.Add(vec);
 
-                            // temp holds the index of the previous accepted point. Example: at 4,
-                            // touching 5 continues the stroke, while touching 7 sets the destroy
-                            // flags.
-                            if (Mathf.Abs(temp - i) > 1) {
+                            // lastPointIndex holds the index of the previous accepted point.
+                            // Example: at 4, touching 5 continues the stroke, while touching 7 sets
+                            // the destroy flags.
+                            if (Mathf.Abs(lastPointIndex - i) > 1) {
                                 isLineDestroy = true;
                                 isMouseRelease = true;
                                 isMousePressed = false;
@@ -2431,7 +2431,7 @@ public class DrawLineTest1 : MonoBehaviour
                                     break;
                                 }
                             }
-                            temp = i;
+                            lastPointIndex = i;
                             if (!isLineDestroy) {
                                 // For O and capital Q the first stroke closes on itself, so
                                 // reaching the second-to-last point also adds the start point and

@@ -56,7 +56,7 @@ public class DrawLineTest11: MonoBehaviour {
     /// Index of the last path point the finger matched. A jump of more than one index from it
     /// counts as leaving the stroke.
     /// </summary>
-    int temp;
+    int lastPointIndex;
     /// <summary>
     /// Subdivided point lists, one per stroke. Neighbouring points are at most 0.5 units apart.
     /// Touch hit-testing and mask placement both use these lists.
@@ -520,7 +520,7 @@ public class DrawLineTest11: MonoBehaviour {
         }
 
         SWD_count = 0;
-        temp = 0;
+        lastPointIndex = 0;
         currentLine = 0;
         TotalLines = 0;
         canvasIndex = 0;
@@ -1655,7 +1655,7 @@ public class DrawLineTest11: MonoBehaviour {
             {
                 if (Constants.IsAllowStopBtwn)
                 { 
-                    temp = 0;
+                    lastPointIndex = 0;
                 }
                 TraceArrow(currentLine);
                 if (!Constants.IsShowModel)
@@ -1929,7 +1929,7 @@ public class DrawLineTest11: MonoBehaviour {
                         isMouseRelease = true;
                         if (!Constants.IsAllowStopBtwn)
                         {
-                            temp =0;
+                            lastPointIndex =0;
                         }
                         // A stroke finished during the move (LineCompleted) shows the next
                         // stroke's dots and the hand. An unfinished one is either reset through
@@ -1941,7 +1941,7 @@ public class DrawLineTest11: MonoBehaviour {
                             {
                                 if (Constants.IsAllowStopBtwn)
                                 {
-                                    temp = 0;
+                                    lastPointIndex = 0;
                                 }
                                 TraceArrow(currentLine);
                                 if (!Constants.IsShowModel)
@@ -2380,7 +2380,7 @@ public class DrawLineTest11: MonoBehaviour {
                              
                             // A jump of more than one point drops the stroke. The flags cause a
                             // reset on release.
-                            if (Mathf.Abs(temp - LetterIndex) > 1 ) {
+                            if (Mathf.Abs(lastPointIndex - LetterIndex) > 1 ) {
                                 isLineDestroy = true;
                                 isMouseRelease = true;
                                 isMousePressed = false;
@@ -2555,7 +2555,7 @@ public class DrawLineTest11: MonoBehaviour {
                                         break;
                                     }
                               }
-                            temp = LetterIndex;
+                            lastPointIndex = LetterIndex;
                             if (!isLineDestroy) {
                                 // && binds tighter than ||, so this matches O in either case and
                                 // upper-case Q. Closing the loop adds the start point once the
@@ -2694,7 +2694,7 @@ public class DrawLineTest11: MonoBehaviour {
                         {
                             pointsList.Add(v);
 
-                            if (Mathf.Abs(temp - i) > 1 )
+                            if (Mathf.Abs(lastPointIndex - i) > 1 )
                             {
                                 isLineDestroy = true;
                                 isMouseRelease = true;
@@ -2790,7 +2790,7 @@ public class DrawLineTest11: MonoBehaviour {
                                     break;
                                 }
                             }
-                            temp = i;
+                            lastPointIndex = i;
                             if (!isLineDestroy)
                             {
                                 if (LetterChar == "O" || LetterChar == "Q" && !isSmallLetter)
