@@ -77,7 +77,7 @@ public class DrawLineTest1 : MonoBehaviour
 
     private List<string> LetterListGame;
     private List<LineRenderer> lineDraw = new List<LineRenderer>();
-    private List<GameObject> g1 = new List<GameObject>();
+    private List<GameObject> lineObjects = new List<GameObject>();
     private int currentLine, TotalLines;
 
     private string xmlPath;
@@ -594,8 +594,8 @@ public class DrawLineTest1 : MonoBehaviour
             ltr_color.color = new Color32(255, 255, 255, 255);
             transform.FindChild("LetterParent/W").gameObject.SetActive(true);
         }
-        if (g1 != null) {
-            g1.Clear();
+        if (lineObjects != null) {
+            lineObjects.Clear();
         }
         
     }
@@ -651,8 +651,8 @@ public class DrawLineTest1 : MonoBehaviour
             transform.FindChild("LetterParent/letter-shadow").transform.localPosition = new Vector3(0f, -2.71f, 0f);
         }
 
-        if (g1 != null) {
-            g1.Clear();
+        if (lineObjects != null) {
+            lineObjects.Clear();
         }
 
 
@@ -2035,7 +2035,7 @@ public class DrawLineTest1 : MonoBehaviour
     void DrawLineContinue(Vector2 touchPosition)
     {
 
-        if (g1.Count <= currentLine) {
+        if (lineObjects.Count <= currentLine) {
             GameObject go = new GameObject();
             LineRenderer line = go.AddComponent<LineRenderer>();
                     Material material = new Material(MeetShader);
@@ -2059,7 +2059,7 @@ public class DrawLineTest1 : MonoBehaviour
                     pointsList = new List<Vector3>();
                     go.name = "g" + (currentLine);
                     go.transform.SetParent(mainObj.transform);
-            g1.Add(go);
+            lineObjects.Add(go);
         }
         if (isMousePressed) {
             if (currentLine < TotalLines) {
@@ -2309,9 +2309,9 @@ public class DrawLineTest1 : MonoBehaviour
     void drawLine(Vector2 touchPosition)
     {
 
-        // Creates the line renderer for this stroke once. g1 and lineDraw grow by one per stroke
-        // and are indexed by currentLine.
-        if (g1.Count <= currentLine) {
+        // Creates the line renderer for this stroke once. lineObjects and lineDraw grow by one per
+        // stroke and are indexed by currentLine.
+        if (lineObjects.Count <= currentLine) {
             GameObject go = new GameObject();
             LineRenderer line = go.AddComponent<LineRenderer>();
                     Material material = new Material(MeetShader);
@@ -2335,7 +2335,7 @@ public class DrawLineTest1 : MonoBehaviour
                     pointsList = new List<Vector3>();
                     go.name = "g" + (currentLine);
                     go.transform.SetParent(mainObj.transform);
-                    g1.Add(go);
+                    lineObjects.Add(go);
         }
         if (isMousePressed) {
             if (currentLine < TotalLines) {
@@ -2493,7 +2493,7 @@ public class DrawLineTest1 : MonoBehaviour
                 }
             }
         } else if (isMouseRelease) {
-            g1 = null;
+            lineObjects = null;
             lineDraw = null;
             if (pointsList != null) {
                 pointsList.Clear();

@@ -36,7 +36,7 @@ public class DrawLineTest11: MonoBehaviour {
     private bool isMousePressed;
     private Vector3 mousePos;
     private GameObject mainObj;
-    private List<GameObject> g1 = new List<GameObject>();
+    private List<GameObject> lineObjects = new List<GameObject>();
     List<Vector3> points = new List<Vector3>();
     private int Remidercnt = 2;
     /// <summary>
@@ -669,8 +669,8 @@ public class DrawLineTest11: MonoBehaviour {
         }
 
         // Destroy list while Load data
-        if (g1 != null) {
-            g1.Clear();
+        if (lineObjects != null) {
+            lineObjects.Clear();
         }
     }
 
@@ -740,9 +740,9 @@ public class DrawLineTest11: MonoBehaviour {
         }
 
         // Destroy list while Load data
-        if (g1 != null)
+        if (lineObjects != null)
         {
-            g1.Clear();
+            lineObjects.Clear();
         }
 
         clip_Letter = Resources.Load<AudioClip>("LetterSound/" + LetterChar);
@@ -2312,9 +2312,9 @@ public class DrawLineTest11: MonoBehaviour {
     /// sequence. Each hit advances LetterIndex and reveals a mask piece through createLine.
     /// </summary>
     void DrawLineContinue(Vector2 touchPosition) {
-        // One line renderer per stroke, created on the first move of that stroke. g1 is indexed by
-        // stroke number.
-        if (g1.Count <= currentLine)
+        // One line renderer per stroke, created on the first move of that stroke. lineObjects is
+        // indexed by stroke number.
+        if (lineObjects.Count <= currentLine)
         {
             GameObject goLine = new GameObject();
             LineRenderer lineTemp = goLine.AddComponent<LineRenderer>();
@@ -2343,7 +2343,7 @@ public class DrawLineTest11: MonoBehaviour {
             pointsList = new List<Vector3>();
             goLine.name = "g" + currentLine;
             goLine.transform.SetParent(mainObj.transform);
-            g1.Add(goLine);
+            lineObjects.Add(goLine);
         }
 
         if (isMousePressed)
@@ -2646,7 +2646,7 @@ public class DrawLineTest11: MonoBehaviour {
     /// collected.
     /// </summary>
     void drawLine(Vector2 touchPosition) {
-        if (g1.Count <= currentLine) {
+        if (lineObjects.Count <= currentLine) {
             GameObject goLine = new GameObject();
             LineRenderer lineTemp = goLine.AddComponent<LineRenderer>();
             Material ColorMat = new Material(MeetShader);
@@ -2673,7 +2673,7 @@ public class DrawLineTest11: MonoBehaviour {
             pointsList = new List<Vector3>();
             goLine.name = "g" + currentLine;
             goLine.transform.SetParent(mainObj.transform);
-            g1.Add(goLine);
+            lineObjects.Add(goLine);
         }
 
         if (isMousePressed) {
@@ -2866,9 +2866,9 @@ public class DrawLineTest11: MonoBehaviour {
         }
         else if (isMouseRelease)
         {
-            // After a dropped stroke, g1 and lineDraw are set to null. The next touch goes through
-            // OnNext or a fresh list before drawing again.
-            g1 = null;
+            // After a dropped stroke, lineObjects and lineDraw are set to null. The next touch goes
+            // through OnNext or a fresh list before drawing again.
+            lineObjects = null;
             lineDraw = null;
             if (pointsList != null)
             {
