@@ -90,7 +90,7 @@ public class DrawLineTest1 : MonoBehaviour
     /// The shape step. 2 means every other path segment gets a mask and every other trace point can
     /// reveal one.
     /// </summary>
-    private int Remidercnt = 2;
+    private int shapeStep = 2;
     public float referancePoint = 1.5f;
     /// <summary>
     /// Computed once, when the class is first used. Ratios below 1.5 count as narrow screens
@@ -2144,7 +2144,7 @@ public class DrawLineTest1 : MonoBehaviour
                                                             LetterIndex = 0;
                                                             PointListCnt = 0;
                                                             if (!isSmallLetter && LetterChar == "D" && currentLine > 0) {
-                                                                Remidercnt = 2;
+                                                                shapeStep = 2;
                                                             }
                                                             isMousePressed = false;
                                                             LineCompleted = true;
@@ -2201,7 +2201,7 @@ public class DrawLineTest1 : MonoBehaviour
                                         LetterIndex = 0;
                                         PointListCnt = 0;
                                         if (!isSmallLetter && LetterChar == "D" && currentLine > 0) {
-                                            Remidercnt = 2;
+                                            shapeStep = 2;
                                         }
                                         isMousePressed = false;
                                         LineCompleted = true;
@@ -2397,7 +2397,7 @@ public class DrawLineTest1 : MonoBehaviour
                                     LetterIndex = 0;
                                     PointListCnt = 0;
                                     if (!isSmallLetter && LetterChar == "D" && currentLine > 0) {
-                                        Remidercnt = 2;
+                                        shapeStep = 2;
                                     }
                                     isMousePressed = false;
                                     LineCompleted = true;
@@ -2593,9 +2593,9 @@ public class DrawLineTest1 : MonoBehaviour
     void createLine(Vector3 mousePos, int index)
     {
 
-        // Only even indices (with Remidercnt 2) have a shape to reveal. Odd ones only advance the
+        // Only even indices (with shapeStep 2) have a shape to reveal. Odd ones only advance the
         // counter.
-        if (canvasIndex % Remidercnt == 0) {
+        if (canvasIndex % shapeStep == 0) {
             L_Name = "l_" + currentLine + "_" + canvasIndex;
             if (transform.FindChild("LetterPanel/" + L_Name)) {
                 Vector3 pos = transform.FindChild("LetterPanel/" + L_Name).localPosition;
@@ -3206,10 +3206,10 @@ public class DrawLineTest1 : MonoBehaviour
 
     void createShapeLetter(int linecount, Vector3 startpoint, Vector3 endpoint)
     {
-        // Only every Remidercnt-th segment gets a shape. With Remidercnt 2 the names are
+        // Only every shapeStep-th segment gets a shape. With shapeStep 2 the names are
         // l_<stroke>_0, _2, _4 and so on. Every loop that looks shapes up by name steps by 2 for
         // this reason.
-        if (lineIndex % Remidercnt == 0)
+        if (lineIndex % shapeStep == 0)
         {
             GameObject mvObj = (GameObject)Instantiate(Resources.Load("MaskImage"));
             mvObj.transform.SetParent(transform.FindChild("LetterPanel"));
@@ -3871,8 +3871,8 @@ public class DrawLineTest1 : MonoBehaviour
 
                     if (LetterPanel1.transform.Find(str_name) == null) {
                         // With the model showing, shapes destroyed during the trace are recreated.
-                        // The end point j + Remidercnt only sets the angle.
-                        createShapeLetter(currentLine, lineC[currentLine][j], lineC[currentLine][j + Remidercnt]);
+                        // The end point j + shapeStep only sets the angle.
+                        createShapeLetter(currentLine, lineC[currentLine][j], lineC[currentLine][j + shapeStep]);
                     }
                     if (LetterPanel1.transform.FindChild("Trace_" + str_name)) {
                         Destroy(LetterPanel1.transform.FindChild("Trace_" + str_name).gameObject);
@@ -3943,7 +3943,7 @@ public class DrawLineTest1 : MonoBehaviour
                     GameObject LetterPanel1 = transform.FindChild("LetterPanel").gameObject;
 
                     if (LetterPanel1.transform.Find(str_name) == null) {
-                        createShapeLetter(currentLine, lineC[currentLine][j], lineC[currentLine][j + Remidercnt]);
+                        createShapeLetter(currentLine, lineC[currentLine][j], lineC[currentLine][j + shapeStep]);
                     }
                     if (LetterPanel1.transform.FindChild("Trace_" + str_name)) {
                         Destroy(LetterPanel1.transform.FindChild("Trace_" + str_name).gameObject);

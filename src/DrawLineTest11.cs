@@ -38,7 +38,7 @@ public class DrawLineTest11: MonoBehaviour {
     private GameObject mainObj;
     private List<GameObject> lineObjects = new List<GameObject>();
     List<Vector3> points = new List<Vector3>();
-    private int Remidercnt = 2;
+    private int shapeStep = 2;
     /// <summary>
     /// Static, so it is read from the screen size once, when the class is first used, and is not
     /// updated afterwards. A value below 1.5 selects the narrower layout and its scale factors
@@ -1024,7 +1024,7 @@ public class DrawLineTest11: MonoBehaviour {
         for(int i = 0; i < TotalLines; i++)
         {
             // One mask piece candidate per pair of neighbouring subdivided points.
-            // createShapeLetter keeps every Remidercnt-th one.
+            // createShapeLetter keeps every shapeStep-th one.
             for (int j = 0; j < lineC[i].Count - 1; j++)
             {
                 createShapeLetter(i, lineC[i][j], lineC[i][j + 1]);
@@ -1592,7 +1592,7 @@ public class DrawLineTest11: MonoBehaviour {
         }
 
         Transform Sparent1 = transform.FindChild("LetterPanel");
-        // Mask pieces exist only at even indices, because Remidercnt is 2 in createShapeLetter.
+        // Mask pieces exist only at even indices, because shapeStep is 2 in createShapeLetter.
         for (int i = 0; i < lineC[currentLine].Count; i = i + 2)
         {
             string TTT = "l_" + currentLine + "_" + i;
@@ -2440,7 +2440,7 @@ public class DrawLineTest11: MonoBehaviour {
                                                         {
                                                             if (LetterChar == "D" && currentLine > 0)
                                                             {
-                                                                Remidercnt = 2;
+                                                                shapeStep = 2;
                                                             }
                                                         }
 
@@ -2509,7 +2509,7 @@ public class DrawLineTest11: MonoBehaviour {
                                         {
                                             if (LetterChar == "D" && currentLine > 0)
                                             {
-                                                Remidercnt = 2;
+                                                shapeStep = 2;
                                             }
                                         }
 
@@ -2744,7 +2744,7 @@ public class DrawLineTest11: MonoBehaviour {
                                     {
                                         if (LetterChar == "D" && currentLine > 0)
                                         {
-                                            Remidercnt = 2;
+                                            shapeStep = 2;
                                         }
                                     }
 
@@ -2944,11 +2944,11 @@ public class DrawLineTest11: MonoBehaviour {
     }
 
     /// <summary>
-    /// Reveals the mask piece for the current canvasIndex. Only indices divisible by Remidercnt
+    /// Reveals the mask piece for the current canvasIndex. Only indices divisible by shapeStep
     /// have pieces (2 gives 0, 2, 4, …), and canvasIndex advances on every call.
     /// </summary>
     void createLine(Vector3 mousePos, int index) {
-        if (canvasIndex % Remidercnt == 0)
+        if (canvasIndex % shapeStep == 0)
         {
             L_Name = "l_" + currentLine + "_" + canvasIndex;
             if (transform.FindChild("LetterPanel/" + L_Name))
@@ -3766,12 +3766,12 @@ public class DrawLineTest11: MonoBehaviour {
 
     /// <summary>
     /// Makes one mask piece between two subdivided points when lineIndex is a multiple of
-    /// Remidercnt, named l_&lt;stroke&gt;_&lt;lineIndex&gt; to match createLine. It is rotated
+    /// shapeStep, named l_&lt;stroke&gt;_&lt;lineIndex&gt; to match createLine. It is rotated
     /// along the segment, with per-letter overrides, and hidden until traced when no model is
     /// shown.
     /// </summary>
     void createShapeLetter(int linecount, Vector3 startpoint, Vector3 endpoint) {
-        if (lineIndex % Remidercnt == 0)
+        if (lineIndex % shapeStep == 0)
         {
 
             GameObject ItWan = (GameObject)Instantiate(Resources.Load("MaskImage"));
@@ -4702,8 +4702,8 @@ public class DrawLineTest11: MonoBehaviour {
                     {
                         // When the model is shown, traced pieces were destroyed, so they are
                         // recreated. This needs lineC[currentLine] to hold at least lnIndex +
-                        // Remidercnt + 1 points.
-                        createShapeLetter(currentLine, lineC[currentLine][lnIndex], lineC[currentLine][lnIndex + Remidercnt]);
+                        // shapeStep + 1 points.
+                        createShapeLetter(currentLine, lineC[currentLine][lnIndex], lineC[currentLine][lnIndex + shapeStep]);
                     }
 
                     if (LetterPParent.transform.FindChild("Trace_" + lIDD) )
@@ -4791,7 +4791,7 @@ public class DrawLineTest11: MonoBehaviour {
                     GameObject LetterPParent = transform.FindChild("LetterPanel").gameObject;
                     if (LetterPParent.transform.Find(lIDD) == null)
                     {
-                        createShapeLetter(currentLine, lineC[currentLine][lnIndex], lineC[currentLine][lnIndex + Remidercnt]);
+                        createShapeLetter(currentLine, lineC[currentLine][lnIndex], lineC[currentLine][lnIndex + shapeStep]);
                     }
 
                     if (LetterPParent.transform.FindChild("Trace_" + lIDD))
