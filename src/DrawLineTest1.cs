@@ -115,7 +115,7 @@ public class DrawLineTest1 : MonoBehaviour
 
     Sprite sqr;
 
-    private int PontDone, LetterIndex, PointListCnt;
+    private int traceState, LetterIndex, PointListCnt;
 
     private int lineIndex;
 
@@ -490,7 +490,7 @@ public class DrawLineTest1 : MonoBehaviour
             lineC.Clear();
         }
 
-        PontDone = 0;
+        traceState = 0;
         LetterIndex = 0;
 
         if (nextChar <= 0) {
@@ -1466,11 +1466,11 @@ public class DrawLineTest1 : MonoBehaviour
                     Destroy(transform.FindChild("LetterPanel/Trace").gameObject);
                 }
 
-                if (PontDone == 1) {
-                    PontDone = 0;
+                if (traceState == 1) {
+                    traceState = 0;
                 }
             }
-        } else if (PontDone == 1) {
+        } else if (traceState == 1) {
 
             if (!Constants.IsShowModel) {
                 SetEndTarget();
@@ -1502,9 +1502,9 @@ public class DrawLineTest1 : MonoBehaviour
                 Destroy(transform.FindChild("LetterPanel/Trace").gameObject);
             }
 
-            // PontDone 2 marks the letter as finished, so neither this branch nor the release
+            // traceState 2 marks the letter as finished, so neither this branch nor the release
             // branch runs the celebration again.
-            PontDone = 2;
+            traceState = 2;
 
             if (Constants.SOUND_STATUS == 0) {
                 GetComponent<AudioSource>().PlayOneShot(clip_fant);
@@ -1725,8 +1725,8 @@ public class DrawLineTest1 : MonoBehaviour
                                 Destroy(transform.FindChild("LetterPanel/Trace").gameObject);
                             }
 
-                            if (PontDone == 1) {
-                                PontDone = 0;
+                            if (traceState == 1) {
+                                traceState = 0;
                             }  
                         } else if (!Constants.IsAllowStopBtwn) {
                             if (transform.FindChild("LineP_" + (currentLine + 1))) {
@@ -1760,7 +1760,7 @@ public class DrawLineTest1 : MonoBehaviour
                             }
                         }
                         
-                    } else if (PontDone == 1) {
+                    } else if (traceState == 1) {
                         if (!Constants.IsShowModel) {
                             SetEndTarget();
                         } else {
@@ -1784,7 +1784,7 @@ public class DrawLineTest1 : MonoBehaviour
                         if (transform.FindChild("LetterPanel/Trace")) {
                             Destroy(transform.FindChild("LetterPanel/Trace").gameObject);
                         }
-                        PontDone = 2;
+                        traceState = 2;
                         if (Constants.SOUND_STATUS == 0) {
                       
                             AudioPlayer.PlayOneShotAudio(thisSource, clip_fant);
@@ -2099,14 +2099,14 @@ public class DrawLineTest1 : MonoBehaviour
                                 isLineDestroy = true;
                                 isMouseRelease = true;
                                 isMousePressed = false;
-                                PontDone = 0;
+                                traceState = 0;
                                 if (pointsList != null) {
                                     pointsList.Clear();
                                 }
                             } else {
                                 if (lineDraw != null) {
-                                    if (PontDone == 0) {
-                                        PontDone = 1;
+                                    if (traceState == 0) {
+                                        traceState = 1;
                                     }
                                     // The letter's phonic clip plays once, on the first point of
                                     // the first stroke, when PhnLetterDisp is 0 and sound is on.
@@ -2361,15 +2361,15 @@ public class DrawLineTest1 : MonoBehaviour
                                 isLineDestroy = true;
                                 isMouseRelease = true;
                                 isMousePressed = false;
-                                PontDone = 0;
+                                traceState = 0;
                                 if (pointsList != null) {
                                     pointsList.Clear();
                                 }
                                 break;
                             } else {
                                 if (lineDraw != null) {
-                                    if (PontDone == 0) {
-                                        PontDone = 1;
+                                    if (traceState == 0) {
+                                        traceState = 1;
                                     }
                                     if (isSingleLinerender) {
                                         lineDraw[currentLine].SetVertexCount(pointsList.Count);
@@ -3959,7 +3959,7 @@ public class DrawLineTest1 : MonoBehaviour
 
             lineIndex = 0;
             canvasIndex = 0;
-            PontDone = 0;
+            traceState = 0;
             if (pointsList != null) {
                 pointsList.Clear();
             }

@@ -563,7 +563,7 @@ public class DrawLineTest11: MonoBehaviour {
             GameObject.Find("GamePlayUI").transform.FindChild("panel_Next/btnNext").gameObject.SetActive(true);
         }
 
-        PontDone = 0;
+        traceState = 0;
         LetterIndex = 0;
         loadFirstTime = true;
         // nextChar must already be within the list. OnBtnNext wraps it to 0 at the end of the
@@ -1687,18 +1687,18 @@ public class DrawLineTest11: MonoBehaviour {
                     Destroy((transform.FindChild("LetterPanel/Trace").gameObject));
                 }
 
-                // PontDone is 0 before a stroke is touched, 1 while it is being traced and 2 once
+                // traceState is 0 before a stroke is touched, 1 while it is being traced and 2 once
                 // the letter is finished.
-                if (PontDone == 1)
+                if (traceState == 1)
                 {
-                    PontDone = 0;
+                    traceState = 0;
                 }
             }
         }
         else
         {
             //Tracing Completed
-            if (PontDone == 1)
+            if (traceState == 1)
             {
                 if (!Constants.IsShowModel)
                 {
@@ -1737,7 +1737,7 @@ public class DrawLineTest11: MonoBehaviour {
                 }
 
 
-                PontDone = 2;
+                traceState = 2;
                 if (Constants.SOUND_STATUS == 0)
                 {
                     GetComponent<AudioSource>().PlayOneShot(clip_fant);
@@ -1969,9 +1969,9 @@ public class DrawLineTest11: MonoBehaviour {
                                 {
                                     Destroy((transform.FindChild("LetterPanel/Trace").gameObject));
                                 }
-                                if (PontDone == 1)
+                                if (traceState == 1)
                                 {
-                                    PontDone = 0;
+                                    traceState = 0;
                                 }
                             }
                             else { 
@@ -2036,8 +2036,8 @@ public class DrawLineTest11: MonoBehaviour {
                         else
                         {
                             //Tracing Completed
-                            //PontDone is used to check that current Line count is completed or not.
-                            if (PontDone == 1)
+                            //traceState is used to check that current Line count is completed or not.
+                            if (traceState == 1)
                             {
                                 if (!Constants.IsShowModel)
                                 {
@@ -2073,7 +2073,7 @@ public class DrawLineTest11: MonoBehaviour {
                                 }
 
 
-                                PontDone = 2;
+                                traceState = 2;
                                 if (Constants.SOUND_STATUS == 0)
                                 {
                                     AudioPlayer.PlayOneShotAudio(thisSource,clip_fant);
@@ -2384,7 +2384,7 @@ public class DrawLineTest11: MonoBehaviour {
                                 isLineDestroy = true;
                                 isMouseRelease = true;
                                 isMousePressed = false;
-                                PontDone = 0;
+                                traceState = 0;
                                 if (pointsList != null) {
                                     pointsList.Clear();    
                                 }
@@ -2392,9 +2392,9 @@ public class DrawLineTest11: MonoBehaviour {
                             else {
                                 if (lineDraw != null)
                                 {
-                                    if (PontDone == 0)
+                                    if (traceState == 0)
                                     {
-                                        PontDone = 1;
+                                        traceState = 1;
                                     }
                                     // The phonics sound plays once, on the first point of the
                                     // first stroke.
@@ -2636,7 +2636,7 @@ public class DrawLineTest11: MonoBehaviour {
     }
 
     Sprite sqr;
-    int PontDone;
+    int traceState;
     int LetterIndex;
     int PointListCnt;
     int ColorElement;
@@ -2699,7 +2699,7 @@ public class DrawLineTest11: MonoBehaviour {
                                 isLineDestroy = true;
                                 isMouseRelease = true;
                                 isMousePressed = false;
-                                PontDone = 0;
+                                traceState = 0;
                                 if (pointsList != null)
                                 {
                                     pointsList.Clear();
@@ -2709,9 +2709,9 @@ public class DrawLineTest11: MonoBehaviour {
                             {
                                 if (lineDraw != null)
                                 {
-                                    if (PontDone == 0)
+                                    if (traceState == 0)
                                     {
-                                        PontDone = 1;
+                                        traceState = 1;
                                     }
                                     if (isSingleLinerender)
                                     {
@@ -4811,7 +4811,7 @@ public class DrawLineTest11: MonoBehaviour {
             }
             lineIndex = 0;
             canvasIndex = 0;
-            PontDone = 0;
+            traceState = 0;
             if(pointsList != null)
             {
                 pointsList.Clear();
