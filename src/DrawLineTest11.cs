@@ -1595,10 +1595,10 @@ public class DrawLineTest11: MonoBehaviour {
         // Mask pieces exist only at even indices, because shapeStep is 2 in createShapeLetter.
         for (int i = 0; i < lineC[currentLine].Count; i = i + 2)
         {
-            string TTT = "l_" + currentLine + "_" + i;
-            if (Sparent1.FindChild(TTT))
+            string shapeName = "l_" + currentLine + "_" + i;
+            if (Sparent1.FindChild(shapeName))
             { 
-                Sparent1.FindChild(TTT).gameObject.SetActive(true);
+                Sparent1.FindChild(shapeName).gameObject.SetActive(true);
             }
 
         }
@@ -1674,10 +1674,10 @@ public class DrawLineTest11: MonoBehaviour {
                 {
                     for (int i = 0; i < lineC[currentLine - 1].Count; i = i + 2)
                     {
-                        string TTT = "l_" + (currentLine - 1) + "_" + i;
-                        if (transform.FindChild("LetterPanel/" + TTT))
+                        string shapeName = "l_" + (currentLine - 1) + "_" + i;
+                        if (transform.FindChild("LetterPanel/" + shapeName))
                         {
-                            Destroy((transform.FindChild("LetterPanel/" + TTT).gameObject));
+                            Destroy((transform.FindChild("LetterPanel/" + shapeName).gameObject));
                         }
                     }
                 }
@@ -1713,10 +1713,10 @@ public class DrawLineTest11: MonoBehaviour {
                 {
                     for (int i = 0; i < lineC[currentLine - 1].Count; i = i + 2)
                     {
-                        string TTT = "l_" + (currentLine - 1) + "_" + i;
-                        if (transform.FindChild("LetterPanel/" + TTT))
+                        string shapeName = "l_" + (currentLine - 1) + "_" + i;
+                        if (transform.FindChild("LetterPanel/" + shapeName))
                         {
-                            Destroy((transform.FindChild("LetterPanel/" + TTT).gameObject));
+                            Destroy((transform.FindChild("LetterPanel/" + shapeName).gameObject));
                         }
                     }
                 }
@@ -1957,10 +1957,10 @@ public class DrawLineTest11: MonoBehaviour {
                                 {
                                     for (int i = 0; i < lineC[currentLine - 1].Count; i = i + 2)
                                     {
-                                        string TTT = "l_" + (currentLine - 1) + "_" + i;
-                                        if (transform.FindChild("LetterPanel/" + TTT))
+                                        string shapeName = "l_" + (currentLine - 1) + "_" + i;
+                                        if (transform.FindChild("LetterPanel/" + shapeName))
                                         {
-                                            Destroy((transform.FindChild("LetterPanel/" + TTT).gameObject));
+                                            Destroy((transform.FindChild("LetterPanel/" + shapeName).gameObject));
                                         }
 
                                     }
@@ -2051,10 +2051,10 @@ public class DrawLineTest11: MonoBehaviour {
                                 {
                                     for (int i = 0; i < lineC[currentLine - 1].Count; i = i + 2)
                                     {
-                                        string TTT = "l_" + (currentLine - 1) + "_" + i;
-                                        if (transform.FindChild("LetterPanel/" + TTT))
+                                        string shapeName = "l_" + (currentLine - 1) + "_" + i;
+                                        if (transform.FindChild("LetterPanel/" + shapeName))
                                         {
-                                            Destroy((transform.FindChild("LetterPanel/" + TTT).gameObject));
+                                            Destroy((transform.FindChild("LetterPanel/" + shapeName).gameObject));
                                         }
                                     }
                                 }
@@ -3751,10 +3751,10 @@ public class DrawLineTest11: MonoBehaviour {
         Transform Sparent1 = transform.FindChild("LetterPanel");
         for (int i = 0; i < lineC[currentLine - 1].Count; i = i + 2)
         {
-            string TTT = "l_" + (currentLine - 1) + "_" + i;
-            if (Sparent1.FindChild(TTT))
+            string shapeName = "l_" + (currentLine - 1) + "_" + i;
+            if (Sparent1.FindChild(shapeName))
             { 
-                Sparent1.FindChild(TTT).gameObject.SetActive(true);
+                Sparent1.FindChild(shapeName).gameObject.SetActive(true);
             }
 
         }
@@ -4682,10 +4682,10 @@ public class DrawLineTest11: MonoBehaviour {
                 SWD_count = 0;
                 for (int lnIndex = 0; lnIndex < canvasIndex; lnIndex++)
                 {
-                    string lIDD = "l_" + currentLine + "_" + lnIndex;
-                    if (LetterPanel.transform.Find(lIDD))
+                    string shapeName = "l_" + currentLine + "_" + lnIndex;
+                    if (LetterPanel.transform.Find(shapeName))
                     {
-                        LetterPanel.transform.FindChild(lIDD).gameObject.SetActive(false);
+                        LetterPanel.transform.FindChild(shapeName).gameObject.SetActive(false);
                     }
                 }
                 if (LetterPanel.transform.FindChild("Trace"))
@@ -4696,9 +4696,9 @@ public class DrawLineTest11: MonoBehaviour {
             else{
                 for (int lnIndex = 0; lnIndex < canvasIndex; lnIndex++)
                 {
-                    string lIDD = "l_" + currentLine + "_" + lnIndex;
+                    string shapeName = "l_" + currentLine + "_" + lnIndex;
                     GameObject LetterPParent = transform.FindChild("LetterPanel").gameObject;
-                    if (LetterPParent.transform.Find(lIDD) == null)
+                    if (LetterPParent.transform.Find(shapeName) == null)
                     {
                         // When the model is shown, traced pieces were destroyed, so they are
                         // recreated. This needs lineC[currentLine] to hold at least lnIndex +
@@ -4706,9 +4706,9 @@ public class DrawLineTest11: MonoBehaviour {
                         createShapeLetter(currentLine, lineC[currentLine][lnIndex], lineC[currentLine][lnIndex + shapeStep]);
                     }
 
-                    if (LetterPParent.transform.FindChild("Trace_" + lIDD) )
+                    if (LetterPParent.transform.FindChild("Trace_" + shapeName) )
                     {
-                        Destroy(LetterPParent.transform.FindChild("Trace_" + lIDD).gameObject);
+                        Destroy(LetterPParent.transform.FindChild("Trace_" + shapeName).gameObject);
                     }
 
                     if (LetterPParent.transform.FindChild("Trace"))
@@ -4764,10 +4764,10 @@ public class DrawLineTest11: MonoBehaviour {
 
             for (int lnIndex = 0; lnIndex < canvasIndex; lnIndex++)
             {
-                string lIDD = "l_" + currentLine + "_" + lnIndex;
-                if (LetterPanel.transform.Find(lIDD))
+                string shapeName = "l_" + currentLine + "_" + lnIndex;
+                if (LetterPanel.transform.Find(shapeName))
                 {
-                    LetterPanel.transform.FindChild(lIDD).gameObject.SetActive(false);
+                    LetterPanel.transform.FindChild(shapeName).gameObject.SetActive(false);
                 }
             }
             if (LetterPanel.transform.FindChild("Trace"))
@@ -4787,16 +4787,16 @@ public class DrawLineTest11: MonoBehaviour {
             {
                 for (int lnIndex = 0; lnIndex < canvasIndex; lnIndex++)
                 {
-                    string lIDD = "l_" + currentLine + "_" + lnIndex;
+                    string shapeName = "l_" + currentLine + "_" + lnIndex;
                     GameObject LetterPParent = transform.FindChild("LetterPanel").gameObject;
-                    if (LetterPParent.transform.Find(lIDD) == null)
+                    if (LetterPParent.transform.Find(shapeName) == null)
                     {
                         createShapeLetter(currentLine, lineC[currentLine][lnIndex], lineC[currentLine][lnIndex + shapeStep]);
                     }
 
-                    if (LetterPParent.transform.FindChild("Trace_" + lIDD))
+                    if (LetterPParent.transform.FindChild("Trace_" + shapeName))
                     {
-                        Destroy(LetterPParent.transform.FindChild("Trace_" + lIDD).gameObject);
+                        Destroy(LetterPParent.transform.FindChild("Trace_" + shapeName).gameObject);
                     }
 
                     if (LetterPParent.transform.FindChild("Trace"))
