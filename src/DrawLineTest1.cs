@@ -1249,14 +1249,14 @@ public class DrawLineTest1 : MonoBehaviour
         // The 0.2 s wait matches the SetBackHome delay, so the hand restarts once the dots for the
         // stroke have been rebuilt.
         yield return new WaitForSeconds(.2f);
-        Transform WhichLetter = transform.FindChild("LineP_" + (currentLine + 1));
+        Transform dotsParent = transform.FindChild("LineP_" + (currentLine + 1));
         Transform selLine = transform.FindChild("LetterPanel/test_Traing");
 
         // The hand path needs at least one remaining child in the stroke holder, or Arrow[0] has
         // no element.
-        Vector3[] tempLinePos = new Vector3[WhichLetter.childCount];
-        for (int i = 0; i < WhichLetter.childCount; i++) {
-            tempLinePos[i] = WhichLetter.GetChild(i).localPosition;
+        Vector3[] tempLinePos = new Vector3[dotsParent.childCount];
+        for (int i = 0; i < dotsParent.childCount; i++) {
+            tempLinePos[i] = dotsParent.GetChild(i).localPosition;
         }
 
         Vector3[] Arrow = tempLinePos;
@@ -1276,8 +1276,8 @@ public class DrawLineTest1 : MonoBehaviour
     void SetEndTargetInBtwn()
     {
         StopHandAnimation();
-        Transform letter = transform.FindChild("LineP_" + (currentLine + 1));
-        if (letter.FindChild("target_End") != null && !Constants.IsShowModel)
+        Transform dotsParent = transform.FindChild("LineP_" + (currentLine + 1));
+        if (dotsParent.FindChild("target_End") != null && !Constants.IsShowModel)
         {
             GameObject mvObj = (GameObject)Instantiate(Resources.Load("MaskImage"));
             // Masks are named SWD_<stroke>_<count>. traceLine and BackToHome delete exactly these
@@ -1286,8 +1286,8 @@ public class DrawLineTest1 : MonoBehaviour
             mvObj.transform.SetParent(transform.FindChild("LetterPanel").transform);
             mvObj.transform.localScale = new Vector3(1, 1, 1);
             mvObj.GetComponent<RectTransform>().sizeDelta = new Vector2(2f, 2f);
-            Vector3 pos = letter.FindChild("target_End").localPosition;
-            Destroy(letter.FindChild("target_End").gameObject);
+            Vector3 pos = dotsParent.FindChild("target_End").localPosition;
+            Destroy(dotsParent.FindChild("target_End").gameObject);
             if (LetterChar == "W" && isSmallLetter) {
                 mvObj.transform.localPosition = new Vector3(pos.x - 0.7f, pos.y, 0);
             } else {
@@ -1391,7 +1391,7 @@ public class DrawLineTest1 : MonoBehaviour
                
         }
 
-        Destroy(letter.gameObject);
+        Destroy(dotsParent.gameObject);
         // Advancing here means the random cheer below picks the final clip once currentLine equals
         // TotalLines.
         currentLine++;
@@ -1730,16 +1730,16 @@ public class DrawLineTest1 : MonoBehaviour
                             }  
                         } else if (!Constants.IsAllowStopBtwn) {
                             if (transform.FindChild("LineP_" + (currentLine + 1))) {
-                                Transform WhichLetter = transform.FindChild("LineP_" + (currentLine + 1));
+                                Transform dotsParent = transform.FindChild("LineP_" + (currentLine + 1));
                                 // With no dots left the whole stroke was covered, but fewer points
                                 // than the stroke needs were accepted, so the stroke is sent back.
-                                if (WhichLetter.childCount == 0)
+                                if (dotsParent.childCount == 0)
                                 {
                                     if (pointsList.Count < lineC[currentLine].Count && !isBackHome) {
                                     traceLine(true);
                                     }
                                 }
-                                else if (WhichLetter.childCount == 1 && ((WhichLetter.GetChild(0)).name == "target_End"))
+                                else if (dotsParent.childCount == 1 && ((dotsParent.GetChild(0)).name == "target_End"))
                                 {
                                     StartCoroutine ("HandFromBtwn");
                                     if (transform.FindChild("LetterPanel/Trace"))
@@ -3024,34 +3024,34 @@ public class DrawLineTest1 : MonoBehaviour
         }
         if (transform.FindChild("LineP_" + (currentLine + 1)))
         {
-            Transform letter = transform.FindChild("LineP_" + (currentLine + 1));
-            for (int i = 0; i < letter.childCount; i++)
+            Transform dotsParent = transform.FindChild("LineP_" + (currentLine + 1));
+            for (int i = 0; i < dotsParent.childCount; i++)
             {
-                if (isInRange(letter.GetChild(i).localPosition.x, minX, maxX))
+                if (isInRange(dotsParent.GetChild(i).localPosition.x, minX, maxX))
                 {
-                    if (isInRange(letter.GetChild(i).localPosition.y, minY, maxY))
+                    if (isInRange(dotsParent.GetChild(i).localPosition.y, minY, maxY))
                     {
                         // The end target stays in place without the model, because SetEndTarget
                         // later reads its position to place the closing mask.
                         if (!Constants.IsShowModel)
                         {
-                            if (letter.GetChild(i).name != "target_End")
+                            if (dotsParent.GetChild(i).name != "target_End")
                             {
-                                Destroy(letter.GetChild(i).gameObject);
+                                Destroy(dotsParent.GetChild(i).gameObject);
                             }
                         }
                         else
                         {
-                            Destroy(letter.GetChild(i).gameObject);
+                            Destroy(dotsParent.GetChild(i).gameObject);
                         }
 
-                        if (i < letter.childCount)
+                        if (i < dotsParent.childCount)
                         {
                             if (!Constants.IsShowModel)
                             {
-                                if (letter.GetChild(i).name != "target_End")
+                                if (dotsParent.GetChild(i).name != "target_End")
                                 {
-                                    letter.GetChild(i + 1).transform.localScale = Vector3.zero;
+                                    dotsParent.GetChild(i + 1).transform.localScale = Vector3.zero;
                                 }
                             }
 
@@ -3062,14 +3062,14 @@ public class DrawLineTest1 : MonoBehaviour
                         {
                             if (!Constants.IsShowModel)
                             {
-                                if (letter.GetChild(j).name != "target_End")
+                                if (dotsParent.GetChild(j).name != "target_End")
                                 {
-                                    Destroy(letter.GetChild(j).gameObject);
+                                    Destroy(dotsParent.GetChild(j).gameObject);
                                 }
                             }
                             else
                             {
-                                Destroy(letter.GetChild(j).gameObject);
+                                Destroy(dotsParent.GetChild(j).gameObject);
                             }
                         }
                     }
@@ -3084,17 +3084,17 @@ public class DrawLineTest1 : MonoBehaviour
     /// </summary>
     void SetEndTarget()
     {
-        Transform letter = transform.FindChild("LineP_" + (currentLine));
+        Transform dotsParent = transform.FindChild("LineP_" + (currentLine));
 
-        if (letter.FindChild("target_End") != null)
+        if (dotsParent.FindChild("target_End") != null)
         {
             GameObject mvObj = (GameObject)Instantiate(Resources.Load("MaskImage"));
             mvObj.name = "SWD_" + (currentLine - 1) + "_" + SWD_count;
             mvObj.transform.SetParent(transform.FindChild("LetterPanel").transform);
             mvObj.transform.localScale = new Vector3(1, 1, 1);
             mvObj.GetComponent<RectTransform>().sizeDelta = new Vector2(2f, 2f);
-            Vector3 pos = letter.FindChild("target_End").localPosition;
-            Destroy(letter.FindChild("target_End").gameObject);
+            Vector3 pos = dotsParent.FindChild("target_End").localPosition;
+            Destroy(dotsParent.FindChild("target_End").gameObject);
             if (LetterChar == "W" && isSmallLetter) {
                 mvObj.transform.localPosition = new Vector3(pos.x - 0.7f, pos.y, 0);
             } else {

@@ -1420,8 +1420,8 @@ public class DrawLineTest11: MonoBehaviour {
     /// </summary>
     void SetEndTargetInBtwn() {
         StopHandAnimation();
-        Transform Sparent = transform.FindChild("LineP_" + (currentLine + 1));
-        if (Sparent.FindChild("target_End") != null && !Constants.IsShowModel)
+        Transform dotsParent = transform.FindChild("LineP_" + (currentLine + 1));
+        if (dotsParent.FindChild("target_End") != null && !Constants.IsShowModel)
         {
             GameObject ItWan = (GameObject)Instantiate(Resources.Load("MaskImage"));
             // SWD_<stroke>_<n> names let traceLine and BackToHome remove these pieces when a
@@ -1430,8 +1430,8 @@ public class DrawLineTest11: MonoBehaviour {
             ItWan.transform.SetParent(transform.FindChild("LetterPanel").transform);
             ItWan.transform.localScale = new Vector3(1, 1, 1);
             ItWan.GetComponent<RectTransform>().sizeDelta = new Vector2(2f, 2f);
-            Vector3 trgpos = Sparent.FindChild("target_End").localPosition;
-            Destroy(Sparent.FindChild("target_End").gameObject);
+            Vector3 trgpos = dotsParent.FindChild("target_End").localPosition;
+            Destroy(dotsParent.FindChild("target_End").gameObject);
 
             if (LetterChar == "W" && isSmallLetter)
             {
@@ -1591,18 +1591,18 @@ public class DrawLineTest11: MonoBehaviour {
             SWD_count++;
         }
 
-        Transform Sparent1 = transform.FindChild("LetterPanel");
+        Transform letterPanel = transform.FindChild("LetterPanel");
         // Mask pieces exist only at even indices, because shapeStep is 2 in createShapeLetter.
         for (int i = 0; i < lineC[currentLine].Count; i = i + 2)
         {
             string shapeName = "l_" + currentLine + "_" + i;
-            if (Sparent1.FindChild(shapeName))
+            if (letterPanel.FindChild(shapeName))
             { 
-                Sparent1.FindChild(shapeName).gameObject.SetActive(true);
+                letterPanel.FindChild(shapeName).gameObject.SetActive(true);
             }
 
         }
-        Destroy((Sparent.gameObject));
+        Destroy((dotsParent.gameObject));
         currentLine++;
         canvasIndex = 0;
         LetterIndex = 0;
@@ -1979,16 +1979,16 @@ public class DrawLineTest11: MonoBehaviour {
                               {
                                 if (transform.FindChild("LineP_" + (currentLine + 1)))
                                 {
-                                    Transform XChild = transform.FindChild("LineP_" + (currentLine + 1));
+                                    Transform dotsParent = transform.FindChild("LineP_" + (currentLine + 1));
                                     // At most one child left means the stroke's dots are almost
                                     // used up. If that child is the end arrow, the stroke is
                                     // effectively complete, so the hand is replayed instead of a
                                     // reset.
-                                    if (XChild.childCount <= 1)
+                                    if (dotsParent.childCount <= 1)
                                     {
-                                        if (XChild.childCount != 0)
+                                        if (dotsParent.childCount != 0)
                                         {
-                                            if (XChild.GetChild(0).name != "target_End")
+                                            if (dotsParent.GetChild(0).name != "target_End")
                                             {
                                                 // A stroke reset is started only when not every
                                                 // point was reached and no reset is already running.
@@ -3522,34 +3522,34 @@ public class DrawLineTest11: MonoBehaviour {
         
         if (transform.FindChild("LineP_" + (currentLine + 1)))
         {
-            Transform Sparent = transform.FindChild("LineP_" + (currentLine + 1));
+            Transform dotsParent = transform.FindChild("LineP_" + (currentLine + 1));
             
-            for (int i = 0; i < Sparent.childCount; i++)
+            for (int i = 0; i < dotsParent.childCount; i++)
             {
-                if (isInRange(Sparent.GetChild(i).localPosition.x, xMin, xMax))
+                if (isInRange(dotsParent.GetChild(i).localPosition.x, xMin, xMax))
                 {
-                    if (isInRange(Sparent.GetChild(i).localPosition.y, yMin, yMax))
+                    if (isInRange(dotsParent.GetChild(i).localPosition.y, yMin, yMax))
                     {
                         if (Constants.IsShowModel)
                         {
-                            Destroy(Sparent.GetChild(i).gameObject);
+                            Destroy(dotsParent.GetChild(i).gameObject);
                         }
                         else
                         {
                             // The end arrow is kept when no model is shown. SetEndTarget turns it
                             // into the final mask piece.
-                            if (Sparent.GetChild(i).name != "target_End")
+                            if (dotsParent.GetChild(i).name != "target_End")
                             {
-                                Destroy(Sparent.GetChild(i).gameObject);
+                                Destroy(dotsParent.GetChild(i).gameObject);
                             }
                         }
-                        if (i < Sparent.childCount)
+                        if (i < dotsParent.childCount)
                         {
                             if (!Constants.IsShowModel)
                             {
-                                if (Sparent.GetChild(i).name != "target_End")
+                                if (dotsParent.GetChild(i).name != "target_End")
                                 {
-                                    Sparent.GetChild(i + 1).transform.localScale = Vector3.zero;
+                                    dotsParent.GetChild(i + 1).transform.localScale = Vector3.zero;
                                 }
                             }
                         }
@@ -3558,13 +3558,13 @@ public class DrawLineTest11: MonoBehaviour {
                         {
                             if (Constants.IsShowModel)
                             {
-                                Destroy(Sparent.GetChild(k).gameObject);
+                                Destroy(dotsParent.GetChild(k).gameObject);
                             }
                             else
                             {
-                                if (Sparent.GetChild(k).name != "target_End")
+                                if (dotsParent.GetChild(k).name != "target_End")
                                 {
-                                    Destroy(Sparent.GetChild(k).gameObject);
+                                    Destroy(dotsParent.GetChild(k).gameObject);
                                 }
                             }
                         }
@@ -3579,16 +3579,16 @@ public class DrawLineTest11: MonoBehaviour {
     /// dots are LineP_currentLine. This matches SetEndTargetInBtwn with the index shifted by one.
     /// </summary>
     void SetEndTarget() {
-        Transform Sparent = transform.FindChild("LineP_" + currentLine);
-        if (Sparent.FindChild("target_End") != null)
+        Transform dotsParent = transform.FindChild("LineP_" + currentLine);
+        if (dotsParent.FindChild("target_End") != null)
         {
             GameObject ItWan = (GameObject)Instantiate(Resources.Load("MaskImage"));
             ItWan.name = "SWD_" + (currentLine - 1) + "_" + SWD_count;
             ItWan.transform.SetParent(transform.FindChild("LetterPanel").transform);
             ItWan.transform.localScale = new Vector3(1, 1, 1);
             ItWan.GetComponent<RectTransform>().sizeDelta = new Vector2(2f, 2f);
-            Vector3 trgpos = Sparent.FindChild("target_End").localPosition;
-            Destroy(Sparent.FindChild("target_End").gameObject);
+            Vector3 trgpos = dotsParent.FindChild("target_End").localPosition;
+            Destroy(dotsParent.FindChild("target_End").gameObject);
 
             if (LetterChar == "W" && isSmallLetter)
             {
@@ -3748,13 +3748,13 @@ public class DrawLineTest11: MonoBehaviour {
             SWD_count++;
         }
 
-        Transform Sparent1 = transform.FindChild("LetterPanel");
+        Transform letterPanel = transform.FindChild("LetterPanel");
         for (int i = 0; i < lineC[currentLine - 1].Count; i = i + 2)
         {
             string shapeName = "l_" + (currentLine - 1) + "_" + i;
-            if (Sparent1.FindChild(shapeName))
+            if (letterPanel.FindChild(shapeName))
             { 
-                Sparent1.FindChild(shapeName).gameObject.SetActive(true);
+                letterPanel.FindChild(shapeName).gameObject.SetActive(true);
             }
 
         }
