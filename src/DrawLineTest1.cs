@@ -1034,9 +1034,9 @@ public class DrawLineTest1 : MonoBehaviour
         // Builds one LineP_<n> holder per stroke that is still untraced, numbered 1-based from
         // currentLine + 1. Only the next stroke's holder stays active.
         for (int j = (currentLine + 1); j <= TotalLines; j++) {
-            GameObject mvObj = new GameObject();
-            mvObj.name = "LineP_" + (j);
-            mvObj.transform.SetParent(this.transform);
+            GameObject dotsParent = new GameObject();
+            dotsParent.name = "LineP_" + (j);
+            dotsParent.transform.SetParent(this.transform);
             Vector3[] worldPositions = (Vector3[])vctrItwnList[j - 1];
 
             List<Vector3> newV3 = new List<Vector3>();
@@ -1056,55 +1056,55 @@ public class DrawLineTest1 : MonoBehaviour
             // Every path point except the last gets a dot. The last point gets the end target
             // instead.
             for (int i = 0; i < worldPositions1.Length - 1; i++) {
-                GameObject mvObj1 = (GameObject)Instantiate(Resources.Load(Dot_path)) as GameObject;
+                GameObject dot = (GameObject)Instantiate(Resources.Load(Dot_path)) as GameObject;
                 // The dots are named d_<stroke>_<index>. Stroke numbering here is 1-based, unlike
                 // the l_ shape names.
-                mvObj1.name = "d_" + j + "_" + i;
-                mvObj1.transform.SetParent(mvObj.transform);
+                dot.name = "d_" + j + "_" + i;
+                dot.transform.SetParent(dotsParent.transform);
                 if (aspectRatio < 1.5f) {
                     if (LetterChar == "W" || LetterChar == "M" || (LetterChar == "A" && isSmallLetter || (LetterChar == "M" && isSmallLetter || LetterChar == "W" && isSmallLetter))) {
 
-                        mvObj1.transform.localPosition = worldPositions1[i];
-                        mvObj1.transform.localPosition = new Vector3(worldPositions1[i].x * 0.85f, worldPositions1[i].y * 0.85f, 0);
+                        dot.transform.localPosition = worldPositions1[i];
+                        dot.transform.localPosition = new Vector3(worldPositions1[i].x * 0.85f, worldPositions1[i].y * 0.85f, 0);
 
                     } else {
 
-                        mvObj1.transform.localPosition = worldPositions1[i];
+                        dot.transform.localPosition = worldPositions1[i];
                     }
                 } else {
-                    mvObj1.transform.localPosition = worldPositions1[i];
+                    dot.transform.localPosition = worldPositions1[i];
                 }
                 
                 newV3.Add(worldPositions1[i]);
             }
 
             if (j > currentLine + 1) {
-                mvObj.SetActive(false);
+                dotsParent.SetActive(false);
             }
 
             // The end target needs at least two path points to take the direction of the last
             // segment.
             Vector3 endPoint = worldPositions[worldPositions.Count() - 1];
-            Vector3 endPoint1 = worldPositions[worldPositions.Count() - 2];
+            Vector3 beforeEndPoint = worldPositions[worldPositions.Count() - 2];
 
-            GameObject mvObj2 = StackManager.SpawnObjectFromResource("UIPrefeb", "target_End", true);
-            mvObj2.transform.SetParent(mvObj.transform);
-            mvObj2.GetComponent<RectTransform>().sizeDelta = new Vector2(1f, 1f);
-            mvObj2.transform.localScale = new Vector3(0.7f, 0.6f, 1);
+            GameObject endTarget = StackManager.SpawnObjectFromResource("UIPrefeb", "target_End", true);
+            endTarget.transform.SetParent(dotsParent.transform);
+            endTarget.GetComponent<RectTransform>().sizeDelta = new Vector2(1f, 1f);
+            endTarget.transform.localScale = new Vector3(0.7f, 0.6f, 1);
             if (aspectRatio < 1.5f) {
                 if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "A" && isSmallLetter || (LetterChar == "M" && isSmallLetter || LetterChar == "W" && isSmallLetter))) {
-                    mvObj2.transform.localPosition = worldPositions[worldPositions1.Length - 1] * 0.83f;
+                    endTarget.transform.localPosition = worldPositions[worldPositions1.Length - 1] * 0.83f;
                 } else {
-                    mvObj2.transform.localPosition = worldPositions[worldPositions1.Length - 1];
+                    endTarget.transform.localPosition = worldPositions[worldPositions1.Length - 1];
                 }
             } else {
-                mvObj2.transform.localPosition = worldPositions[worldPositions1.Length - 1];
+                endTarget.transform.localPosition = worldPositions[worldPositions1.Length - 1];
             }
-            Vector3 Dir = (endPoint - endPoint1);
+            Vector3 Dir = (endPoint - beforeEndPoint);
             float angle = Mathf.Atan2(Dir.y, Dir.x) * Mathf.Rad2Deg;
             // Adds 90 to turn the art, which points along +y, toward the segment direction.
             // Example: a segment heading straight down gives an atan2 of -90 and a z of 0.
-            mvObj2.transform.eulerAngles = new Vector3(0, 0, 90 + (angle));
+            endTarget.transform.eulerAngles = new Vector3(0, 0, 90 + (angle));
         }
     }
 

@@ -1165,25 +1165,25 @@ public class DrawLineTest11: MonoBehaviour {
             // The last raw point gets no dot. The end arrow below marks it instead.
             for (int i = 0; i < dtArry.Length - 1; i++)
             {
-                GameObject GO = (GameObject)Instantiate(Resources.Load(DotPath));
-                GO.name = "d_" + (j) + "_" + (i);
-                GO.transform.SetParent(DotsParent.transform);
+                GameObject dot = (GameObject)Instantiate(Resources.Load(DotPath));
+                dot.name = "d_" + (j) + "_" + (i);
+                dot.transform.SetParent(DotsParent.transform);
                 if (aspectRatio < 1.5f)
                 {
                     // On narrow screens the wide letters are drawn at 0.85 scale, so their dots
                     // are scaled to match.
                     if (LetterChar == "W" || LetterChar == "M" || (LetterChar == "A" && isSmallLetter) || (LetterChar == "M" && isSmallLetter) || (LetterChar == "W" && isSmallLetter))
                     {
-                        GO.transform.localPosition = dtArry[i];
-                        GO.transform.localPosition = new Vector3(dtArry[i].x * 0.85f, dtArry[i].y * 0.85f, 0);
+                        dot.transform.localPosition = dtArry[i];
+                        dot.transform.localPosition = new Vector3(dtArry[i].x * 0.85f, dtArry[i].y * 0.85f, 0);
                     }
                     else
                     {
-                        GO.transform.localPosition = dtArry[i];
+                        dot.transform.localPosition = dtArry[i];
                     }
                 }
                 else {
-                    GO.transform.localPosition = dtArry[i];
+                    dot.transform.localPosition = dtArry[i];
                 }
 
                 vctr.Add(dtArry[i]);
@@ -1198,35 +1198,35 @@ public class DrawLineTest11: MonoBehaviour {
 
             // Each stroke needs at least two raw points. The last two give the direction of the
             // end arrow.
-            Vector3 startpoints = dotsArray[((dotsArray).Count() - 1)];
-            Vector3 frmptns = dotsArray[((dotsArray).Count() - 2)];
+            Vector3 endPoint = dotsArray[((dotsArray).Count() - 1)];
+            Vector3 beforeEndPoint = dotsArray[((dotsArray).Count() - 2)];
 
-            GameObject go = StackManager.SpawnObjectFromResource("UIPrefeb", "target_End", true);
-            go.transform.SetParent(DotsParent.transform);
-            go.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
-            go.transform.localScale = new Vector3(0.7f, 0.6f, 1);
+            GameObject endTarget = StackManager.SpawnObjectFromResource("UIPrefeb", "target_End", true);
+            endTarget.transform.SetParent(DotsParent.transform);
+            endTarget.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
+            endTarget.transform.localScale = new Vector3(0.7f, 0.6f, 1);
             if (aspectRatio < 1.5f)
             {
                 if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "A" && isSmallLetter) || (LetterChar == "M" && isSmallLetter) || (LetterChar == "W" && isSmallLetter))
                 {
                     // 0.83 here, 0.85 for the dots and 0.87 for the hand path are separate tuned
                     // factors for the same scaled layout.
-                    go.transform.localPosition = dotsArray[dtArry.Length - 1] * 0.83f;
+                    endTarget.transform.localPosition = dotsArray[dtArry.Length - 1] * 0.83f;
                 }
                 else
                 {
-                    go.transform.localPosition = dotsArray[dtArry.Length - 1];
+                    endTarget.transform.localPosition = dotsArray[dtArry.Length - 1];
                 }
             }
             else {
-                go.transform.localPosition = dotsArray[dtArry.Length - 1];
+                endTarget.transform.localPosition = dotsArray[dtArry.Length - 1];
             }
 
-            Vector3 dirct = startpoints - frmptns;
+            Vector3 dirct = endPoint - beforeEndPoint;
             float endAngle = Mathf.Atan2(dirct.y, dirct.x) * Mathf.Rad2Deg;
             // Atan2 measures from +x. Adding 90 turns the arrow sprite, which points up, to face
             // along the last segment. Example: a segment heading right (0°) gives 90°.
-            go.transform.eulerAngles = new Vector3(0, 0, 90 + endAngle);
+            endTarget.transform.eulerAngles = new Vector3(0, 0, 90 + endAngle);
         }
     }
 
