@@ -992,16 +992,16 @@ public class DrawLineTest1 : MonoBehaviour
                         // z comes from StartPoint, so every inserted midpoint keeps the depth of
                         // the current point.
                         Vector3 midPoint = new Vector3((StartPoint.x + EndPoint.x) / 2, (StartPoint.y + EndPoint.y) / 2, StartPoint.z);
-                        float res = Mathf.Sqrt(Mathf.Pow(midPoint.x - EndPoint.x, 2) + Mathf.Pow(midPoint.y - EndPoint.y, 2));
-                        if (res > 0.5f)
+                        float halfSpan = Mathf.Sqrt(Mathf.Pow(midPoint.x - EndPoint.x, 2) + Mathf.Pow(midPoint.y - EndPoint.y, 2));
+                        if (halfSpan > 0.5f)
                         {
                             StartPoint = midPoint;
                         }
                         else
                         {
                             SamePoint.Add(midPoint);
-                            float dist = Mathf.Sqrt(Mathf.Pow(StartPoint.x - EndPoint.x, 2) + Mathf.Pow(StartPoint.y - EndPoint.y, 2));
-                            if (dist > 0.5f)
+                            float span = Mathf.Sqrt(Mathf.Pow(StartPoint.x - EndPoint.x, 2) + Mathf.Pow(StartPoint.y - EndPoint.y, 2));
+                            if (span > 0.5f)
                             {
                                 StartPoint = points[i];
                                 EndPoint = midPoint;
@@ -1158,13 +1158,13 @@ public class DrawLineTest1 : MonoBehaviour
                     Vector3 EndPoint = vp[i - 1];
                     while (true) {
                         Vector3 midPoint = new Vector3((StartPoint.x + EndPoint.x) / 2, (StartPoint.y + EndPoint.y) / 2, StartPoint.z);
-                        float res = Mathf.Sqrt(Mathf.Pow(midPoint.x - EndPoint.x, 2) + Mathf.Pow(midPoint.y - EndPoint.y, 2));
-                        if (res > 0.5f) {
+                        float halfSpan = Mathf.Sqrt(Mathf.Pow(midPoint.x - EndPoint.x, 2) + Mathf.Pow(midPoint.y - EndPoint.y, 2));
+                        if (halfSpan > 0.5f) {
                             StartPoint = midPoint;
                         } else {
                             SamePoint.Add(midPoint);
-                            float dist = Mathf.Sqrt(Mathf.Pow(StartPoint.x - EndPoint.x, 2) + Mathf.Pow(StartPoint.y - EndPoint.y, 2));
-                            if (dist > 0.5f) {
+                            float span = Mathf.Sqrt(Mathf.Pow(StartPoint.x - EndPoint.x, 2) + Mathf.Pow(StartPoint.y - EndPoint.y, 2));
+                            if (span > 0.5f) {
                                 StartPoint = vp[i];
                                 EndPoint = midPoint;
                             } else {

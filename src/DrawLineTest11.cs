@@ -1103,13 +1103,13 @@ public class DrawLineTest11: MonoBehaviour {
                     // exits once the remaining gap is at most 0.5.
                     do {
                         Vector3 middlePoint = new Vector3((endPoint1.x + startPoint1.x) / 2, (endPoint1.y + startPoint1.y) / 2, endPoint1.z);
-                        float _St = Mathf.Sqrt(Mathf.Pow(middlePoint.x - startPoint1.x, 2) + Mathf.Pow(middlePoint.y - startPoint1.y, 2));
-                        if (_St > 0.5f) {
+                        float halfSpan = Mathf.Sqrt(Mathf.Pow(middlePoint.x - startPoint1.x, 2) + Mathf.Pow(middlePoint.y - startPoint1.y, 2));
+                        if (halfSpan > 0.5f) {
                             endPoint1 = middlePoint;
                         }else {
                             vctr.Add(middlePoint);
-                            float _01 = Mathf.Sqrt(Mathf.Pow(endPoint1.x - startPoint1.x, 2) + Mathf.Pow(endPoint1.y - startPoint1.y, 2));
-                            if (_01 > 0.5f) {
+                            float span = Mathf.Sqrt(Mathf.Pow(endPoint1.x - startPoint1.x, 2) + Mathf.Pow(endPoint1.y - startPoint1.y, 2));
+                            if (span > 0.5f) {
                                 endPoint1 = lstPoints[i];
                                 startPoint1 = middlePoint;
                             }else{
@@ -1274,13 +1274,13 @@ public class DrawLineTest11: MonoBehaviour {
                     Vector3 startPoint1 = drawingPoints[i - 1];
                     do {
                         Vector3 middlePoint = new Vector3((endPoint1.x + startPoint1.x) / 2, (endPoint1.y + startPoint1.y) / 2, endPoint1.z);
-                        float _0t = Mathf.Sqrt(Mathf.Pow(middlePoint.x - startPoint1.x, 2) + Mathf.Pow(middlePoint.y - startPoint1.y, 2));
-                        if (_0t > 0.5f) {
+                        float halfSpan = Mathf.Sqrt(Mathf.Pow(middlePoint.x - startPoint1.x, 2) + Mathf.Pow(middlePoint.y - startPoint1.y, 2));
+                        if (halfSpan > 0.5f) {
                             endPoint1 = middlePoint;
                         }else {
                             vctr.Add(middlePoint);
-                            float _01 = Mathf.Sqrt(Mathf.Pow(endPoint1.x - startPoint1.x, 2) + Mathf.Pow(endPoint1.y - startPoint1.y, 2));
-                            if (_01 > 0.5f) {
+                            float span = Mathf.Sqrt(Mathf.Pow(endPoint1.x - startPoint1.x, 2) + Mathf.Pow(endPoint1.y - startPoint1.y, 2));
+                            if (span > 0.5f) {
                                 endPoint1 = drawingPoints[i];
                                 startPoint1 = middlePoint;
                             }else {
