@@ -159,8 +159,8 @@ public class DrawLineTest11: MonoBehaviour {
         {
             if (LetterSelect.letterCase == LetterSelect.LetterCase.LowerCase)
             {
-                int LowUcases = XMLParser.XMLInst.lstLetterInfo.Where(t => t.IsLChecked == true).Count();
-                if (Constants.isTeachOnabc && LowUcases > 0)
+                int checkedCount = XMLParser.XMLInst.lstLetterInfo.Where(t => t.IsLChecked == true).Count();
+                if (Constants.isTeachOnabc && checkedCount > 0)
                 {
                     for (int i = 0; i < XMLParser.XMLInst.lstLetterInfo.Count; i++)
                     {
@@ -179,8 +179,8 @@ public class DrawLineTest11: MonoBehaviour {
             }
             else if (LetterSelect.letterCase == LetterSelect.LetterCase.UpperCase)
             {
-                int LowUcases = XMLParser.XMLInst.lstLetterInfo.Where(t => t.IsUChecked == true).Count();
-                if (Constants.isTeachOnABC && LowUcases > 0)
+                int checkedCount = XMLParser.XMLInst.lstLetterInfo.Where(t => t.IsUChecked == true).Count();
+                if (Constants.isTeachOnABC && checkedCount > 0)
                 {
                     for (int i = 0; i < XMLParser.XMLInst.lstLetterInfo.Count; i++)
                     {

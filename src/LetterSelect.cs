@@ -99,10 +99,10 @@ public class LetterSelect : MonoBehaviour {
 				
 				// Counts the checked lowercase letters. If none are checked, every letter is shown
 				// instead of an empty grid.
-				int UChecked_Count = XMLParser.XMLInst.lstLetterInfo.
+				int checkedCount = XMLParser.XMLInst.lstLetterInfo.
 					Where(t=>t.IsLChecked == true).Count();
 
-				if(Constants.isTeachOnabc && UChecked_Count >0)
+				if(Constants.isTeachOnabc && checkedCount >0)
 				{	
 
 					// Child i must match lstLetterInfo[i]; more children than list entries would
@@ -145,10 +145,10 @@ public class LetterSelect : MonoBehaviour {
 			else
 			{
 
-				int UChecked_Count = XMLParser.XMLInst.lstLetterInfo.
+				int checkedCount = XMLParser.XMLInst.lstLetterInfo.
 					Where(t=>t.IsUChecked == true).Count();
 
-				if(Constants.isTeachOnABC && UChecked_Count>0)
+				if(Constants.isTeachOnABC && checkedCount>0)
 				{	
 					for(int i = 0; i < LetterContainer.childCount; i++)
 					{
