@@ -1609,14 +1609,14 @@ public class DrawLineTest1 : MonoBehaviour
             {
                 if (!isSmallLetter && Constants.isTeachOnABC)
                 {
-                    var temp = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsUChecked).FirstOrDefault();
-                    if (temp)
+                    var isChecked = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsUChecked).FirstOrDefault();
+                    if (isChecked)
                         mode = "Teaching";
                 }
                 else if (isSmallLetter && Constants.isTeachOnabc)
                 {
-                    var temp = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsLChecked).FirstOrDefault();
-                    if (temp)
+                    var isChecked = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsLChecked).FirstOrDefault();
+                    if (isChecked)
                         mode = "Teaching";
                 }
             }

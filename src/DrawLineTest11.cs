@@ -1836,23 +1836,23 @@ public class DrawLineTest11: MonoBehaviour {
 
         if (Constants.GenerateReport == 0)
         {
-            string PressLabel = "Tracing";
+            string mode = "Tracing";
             if (Constants.GameMode == 2)
             {
                 if (!isSmallLetter && Constants.isTeachOnABC)
                 {
-                    bool islab = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsUChecked).FirstOrDefault();
-                    if (islab)
+                    bool isChecked = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsUChecked).FirstOrDefault();
+                    if (isChecked)
                     {
-                        PressLabel = "Teaching";
+                        mode = "Teaching";
                     }
                 }
                 else if (isSmallLetter && Constants.isTeachOnabc)
                 {
-                    bool islab = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsLChecked).FirstOrDefault();
-                    if (islab)
+                    bool isChecked = XMLParser.XMLInst.lstLetterInfo.Where(t => t.Name == LetterChar).Select(t => t.IsLChecked).FirstOrDefault();
+                    if (isChecked)
                     {
-                        PressLabel = "Teaching";
+                        mode = "Teaching";
                     }
                 }
             }
@@ -1863,7 +1863,7 @@ public class DrawLineTest11: MonoBehaviour {
                 // Checks later in the win sequence accept either case for that reason.
                 LetterChar = LetterChar.ToLower();
             }
-            CaptureScreenshots.SaveScreenShot(PressLabel, LetterChar);
+            CaptureScreenshots.SaveScreenShot(mode, LetterChar);
         }
     }
     #endregion
