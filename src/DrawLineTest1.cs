@@ -924,16 +924,16 @@ public class DrawLineTest1 : MonoBehaviour
     {
         string path = string.Empty;
         List<Vector3> points = new List<Vector3>();
-        string temp = string.Empty;
+        string selectCase = string.Empty;
         
         if (!isSmallLetter)
         {
-            temp = "UpperCase";
+            selectCase = "UpperCase";
             path = LetterChar.ToUpper() + "" + (lineId + 1);
         }
         else
         {
-            temp = "LowerCase";
+            selectCase = "LowerCase";
             path = "L_" + LetterChar.ToLower() + "" + (lineId + 1);
         }
 
@@ -946,7 +946,7 @@ public class DrawLineTest1 : MonoBehaviour
         }
         else
         {
-            vctItween = XMLParser.XMLInst.GetPoints(LetterChar, temp, (lineId + 1));
+            vctItween = XMLParser.XMLInst.GetPoints(LetterChar, selectCase, (lineId + 1));
         }
 
 
