@@ -1353,8 +1353,8 @@ public class DrawLineTest1 : MonoBehaviour
 
                         } else if (LetterChar == "E") {
                             mvObj.GetComponent<RectTransform>().sizeDelta = new Vector2(2, 1.1f);
-                            Vector2 rt = mvObj.GetComponent<RectTransform>().anchoredPosition;
-                            mvObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(rt.x, rt.y - 0.04f);
+                            Vector2 anchored = mvObj.GetComponent<RectTransform>().anchoredPosition;
+                            mvObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(anchored.x, anchored.y - 0.04f);
                         } else if (LetterChar == "U") {
                             mvObj.GetComponent<RectTransform>().sizeDelta = new Vector2(2, 1.1f);
                             mvObj.GetComponent<RectTransform>().rotation = Quaternion.Euler(0, 0, 60);
@@ -3159,8 +3159,8 @@ public class DrawLineTest1 : MonoBehaviour
                         }
                         else if (LetterChar == "E") {
                             mvObj.GetComponent<RectTransform>().sizeDelta = new Vector2(2, 1.1f);
-                            Vector2 rt = mvObj.GetComponent<RectTransform>().anchoredPosition;
-                            mvObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(rt.x, rt.y - 0.04f);
+                            Vector2 anchored = mvObj.GetComponent<RectTransform>().anchoredPosition;
+                            mvObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(anchored.x, anchored.y - 0.04f);
                         }
                         else if (LetterChar == "U") {
                             mvObj.GetComponent<RectTransform>().sizeDelta = new Vector2(2, 1.1f);

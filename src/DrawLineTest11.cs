@@ -1553,8 +1553,8 @@ public class DrawLineTest11: MonoBehaviour {
                         else if (LetterChar == "E")
                         {
                             ItWan.GetComponent<RectTransform>().sizeDelta = new Vector2(2f, 1.1f);
-                            Vector2 dfdfd = ItWan.GetComponent<RectTransform>().anchoredPosition;
-                            ItWan.GetComponent<RectTransform>().anchoredPosition = new Vector2(dfdfd.x, dfdfd.y - 0.04f);
+                            Vector2 anchored = ItWan.GetComponent<RectTransform>().anchoredPosition;
+                            ItWan.GetComponent<RectTransform>().anchoredPosition = new Vector2(anchored.x, anchored.y - 0.04f);
                         }
                         else if (LetterChar == "U")
                         {
@@ -1612,8 +1612,8 @@ public class DrawLineTest11: MonoBehaviour {
 
         // Plays one of two cheer sounds at random: the FC pair after the last stroke, the HC pair
         // otherwise.
-        int ccound = UnityEngine.Random.Range(0, 2);
-        if (ccound == 0)
+        int cheerPick = UnityEngine.Random.Range(0, 2);
+        if (cheerPick == 0)
         {
             if (currentLine == TotalLines)
             {
@@ -1630,7 +1630,7 @@ public class DrawLineTest11: MonoBehaviour {
                 }
             }
         }
-        else if (ccound == 1)
+        else if (cheerPick == 1)
         {
             if (currentLine == TotalLines)
             {
@@ -2960,27 +2960,27 @@ public class DrawLineTest11: MonoBehaviour {
                 }
                 else
                 {
-                    Transform objt = transform.FindChild("LetterPanel/" + L_Name);
-                    objt.gameObject.SetActive(true);
-                    objt.localPosition = new Vector3(objt.localPosition.x, objt.localPosition.y, 0);
+                    Transform piece = transform.FindChild("LetterPanel/" + L_Name);
+                    piece.gameObject.SetActive(true);
+                    piece.localPosition = new Vector3(piece.localPosition.x, piece.localPosition.y, 0);
                     // Without the model shown, pieces start hidden and are revealed here.
                     // ShowModelSet then reshapes selected pieces for the letter.
-                    ShowModelSet(objt, canvasIndex);
+                    ShowModelSet(piece, canvasIndex);
                 }
 
                 PlayTracingAudio();
                 if (transform.FindChild("LetterPanel/Trace") == null)
                 {
-                    GameObject objT = StackManager.SpawnObjectFromResource("Particles", "tracing", true);
-                    objT.name = "Trace";
-                    objT.transform.SetParent(transform.FindChild("LetterPanel"));
-                    objT.transform.localScale = Vector3.one;
-                    objT.transform.localPosition = new Vector3(pos.x, pos.y, -3);
+                    GameObject trace = StackManager.SpawnObjectFromResource("Particles", "tracing", true);
+                    trace.name = "Trace";
+                    trace.transform.SetParent(transform.FindChild("LetterPanel"));
+                    trace.transform.localScale = Vector3.one;
+                    trace.transform.localPosition = new Vector3(pos.x, pos.y, -3);
                 }
                 else
                 {
-                    GameObject objT = transform.FindChild("LetterPanel/Trace").gameObject;
-                    objT.transform.localPosition = new Vector3(pos.x, pos.y, -3);
+                    GameObject trace = transform.FindChild("LetterPanel/Trace").gameObject;
+                    trace.transform.localPosition = new Vector3(pos.x, pos.y, -3);
                 }
 
 
@@ -3710,8 +3710,8 @@ public class DrawLineTest11: MonoBehaviour {
                         else if (LetterChar == "E")
                         {
                             ItWan.GetComponent<RectTransform>().sizeDelta = new Vector2(2f, 1.1f);
-                            Vector2 dfdfd = ItWan.GetComponent<RectTransform>().anchoredPosition;
-                            ItWan.GetComponent<RectTransform>().anchoredPosition = new Vector2(dfdfd.x, dfdfd.y - 0.04f);
+                            Vector2 anchored = ItWan.GetComponent<RectTransform>().anchoredPosition;
+                            ItWan.GetComponent<RectTransform>().anchoredPosition = new Vector2(anchored.x, anchored.y - 0.04f);
                         }
                         else if (LetterChar == "U")
                         {
@@ -4148,8 +4148,8 @@ public class DrawLineTest11: MonoBehaviour {
                             ItWan.GetComponent<Image>().sprite = sqr;
                             ItWan.transform.localScale = new Vector3(0.38f, 0.4f, 0f);
                             ItWan.transform.rotation = Quaternion.Euler(0, 0, 281);
-                            Vector3 dfdf = ItWan.transform.position;
-                            ItWan.transform.position = new Vector3(0.93f, -1.16f, dfdf.z);
+                            Vector3 pos = ItWan.transform.position;
+                            ItWan.transform.position = new Vector3(0.93f, -1.16f, pos.z);
                         }
                         else
                         {
@@ -4180,8 +4180,8 @@ public class DrawLineTest11: MonoBehaviour {
 
                             if (lineIndex == 44)
                             {
-                                Vector3 dfdf = ItWan.transform.position;
-                                ItWan.transform.position = new Vector3(-1f, dfdf.y, dfdf.z);
+                                Vector3 pos = ItWan.transform.position;
+                                ItWan.transform.position = new Vector3(-1f, pos.y, pos.z);
                                 ItWan.transform.localScale = new Vector3(0.46f, 0.5f, 1);
                             }
                         }
@@ -4194,13 +4194,13 @@ public class DrawLineTest11: MonoBehaviour {
                     {
                         if (linecount == 0 && lineIndex == 38)
                         {
-                            Vector3 dfdf = ItWan.transform.position;
-                            ItWan.transform.position = new Vector3(1.1f, -2.48f, dfdf.z);
+                            Vector3 pos = ItWan.transform.position;
+                            ItWan.transform.position = new Vector3(1.1f, -2.48f, pos.z);
                         }
                         else if (linecount == 1 && lineIndex == 26)
                         {
-                            Vector3 dfdf = ItWan.transform.position;
-                            ItWan.transform.position = new Vector3(1.93f, dfdf.y, dfdf.z);
+                            Vector3 pos = ItWan.transform.position;
+                            ItWan.transform.position = new Vector3(1.93f, pos.y, pos.z);
                         }
                     }
                 }
