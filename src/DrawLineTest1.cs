@@ -610,8 +610,7 @@ public class DrawLineTest1 : MonoBehaviour
         Constants.isTouchAvailable = false;
         if (Constants.StickerScreenLaunch > 0 && Constants.StickerScreenLaunch % 3 == 0) {
             transform.FindChild("leaves").localScale = Vector3.zero;
-            GameObject SpawnObject = StackManager.SpawnObjectFromResource("UIPrefeb", "StickerScreen", true);
-            SpawnObject.GetComponent<StickerCollection>().Location = "Gameplay";
+            StackManager.SpawnObjectFromResource("UIPrefeb", "StickerScreen", true).GetComponent<StickerCollection>().Location = "Gameplay";
         }
         // Returning from the sticker screen does not count as a new letter screen.
         if (Constants.IsBackFromStickerScreen) {
@@ -810,8 +809,7 @@ public class DrawLineTest1 : MonoBehaviour
         SpawnObject.GetComponent<RectTransform>().localScale = new Vector3(64f, 64f, 64f);
         SpawnObject.transform.localPosition = new Vector3(0f, 0f, -100f);
         yield return new WaitForSeconds(1f);
-        GameObject LetterObj = StackManager.SpawnObjectFromResource("UIPrefeb", "LetterSelection", true);
-        LetterObj.GetComponent<LetterSelect>().SetLetter(isSmallLetter);
+        StackManager.SpawnObjectFromResource("UIPrefeb", "LetterSelection", true).GetComponent<LetterSelect>().SetLetter(isSmallLetter);
     }
 
     /// <summary>
@@ -2506,9 +2504,7 @@ public class DrawLineTest1 : MonoBehaviour
     {       
 
         Vector3 dir = Endpoint - StartPoint;
-        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-
-        return angle;
+        return Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
     }
 
     /// <summary>
@@ -3334,8 +3330,7 @@ public class DrawLineTest1 : MonoBehaviour
                 if (isSmallLetter && ((referancePoint == 1.5f && (lineIndex == 10 || lineIndex == 8)) || (referancePoint == 1f && lineIndex == 6))) {
                     mvObj.transform.rotation = Quaternion.Euler(0, 0, 0);
                     mvObj.transform.localScale = new Vector3(0.35f, 0.35f, 1);
-                    Vector3 pos2 = new Vector3(-0.15f * referancePoint, -0.8f * referancePoint, 0);
-                    mvObj.transform.position = pos2;
+                    mvObj.transform.position = new Vector3(-0.15f * referancePoint, -0.8f * referancePoint, 0);
                     if (lineIndex == 10) {
                         mvObj.GetComponent<Image>().sprite = sqr;
                         mvObj.transform.localScale = new Vector3(0.35f, 0.5f, 1);
@@ -3347,19 +3342,16 @@ public class DrawLineTest1 : MonoBehaviour
                     if (referancePoint == 1f && lineIndex == 8) {
                         mvObj.transform.rotation = Quaternion.Euler(0, 0, 0);
                         mvObj.transform.localScale = new Vector3(0.55f, 0.55f, 1);
-                        Vector3 pos1 = new Vector3(-0.35f, -0.18f, 0);
-                        mvObj.transform.position = pos1;
+                        mvObj.transform.position = new Vector3(-0.35f, -0.18f, 0);
                     } else if (referancePoint == 1.5f && lineIndex == 12) {
                         mvObj.transform.localScale = new Vector3(0.45f, 0.55f, 1);
                     } else if (referancePoint == 1.5f && lineIndex == 14) {
                         mvObj.transform.rotation = Quaternion.Euler(0, 0, 0);
                         mvObj.transform.localScale = new Vector3(0.35f, 0.5f, 1);
-                        Vector3 pos1 = new Vector3(-1f, -0.3f, 0);
-                        mvObj.transform.position = pos1;
+                        mvObj.transform.position = new Vector3(-1f, -0.3f, 0);
                     } else if (lineIndex == 16) {
                         mvObj.GetComponent<Image>().sprite = sqr;
-                        Vector3 pos1 = new Vector3(-0.85f, -0.48f, 0);
-                        mvObj.transform.position = pos1;
+                        mvObj.transform.position = new Vector3(-0.85f, -0.48f, 0);
                         mvObj.transform.rotation = Quaternion.Euler(0, 0, 90);
                     } else {
                         mvObj.transform.rotation = Quaternion.Euler(0, 0, angle);
@@ -3820,8 +3812,7 @@ public class DrawLineTest1 : MonoBehaviour
             // Reversed so that the marker travels from the last traced point back to the start of
             // the stroke.
             for (int i = pointsList.Count - 1; i >= 0; i--) {
-                Vector3 temp = new Vector3(pointsList[i].x, pointsList[i].y, -6.1f);
-                path[cnt] = temp;
+                path[cnt] = new Vector3(pointsList[i].x, pointsList[i].y, -6.1f);
                 cnt++;
             }
 
@@ -3989,7 +3980,6 @@ public class DrawLineTest1 : MonoBehaviour
     
     float FindDistance(Vector3 point1, Vector3 point2)
     {
-        float res=Vector3.Distance(point1, point2);
-        return res;
+        return Vector3.Distance(point1, point2);
     }
 }

@@ -688,8 +688,7 @@ public class DrawLineTest11: MonoBehaviour {
         if (Constants.StickerScreenLaunch > 0 && Constants.StickerScreenLaunch % 3== 0)
         {
             transform.FindChild("leaves").localScale = Vector3.zero;
-            GameObject SpawnObject = StackManager.SpawnObjectFromResource("UIPrefeb", "StickerScreen", true);
-            SpawnObject.GetComponent<StickerCollection>().Location = "Gameplay";
+            StackManager.SpawnObjectFromResource("UIPrefeb", "StickerScreen", true).GetComponent<StickerCollection>().Location = "Gameplay";
         }
 
         if (Constants.IsBackFromStickerScreen)
@@ -936,8 +935,7 @@ public class DrawLineTest11: MonoBehaviour {
         SpawnObject.GetComponent<RectTransform>().localScale = new Vector3(64, 64, 64);
         SpawnObject.transform.localPosition = new Vector3(0, 0, -100);
         yield return new WaitForSeconds(1);
-        GameObject LetterObj = StackManager.SpawnObjectFromResource("UIPrefeb", "LetterSelection", true);
-        LetterObj.GetComponent<LetterSelect>().SetLetter(isSmallLetter);
+        StackManager.SpawnObjectFromResource("UIPrefeb", "LetterSelection", true).GetComponent<LetterSelect>().SetLetter(isSmallLetter);
     }
 
     /// <summary>
@@ -2881,8 +2879,7 @@ public class DrawLineTest11: MonoBehaviour {
 
     float FindAngle(Vector3 StartPoint, Vector3 Endpoint) {
         Vector3 dirct = Endpoint - StartPoint;
-        float endAngle = Mathf.Atan2(dirct.y, dirct.x) * Mathf.Rad2Deg;
-        return endAngle;
+        return Mathf.Atan2(dirct.y, dirct.x) * Mathf.Rad2Deg;
     }
     /// <summary>
     /// Cycles through trace1 to trace10, one per revealed piece, wrapping after ten. It also plays
@@ -3933,8 +3930,7 @@ public class DrawLineTest11: MonoBehaviour {
                     {
                         ItWan.transform.rotation = Quaternion.Euler(0, 0, 0);
                         ItWan.transform.localScale = new Vector3(0.35f, 0.35f, 1);
-                        Vector3 verPos = new Vector3(-0.15f * referancePoint, -0.8f * referancePoint, 0);
-                        ItWan.transform.position = verPos;
+                        ItWan.transform.position = new Vector3(-0.15f * referancePoint, -0.8f * referancePoint, 0);
                         if (lineIndex == 10)
                         {
                             ItWan.GetComponent<Image>().sprite = sqr;
@@ -3953,8 +3949,7 @@ public class DrawLineTest11: MonoBehaviour {
                     {
                         ItWan.transform.rotation = Quaternion.Euler(0, 0, 0);
                         ItWan.transform.localScale = new Vector3(0.55f, 0.55f, 1);
-                        Vector3 verPos = new Vector3(-0.35f, -0.18f, 0);
-                        ItWan.transform.position = verPos;
+                        ItWan.transform.position = new Vector3(-0.35f, -0.18f, 0);
                     }
                     else if (referancePoint == 1.5f && lineIndex == 12)
                     {
@@ -3964,14 +3959,12 @@ public class DrawLineTest11: MonoBehaviour {
                     {
                         ItWan.transform.rotation = Quaternion.Euler(0, 0, 0);
                         ItWan.transform.localScale = new Vector3(0.35f, 0.5f, 1);
-                        Vector3 verPos = new Vector3(-1, -0.3f, 0);
-                        ItWan.transform.position = verPos;
+                        ItWan.transform.position = new Vector3(-1, -0.3f, 0);
                     }
                     else if (lineIndex == 16)
                     {
                         ItWan.GetComponent<Image>().sprite = sqr;
-                        Vector3 verPos = new Vector3(-0.85f, -0.48f, 0);
-                        ItWan.transform.position = verPos;
+                        ItWan.transform.position = new Vector3(-0.85f, -0.48f, 0);
                         ItWan.transform.rotation = Quaternion.Euler(0, 0, 90);
                     }
                     else
@@ -4638,8 +4631,7 @@ public class DrawLineTest11: MonoBehaviour {
             int k = 0;
             for (int j = pointsList.Count - 1; j >= 0; j--)
             {
-                Vector3 VE = new Vector3(pointsList[j].x, pointsList[j].y, -6.1f);
-                array[k] = VE;
+                array[k] = new Vector3(pointsList[j].x, pointsList[j].y, -6.1f);
                 k++;
             }
             Mvobj.SetActive(true);
@@ -4914,7 +4906,6 @@ public class DrawLineTest11: MonoBehaviour {
 
     float FindDistance(Vector3 point1, Vector3 point2)
     {
-        float dist = Vector3.Distance(point1, point2);
-        return dist;
+        return Vector3.Distance(point1, point2);
     }
 }
