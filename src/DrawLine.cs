@@ -76,7 +76,7 @@ public class DrawLine : MonoBehaviour {
                     {
                         pointsList.Add(mousePos);
                         line.SetVertexCount(pointsList.Count);
-                        line.SetPosition(pointsList.Count - 1, (Vector3)pointsList[pointsList.Count - 1]);
+                        line.SetPosition(pointsList.Count - 1, pointsList[pointsList.Count - 1]);
                     }
                 }
 
@@ -108,8 +108,8 @@ public class DrawLine : MonoBehaviour {
 		for (int i = 0; i < pointsList.Count - 2 ; i++) {
 
 			myLine line;
-			line.StartPoint = (Vector3)pointsList[pointsList.Count - 2];
-			line.EndPoint = (Vector3)pointsList[pointsList.Count - 1];
+			line.StartPoint = pointsList[pointsList.Count - 2];
+			line.EndPoint = pointsList[pointsList.Count - 1];
 			
 			if (isLinesIntersect(lineList[i] , line) == true)
 				return true;

@@ -1035,7 +1035,7 @@ public class DrawLineTest1 : MonoBehaviour
             GameObject dotsParent = new GameObject();
             dotsParent.name = "LineP_" + (j);
             dotsParent.transform.SetParent(this.transform);
-            Vector3[] worldPositions = (Vector3[])vctrItwnList[j - 1];
+            Vector3[] worldPositions = vctrItwnList[j - 1];
 
             List<Vector3> newV3 = new List<Vector3>();
             string Dot_path = string.Empty;
@@ -1054,7 +1054,7 @@ public class DrawLineTest1 : MonoBehaviour
             // Every path point except the last gets a dot. The last point gets the end target
             // instead.
             for (int i = 0; i < worldPositions1.Length - 1; i++) {
-                GameObject dot = (GameObject)Instantiate(Resources.Load(Dot_path)) as GameObject;
+                GameObject dot = (GameObject)Instantiate(Resources.Load(Dot_path));
                 // The dots are named d_<stroke>_<index>. Stroke numbering here is 1-based, unlike
                 // the l_ shape names.
                 dot.name = "d_" + j + "_" + i;
@@ -1213,7 +1213,7 @@ public class DrawLineTest1 : MonoBehaviour
             // Only the narrow-screen branch below uses the scaled path.
             if (LetterChar == "M" || LetterChar == "W" || (LetterChar == "A" && isSmallLetter || (LetterChar == "M" && isSmallLetter || LetterChar == "W" && isSmallLetter))) {
 
-                itweenArray1[i] = new Vector3((float)(Arrow[i].x * 0.87f), (float)(Arrow[i].y * 0.87f), -6.2f);
+                itweenArray1[i] = new Vector3(Arrow[i].x * 0.87f, Arrow[i].y * 0.87f, -6.2f);
             } else {
                 itweenArray1[i] = new Vector3(Arrow[i].x, Arrow[i].y, -6.2f);
             }
