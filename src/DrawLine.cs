@@ -50,8 +50,7 @@ public class DrawLine : MonoBehaviour {
                 if (Input.GetMouseButtonDown(0))   //Mouse is pressed
                 {
                    
-                    GameObject L = (GameObject)Instantiate(Resources.Load("Letter"));
-                    addLineRender(L);
+                    addLineRender((GameObject)Instantiate(Resources.Load("Letter")));
 
                     isMousePressed = true;
                     line.SetVertexCount(0);

@@ -67,8 +67,7 @@ public class LetterSelect : MonoBehaviour {
 				{
 					if(LetterContainer.GetChild(i).GetComponent<Text>() != null)
 					{
-						string txt = LetterContainer.GetChild(i).GetComponent<Text>().text;
-						LetterContainer.GetChild(i).GetComponent<Text>().text = txt.ToLower();
+						LetterContainer.GetChild(i).GetComponent<Text>().text = LetterContainer.GetChild(i).GetComponent<Text>().text.ToLower();
 					}
 				}
 				letterCase = LetterCase.LowerCase;
@@ -80,8 +79,7 @@ public class LetterSelect : MonoBehaviour {
 				{
 					if(LetterContainer.GetChild(i).GetComponent<Text>() != null)
 					{
-						string txt = LetterContainer.GetChild(i).GetComponent<Text>().text;
-						LetterContainer.GetChild(i).GetComponent<Text>().text = txt.ToUpper();
+						LetterContainer.GetChild(i).GetComponent<Text>().text = LetterContainer.GetChild(i).GetComponent<Text>().text.ToUpper();
 					}
 				}
 				letterCase = LetterCase.UpperCase;
@@ -113,8 +111,7 @@ public class LetterSelect : MonoBehaviour {
 						{
 							if(LetterContainer.GetChild(i).GetComponent<Text>() != null)
 							{
-								string txt = XMLParser.XMLInst.lstLetterInfo[i].Name;
-								LetterContainer.GetChild(i).GetComponent<Text>().text = txt.ToLower();
+								LetterContainer.GetChild(i).GetComponent<Text>().text = XMLParser.XMLInst.lstLetterInfo[i].Name.ToLower();
 							}
 						}
 						else
@@ -132,8 +129,7 @@ public class LetterSelect : MonoBehaviour {
 					{
 						if(LetterContainer.GetChild(i).GetComponent<Text>() != null)
 						{
-							string txt = LetterContainer.GetChild(i).GetComponent<Text>().text;
-							LetterContainer.GetChild(i).GetComponent<Text>().text = txt.ToLower();
+							LetterContainer.GetChild(i).GetComponent<Text>().text = LetterContainer.GetChild(i).GetComponent<Text>().text.ToLower();
 						}
 					}
 				}
@@ -156,8 +152,7 @@ public class LetterSelect : MonoBehaviour {
 						{
 							if(LetterContainer.GetChild(i).GetComponent<Text>() != null)
 							{
-								string txt = XMLParser.XMLInst.lstLetterInfo[i].Name;
-								LetterContainer.GetChild(i).GetComponent<Text>().text = txt.ToUpper();
+								LetterContainer.GetChild(i).GetComponent<Text>().text = XMLParser.XMLInst.lstLetterInfo[i].Name.ToUpper();
 							}
 						}
 						else
@@ -172,8 +167,7 @@ public class LetterSelect : MonoBehaviour {
 					{
 						if(LetterContainer.GetChild(i).GetComponent<Text>() != null)
 						{
-							string txt = LetterContainer.GetChild(i).GetComponent<Text>().text;
-							LetterContainer.GetChild(i).GetComponent<Text>().text = txt.ToUpper();
+							LetterContainer.GetChild(i).GetComponent<Text>().text = LetterContainer.GetChild(i).GetComponent<Text>().text.ToUpper();
 						}
 					}
 				}
