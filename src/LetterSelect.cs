@@ -234,17 +234,17 @@ public class LetterSelect : MonoBehaviour {
 		// The zero-second wait pushes the swap to the next frame.
 		yield return new WaitForSeconds(0.0f);
 		StackManager.close ();
-		GameObject LetterObj = StackManager.SpawnObjectFromResource ("UIPrefeb", "GamePlay", false);
+		GameObject gamePlay = StackManager.SpawnObjectFromResource ("UIPrefeb", "GamePlay", false);
 		// GamePlay is spawned without a parent, then attached to the canvas found by name.
-		LetterObj.transform.SetParent(GameObject.Find("Maincanvas").transform);
-		LetterObj.GetComponent<DrawLineTest1>().LetterChar = LetterName;
-		if (LetterObj.GetComponent<DrawLineTest1>().Character != null)
+		gamePlay.transform.SetParent(GameObject.Find("Maincanvas").transform);
+		gamePlay.GetComponent<DrawLineTest1>().LetterChar = LetterName;
+		if (gamePlay.GetComponent<DrawLineTest1>().Character != null)
 		{
-			LetterObj.GetComponent<DrawLineTest1>().Character.Clear();
+			gamePlay.GetComponent<DrawLineTest1>().Character.Clear();
 		}
 		// Any earlier character data is cleared before new data is loaded for this letter and
 		// case.
-		LetterObj.GetComponent<DrawLineTest1>().Character = XMLParser.XMLInst.FillData(xmlPath, LetterName, letterCase.ToString());
+		gamePlay.GetComponent<DrawLineTest1>().Character = XMLParser.XMLInst.FillData(xmlPath, LetterName, letterCase.ToString());
 		StackManager.SpawnObjectFromResource ("UIPrefeb","GamePlayUI",true);
 		
 					
