@@ -42,7 +42,7 @@ public class CloseAnim : MonoBehaviour
 		
 		// The close threshold sits 160 local units right of the left marker's starting x.
 		closeLeftX = Close_Left.transform.localPosition.x + 160;
-		SetOff (false);
+		ShowOverlay (false);
 		// Captured 0.02 s later. FromPause and OnUpped snap the button back to this rest position.
 		Invoke ("GetPosition", 0.02f);
 
@@ -62,7 +62,7 @@ public class CloseAnim : MonoBehaviour
 	/// Passing true shows the overlay pieces. Only true sets isCloseAnim; callers clear it
 	/// themselves.
 	/// </summary>
-	private void SetOff (bool isOn)
+	private void ShowOverlay (bool isOn)
 	{
 		Close_Left.SetActive (isOn);
 		trans_BG.SetActive (isOn);
@@ -149,7 +149,7 @@ public class CloseAnim : MonoBehaviour
 					finger_ID = touch.fingerId;
 					Constants.isTouchAvailable = false;
 					StackManager.Instance.PlayAudio ();
-					SetOff (true);
+					ShowOverlay (true);
 				}
 			}
 		}
@@ -163,7 +163,7 @@ public class CloseAnim : MonoBehaviour
 			Hand.AddComponent<Animator>().runtimeAnimatorController = handAnim;
 		}
 		Close_Right.transform.localPosition = Pos_right;
-		SetOff (false);
+		ShowOverlay (false);
 	}
 	
 	public void OnUpped (GameObject close)
@@ -179,7 +179,7 @@ public class CloseAnim : MonoBehaviour
 						Hand.AddComponent<Animator>().runtimeAnimatorController = handAnim;
 					}
 					Close_Right.transform.localPosition = Pos_right;
-					SetOff (false);
+					ShowOverlay (false);
 				}
 			}
 		}
