@@ -13,6 +13,6 @@ public class HandAnimation : MonoBehaviour {
 	}
 
 	public void TurnRed(){		
-		gameObject.GetComponent<SpriteRenderer> ().color = new Color (1f, 0f, 0f, 1);
+		gameObject.GetComponent<SpriteRenderer> ().color = Color.red;
 	}
 }
