@@ -1487,10 +1487,10 @@ public class DrawLineTest1 : MonoBehaviour
                 }
 
             } else {
-                Transform letterPanel_child = GameObject.Find("LetterPanel").transform;
-                foreach (Transform hand_line in letterPanel_child) {
-                    Vector3 pos = hand_line.localPosition;
-                    hand_line.localPosition = new Vector3(pos.x, pos.y, 0);
+                Transform panel = GameObject.Find("LetterPanel").transform;
+                foreach (Transform piece in panel) {
+                    Vector3 pos = piece.localPosition;
+                    piece.localPosition = new Vector3(pos.x, pos.y, 0);
                 }
             }
 
@@ -1773,10 +1773,10 @@ public class DrawLineTest1 : MonoBehaviour
                                 }
                             }
                         } else {
-                            Transform letterPanel_child = GameObject.Find("LetterPanel").transform;
-                            foreach (Transform hand_line in letterPanel_child) {
-                                Vector3 pos = hand_line.localPosition;
-                                hand_line.localPosition = new Vector3(pos.x, pos.y, 0);
+                            Transform panel = GameObject.Find("LetterPanel").transform;
+                            foreach (Transform piece in panel) {
+                                Vector3 pos = piece.localPosition;
+                                piece.localPosition = new Vector3(pos.x, pos.y, 0);
                             }
                         }
                         if (transform.FindChild("LetterPanel/Trace")) {

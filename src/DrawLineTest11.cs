@@ -1719,11 +1719,11 @@ public class DrawLineTest11: MonoBehaviour {
                     }
                 }
                 else {
-                    Transform ParentTans = GameObject.Find("LetterPanel").transform;
-                    foreach (Transform TransObj in ParentTans)
+                    Transform panel = GameObject.Find("LetterPanel").transform;
+                    foreach (Transform piece in panel)
                     {
-                        Vector3 posnew = TransObj.localPosition;
-                        TransObj.localPosition = new Vector3(posnew.x, posnew.y, 0);
+                        Vector3 pos = piece.localPosition;
+                        piece.localPosition = new Vector3(pos.x, pos.y, 0);
                     }
                 }
 
@@ -2057,11 +2057,11 @@ public class DrawLineTest11: MonoBehaviour {
                                     }
                                 }
                                 else {
-                                    Transform ParentTans = GameObject.Find("LetterPanel").transform;
-                                    foreach (Transform TransObj in ParentTans)
+                                    Transform panel = GameObject.Find("LetterPanel").transform;
+                                    foreach (Transform piece in panel)
                                     {
-                                        Vector3 posnew = TransObj.localPosition;
-                                        TransObj.localPosition = new Vector3(posnew.x, posnew.y, 0);
+                                        Vector3 pos = piece.localPosition;
+                                        piece.localPosition = new Vector3(pos.x, pos.y, 0);
                                     }
                                 }
 
