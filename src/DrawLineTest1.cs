@@ -1252,12 +1252,12 @@ public class DrawLineTest1 : MonoBehaviour
 
         // The hand path needs at least one remaining child in the stroke holder, or Arrow[0] has
         // no element.
-        Vector3[] tempLinePos = new Vector3[dotsParent.childCount];
+        Vector3[] dotPositions = new Vector3[dotsParent.childCount];
         for (int i = 0; i < dotsParent.childCount; i++) {
-            tempLinePos[i] = dotsParent.GetChild(i).localPosition;
+            dotPositions[i] = dotsParent.GetChild(i).localPosition;
         }
 
-        Vector3[] Arrow = tempLinePos;
+        Vector3[] Arrow = dotPositions;
         for (int i = 0; i < Arrow.Count(); i++) {
             Arrow[i] = new Vector3(Arrow[i].x, Arrow[i].y, 0);
         }

@@ -2315,7 +2315,7 @@ public class DrawLineTest11: MonoBehaviour {
         if (lineObjects.Count <= currentLine)
         {
             GameObject goLine = new GameObject();
-            LineRenderer lineTemp = goLine.AddComponent<LineRenderer>();
+            LineRenderer strokeLine = goLine.AddComponent<LineRenderer>();
             Material ColorMat = new Material(MeetShader);
             ColorMat.mainTexture = Squaretexture;
             ColorMat.name = "n" + currentLine;
@@ -2329,15 +2329,15 @@ public class DrawLineTest11: MonoBehaviour {
                 ColorMat.SetTextureScale("_MainTex", new Vector2(1, 1));
 
             }
-            lineTemp.material = ColorMat;
-            lineTemp.SetVertexCount(0);
-            lineTemp.SetWidth(0.5f, 0.5f);
+            strokeLine.material = ColorMat;
+            strokeLine.SetVertexCount(0);
+            strokeLine.SetWidth(0.5f, 0.5f);
             if (basedOn != BasedOn.Bezier)
             {
-                lineTemp.SetColors(Color.blue, Color.blue);
+                strokeLine.SetColors(Color.blue, Color.blue);
             }
-            lineTemp.useWorldSpace = true;
-            lineDraw.Add(lineTemp);
+            strokeLine.useWorldSpace = true;
+            lineDraw.Add(strokeLine);
             pointsList = new List<Vector3>();
             goLine.name = "g" + currentLine;
             goLine.transform.SetParent(mainObj.transform);
@@ -2646,7 +2646,7 @@ public class DrawLineTest11: MonoBehaviour {
     void drawLine(Vector2 touchPosition) {
         if (lineObjects.Count <= currentLine) {
             GameObject goLine = new GameObject();
-            LineRenderer lineTemp = goLine.AddComponent<LineRenderer>();
+            LineRenderer strokeLine = goLine.AddComponent<LineRenderer>();
             Material ColorMat = new Material(MeetShader);
             ColorMat.mainTexture = Squaretexture;
             ColorMat.name = "n" + currentLine;
@@ -2659,15 +2659,15 @@ public class DrawLineTest11: MonoBehaviour {
                 ColorMat.SetTextureScale("_MainTex", new Vector2(1, 1));
 
             }
-            lineTemp.material = ColorMat;
-            lineTemp.SetVertexCount(0);
-            lineTemp.SetWidth(0.75f, 0.75f);
+            strokeLine.material = ColorMat;
+            strokeLine.SetVertexCount(0);
+            strokeLine.SetWidth(0.75f, 0.75f);
             if (basedOn != BasedOn.Bezier)
             {
-                lineTemp.SetColors(Color.blue, Color.blue);
+                strokeLine.SetColors(Color.blue, Color.blue);
             }
-            lineTemp.useWorldSpace = true;
-            lineDraw.Add(lineTemp);
+            strokeLine.useWorldSpace = true;
+            lineDraw.Add(strokeLine);
             pointsList = new List<Vector3>();
             goLine.name = "g" + currentLine;
             goLine.transform.SetParent(mainObj.transform);
