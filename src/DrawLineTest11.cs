@@ -1877,11 +1877,11 @@ public class DrawLineTest11: MonoBehaviour {
         if (!isNextPressed) {
             if (Input.touchCount > 0)
             {
-                foreach (Touch T in Input.touches)
+                foreach (Touch touch in Input.touches)
                 {
-                    if (T.phase == TouchPhase.Began && finger_ID == -1)
+                    if (touch.phase == TouchPhase.Began && finger_ID == -1)
                     {
-                        mousePos = Camera.main.ScreenToWorldPoint(T.position);
+                        mousePos = Camera.main.ScreenToWorldPoint(touch.position);
                         mousePos.z = 0;
                         // In free mode the stroke has to be started near its first point. In
                         // continuous mode (IsAllowStopBtwn) the child may resume at the point
@@ -1898,7 +1898,7 @@ public class DrawLineTest11: MonoBehaviour {
                                 {
                                     StopCoroutine("HandFromBtwn");
                                     StopHandAnimation();
-                                    finger_ID = T.fingerId;
+                                    finger_ID = touch.fingerId;
                                     isMousePressed = true;
                                 }
                             }
@@ -1913,12 +1913,12 @@ public class DrawLineTest11: MonoBehaviour {
                             {
                                 StopCoroutine("HandFromBtwn");
                                 StopHandAnimation();
-                                finger_ID = T.fingerId;
+                                finger_ID = touch.fingerId;
                                 isMousePressed = true;
                             }
                         }
                     }
-                    else if ((T.phase == TouchPhase.Ended || T.phase == TouchPhase.Canceled) && finger_ID == T.fingerId )
+                    else if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && finger_ID == touch.fingerId )
                     {
                         finger_ID = -1;
                         StopCoroutine("HandFromBtwn");
@@ -2099,14 +2099,14 @@ public class DrawLineTest11: MonoBehaviour {
                             }
                         }
                     }
-                    else if (isMousePressed && !isBackHome && Constants.isTouchAvailable && finger_ID == T.fingerId) {
+                    else if (isMousePressed && !isBackHome && Constants.isTouchAvailable && finger_ID == touch.fingerId) {
                         if (!Constants.IsAllowStopBtwn)
                         {
-                            drawLine(T.position);
+                            drawLine(touch.position);
                         }
                         else
                         {
-                            DrawLineContinue(T.position);
+                            DrawLineContinue(touch.position);
                         }
                     }
                 }
